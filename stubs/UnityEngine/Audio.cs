@@ -1,0 +1,34 @@
+// Stand-in for Unity's AudioSource and AudioClip (outside code): no sound, but playing lasts the clip's length.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; }
+        /// <summary>Host: a silent clip of that many seconds.</summary>
+        public AudioClip(string name, float length) { this.name = name; this.length = length; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool mute, loop, playOnAwake = true;
+        public float volume = 1f, pitch = 1f;
+        float playUntil = -1f, oneShotUntil = -1f;
+        bool looping;
+
+        public bool isPlaying => isActiveAndEnabled && (looping || Time.unscaledTime < playUntil || Time.unscaledTime < oneShotUntil);
+        public float time => clip == null || !isPlaying ? 0f : clip.length - (playUntil - Time.unscaledTime);
+        public void Play()
+        {
+            if (clip == null) return;
+            looping = loop;
+            playUntil = Time.unscaledTime + clip.length;
+        }
+        public void Stop() { looping = false; playUntil = oneShotUntil = -1f; }
+        public void Pause() => Stop();
+        public void PlayOneShot(AudioClip c, float volumeScale = 1f)
+        {
+            if (c != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.unscaledTime + c.length);
+        }
+    }
+}

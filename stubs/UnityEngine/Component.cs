@@ -1,0 +1,74 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour (outside code).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        GameObject go;
+        public GameObject gameObject { get => go; internal set => go = value; }
+        public Transform transform => go?.transform;
+        public override string name { get => go.name; set => go.name = value; }
+        public string tag { get => go.tag; set => go.tag = value; }
+
+        public Component GetComponent(Type type) => go.GetComponent(type);
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public bool CompareTag(string t) => go.tag == t;
+        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
+        public override string ToString() => (go?.name ?? "") + " (" + GetType().FullName + ")";
+    }
+
+    public class Behaviour : Component
+    {
+        bool on = true;
+        public bool enabled
+        {
+            get => on;
+            set
+            {
+                if (on == value) return;
+                on = value;
+                if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy)
+                {
+                    if (value) Runtime.Awaken(mb); else Runtime.Disable(mb);
+                }
+            }
+        }
+        internal void SetEnabledRaw(bool v) => on = v;
+        public bool isActiveAndEnabled => on && gameObject != null && gameObject.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, onEnabled, started, startQueued;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(IEnumerator routine) => Runtime.coroutines.ForEach(c => { if (c.owner == this && c.stack.Count > 0 && c.stack.ToArray()[^1] == routine) c.done = true; });
+        public void StopAllCoroutines() => Runtime.StopCoroutines(this);
+        public static void print(object message) => Debug.Log(message);
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object waiting;
+        internal float resumeAt;
+        internal bool done;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+}

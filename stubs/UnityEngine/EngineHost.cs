@@ -1,0 +1,58 @@
+// Stand-in for the Unity player's host side (outside code): what the start and tests drive the engine with.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        /// <summary>Registers a scene: loading it destroys unkept objects and calls build; Awake/OnEnable run after it returns.</summary>
+        public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
+
+        /// <summary>Runs one frame: pending scene load, Start, Update, coroutines, LateUpdate, end-of-frame Destroy.</summary>
+        public static void Frame(float deltaTime = 1f / 60f) => Runtime.Frame(deltaTime);
+
+        /// <summary>Runs n frames.</summary>
+        public static void Frames(int n, float deltaTime = 1f / 60f) { for (int i = 0; i < n; i++) Frame(deltaTime); }
+
+        /// <summary>Runs frames of 1/60 s until that much game time has passed.</summary>
+        public static void Wait(float seconds)
+        {
+            float end = Time.unscaledTime + seconds - 1e-4f;
+            while (Time.unscaledTime < end) Frame();
+        }
+
+        /// <summary>Destroys every object and clears engine state (scene registry kept).</summary>
+        public static void Reset()
+        {
+            Runtime.Reset(); Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Resources.assets.Clear();
+            WWW.Proxy = null;
+        }
+
+        /// <summary>A GameObject outside every scene (a prefab); objects parented under it belong to it.</summary>
+        public static GameObject Prefab(string name)
+        {
+            var go = new GameObject(name) { prefab = true };
+            Runtime.built.Remove(go);
+            return go;
+        }
+
+        /// <summary>The key is down and held for the next frame only.</summary>
+        public static void PressKey(KeyCode k) => Input.pressed.Add(k);
+
+        /// <summary>Holds or releases a key from the next frame on.</summary>
+        public static void HoldKey(KeyCode k, bool held) { if (held) Input.held.Add(k); else Input.held.Remove(k); }
+
+        /// <summary>Sets the mouse's screen position (pixels, origin bottom-left).</summary>
+        public static void SetMouse(Vector3 screenPos) => Input.mousePosition = screenPos;
+
+        /// <summary>Holds or releases a mouse button (0 left); down/up edges show in the next frame.</summary>
+        public static void SetMouseButton(int button, bool down) => Input.mouseHeld[button] = down;
+
+        /// <summary>Sets the screen size in pixels.</summary>
+        public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
+
+        /// <summary>Makes an asset loadable by Resources.Load(path).</summary>
+        public static void RegisterResource(string path, Object asset) => Resources.assets[path] = asset;
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for Unity's UnityEngine.GameObject (outside code): components, activation, tags, finds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool prefab, kept;
+        bool active = true;
+        public Transform transform { get; }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public GameObject gameObject => this;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false) { }
+        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
+        {
+            foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+        }
+        internal GameObject(string name, bool rect)
+        {
+            this.name = name;
+            transform = rect ? new RectTransform() : new Transform();
+            Attach(transform);
+            Runtime.objects.Add(this);
+            if (Runtime.building) Runtime.built.Add(this);
+        }
+
+        internal bool InPrefab => transform.root.gameObject.prefab;
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal void SetActiveRaw(bool v) => active = v;
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            if (value) { active = true; Runtime.Activate(this); }
+            else { bool was = activeInHierarchy; if (was) Runtime.Deactivate(this); active = false; }
+        }
+
+        internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
+
+        public Component AddComponent(Type type)
+        {
+            var c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            if (c is MonoBehaviour mb && activeInHierarchy) Runtime.Awaken(mb);
+            return c;
+        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            Collect(this, list, includeInactive);
+            return list.ToArray();
+        }
+        static void Collect<T>(GameObject go, List<T> list, bool inactive)
+        {
+            if (!inactive && !go.activeInHierarchy) return;
+            list.AddRange(go.GetComponents<T>());
+            foreach (var c in go.transform.children) Collect(c.gameObject, list, inactive);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is Component c) return (T)(object)c;
+            return default;
+        }
+
+        public bool CompareTag(string t) => tag == t;
+        public void SendMessage(string methodName, object value = null) => Runtime.SendMessage(this, methodName, value);
+
+        internal static IEnumerable<GameObject> InScene() => Runtime.objects.Where(g => !g.destroyed && !g.InPrefab).ToList();
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains('/'))
+            {
+                string[] parts = name.TrimStart('/').Split('/', 2);
+                foreach (var g in InScene())
+                    if (g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy)
+                    {
+                        var t = g.transform.Find(parts[1]);
+                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    }
+                return null;
+            }
+            return InScene().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag) =>
+            InScene().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+    }
+}

@@ -1,0 +1,153 @@
+// Stand-in for Unity's UnityEngine.Object (outside code): null-equality of destroyed objects, Instantiate, Destroy, finds.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+
+    public class Object
+    {
+        static int nextId;
+        readonly int id = ++nextId;
+        internal bool destroyed, dying;
+        string objName = "";
+        public virtual string name { get => objName; set => objName = value; }
+
+        public int GetInstanceID() => id;
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
+        public override int GetHashCode() => id;
+
+        static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        public static bool operator ==(Object a, Object b) =>
+            IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        public static Object Instantiate(Object original) => Clone(original, null, null, false);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null, false);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
+            Clone(original, null, (position, rotation), true);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
+            Clone(original, parent, (position, rotation), true);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, false);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, false);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            (T)Clone(original, null, (position, rotation), true);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            (T)Clone(original, parent, (position, rotation), true);
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            if (t <= 0f) obj.dying = true;
+            Runtime.pendingDestroy.Add((obj, Time.time + t));
+        }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Runtime.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.kept = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in Runtime.objects)
+            {
+                if (!go.activeInHierarchy || go.InPrefab) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (var c in go.components)
+                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) found.Add(c);
+            }
+            return found.ToArray();
+        }
+
+        // Copies a GameObject hierarchy (or a component's object) as Unity's Instantiate does.
+        static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? at, bool world)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo == null) return original;
+            var map = new Dictionary<Object, Object>();
+            bool was = Runtime.suspendAwake;
+            Runtime.suspendAwake = true;
+            GameObject copy;
+            try { copy = CopyTree(srcGo, map); }
+            finally { Runtime.suspendAwake = was; }
+            foreach (var pair in map)
+                if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
+            copy.name = srcGo.name + "(Clone)";
+            Transform t = copy.transform, st = srcGo.transform;
+            t.SetParent(parent, false);
+            if (at.HasValue) { t.position = at.Value.pos; t.rotation = at.Value.rot; }
+            else if (parent == null) { t.position = st.position; t.rotation = st.rotation; }
+            copy.SetActiveRaw(srcGo.activeSelf);
+            Runtime.Activate(copy);
+            return map[original];
+        }
+
+        static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name, src.transform is RectTransform);
+            go.SetActiveRaw(src.activeSelf);
+            go.tag = src.tag; go.layer = src.layer;
+            map[src] = go;
+            Transform st = src.transform, t = go.transform;
+            map[st] = t;
+            t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
+            if (st is RectTransform sr && t is RectTransform r)
+            { r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; }
+            foreach (var c in src.components)
+            {
+                if (c is Transform) continue;
+                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                go.Attach(nc);
+                if (c is Behaviour b) ((Behaviour)nc).SetEnabledRaw(b.enabled);
+                map[c] = nc;
+            }
+            foreach (var child in st.children.ToArray())
+                CopyTree(child.gameObject, map).transform.SetParent(t, false);
+            return go;
+        }
+
+        static readonly Assembly engine = typeof(Object).Assembly;
+        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            for (Type type = src.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool copy = type.Assembly == engine ? !f.IsDefined(typeof(NonSerializedAttribute)) :
+                        (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly;
+                    if (copy) f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                }
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map)
+        {
+            switch (v)
+            {
+                case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case Array a:
+                    var na = (Array)a.Clone();
+                    for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e) na.SetValue(CopyValue(e, map), i);
+                    return na;
+                case IList l when v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>):
+                    var nl = (IList)Activator.CreateInstance(v.GetType());
+                    foreach (var e in l) nl.Add(CopyValue(e, map));
+                    return nl;
+                case Events.UnityEventBase ev: return ev.Copy();
+                default: return v;
+            }
+        }
+    }
+}

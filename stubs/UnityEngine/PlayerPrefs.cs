@@ -1,0 +1,48 @@
+// Stand-in for Unity's PlayerPrefs and Resources (outside code): prefs in memory (and a JSON file when named), host-registered assets.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
+        static string path;
+
+        /// <summary>Host: where prefs live; setting it loads the file if it exists, Save() writes it.</summary>
+        public static string FilePath
+        {
+            get => path;
+            set
+            {
+                path = value;
+                values = path != null && File.Exists(path)
+                    ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path))
+                    : new Dictionary<string, JsonElement>();
+            }
+        }
+        static void Put(string key, object v) => values[key] = JsonSerializer.SerializeToElement(v);
+        public static void SetInt(string key, int value) => Put(key, value);
+        public static void SetFloat(string key, float value) => Put(key, value);
+        public static void SetString(string key, string value) => Put(key, value ?? "");
+        public static int GetInt(string key, int defaultValue = 0) =>
+            values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) =>
+            values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
+        public static string GetString(string key, string defaultValue = "") =>
+            values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
+        public static bool HasKey(string key) => values.ContainsKey(key);
+        public static void DeleteKey(string key) => values.Remove(key);
+        public static void DeleteAll() => values.Clear();
+        public static void Save() { if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(values)); }
+        internal static void Reset() { path = null; values = new Dictionary<string, JsonElement>(); }
+    }
+
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        public static Object Load(string path) => assets.TryGetValue(path, out var a) ? a : null;
+        public static T Load<T>(string path) where T : Object => Load(path) as T;
+    }
+}
