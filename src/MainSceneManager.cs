@@ -354,7 +354,7 @@ public class MainSceneManager : MonoBehaviour
                 13,13,13
                 };
                 bool[] new_golds = new bool[0];
-                CloudVariables.add_to_pool(new_cards);
+                CloudVariables.add_to_pool(new_cards, ref new_golds);
                 GameObject.Find("GameManager").GetComponent<GooglePlayServicesManager>().SaveData();
             }
 
