@@ -24,6 +24,31 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) => now.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
+        public static bool GetKey(string name) => GetKey(Key(name));
+        public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
+        public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
+        // Unity's key names: "a", "1", "space", "escape", "return", "up", "f1"...
+        static KeyCode Key(string name)
+        {
+            string n = name.ToLowerInvariant();
+            if (n.Length == 1 && n[0] >= 'a' && n[0] <= 'z') return KeyCode.A + (n[0] - 'a');
+            if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
+            switch (n)
+            {
+                case "space": return KeyCode.Space;
+                case "escape": return KeyCode.Escape;
+                case "return": case "enter": return KeyCode.Return;
+                case "tab": return KeyCode.Tab;
+                case "backspace": return KeyCode.Backspace;
+                case "delete": return KeyCode.Delete;
+                case "up": return KeyCode.UpArrow;
+                case "down": return KeyCode.DownArrow;
+                case "left": return KeyCode.LeftArrow;
+                case "right": return KeyCode.RightArrow;
+            }
+            if (n.Length > 1 && n[0] == 'f' && int.TryParse(n.Substring(1), out int f) && f >= 1 && f <= 12) return KeyCode.F1 + (f - 1);
+            throw new System.ArgumentException("Input Key named: " + name + " is unknown");
+        }
         public static bool anyKey => now.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2];
         public static bool anyKeyDown => down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2];
         public static bool GetMouseButton(int b) => mouseHeld[b] || mouseDown[b];
