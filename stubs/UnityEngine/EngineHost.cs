@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void Reset()
         {
             Runtime.Reset(); Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Resources.assets.Clear();
-            WWW.Proxy = null;
+            WWW.Proxy = null; Screen.width = 1080; Screen.height = 1920;
         }
 
         /// <summary>A GameObject outside every scene (a prefab); objects parented under it belong to it.</summary>

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool prefab, kept;
         bool active = true;
-        public Transform transform { get; }
+        public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public GameObject gameObject => this;
@@ -42,10 +42,27 @@ namespace UnityEngine
             else { bool was = activeInHierarchy; if (was) Runtime.Deactivate(this); active = false; }
         }
 
+        // As in Unity, a UI object's Transform becomes a RectTransform (same place, parent and children).
+        void ToRect()
+        {
+            Transform old = transform; var rt = new RectTransform();
+            rt.gameObject = this;
+            components[components.IndexOf(old)] = rt;
+            transform = rt;
+            rt.localPosition = old.localPosition; rt.localRotation = old.localRotation; rt.localScale = old.localScale;
+            rt.Replace(old);
+            old.destroyed = true;
+        }
+
         internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
         public Component AddComponent(Type type)
         {
+            if (typeof(Transform).IsAssignableFrom(type) || type.Namespace == "UnityEngine.UI" || type == typeof(Canvas))
+            {
+                if (!(transform is RectTransform) && (type == typeof(RectTransform) || !typeof(Transform).IsAssignableFrom(type))) ToRect();
+                if (typeof(Transform).IsAssignableFrom(type)) return transform;
+            }
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (c is MonoBehaviour mb && activeInHierarchy) Runtime.Awaken(mb);

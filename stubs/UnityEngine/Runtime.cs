@@ -87,6 +87,8 @@ namespace UnityEngine
 
         internal static void SendMessage(GameObject go, string name, object value)
         {
+            if (!go.activeInHierarchy) return;
+            bool any = false;
             foreach (var mb in Behaviours(go))
                 for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
                 {
@@ -94,9 +96,11 @@ namespace UnityEngine
                         .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1 &&
                             (x.GetParameters().Length == 0 || value == null || x.GetParameters()[0].ParameterType.IsInstanceOfType(value)));
                     if (m == null) continue;
+                    any = true;
                     Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
                     break;
                 }
+            if (!any) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         // --- coroutines ---
@@ -121,7 +125,7 @@ namespace UnityEngine
             switch (co.waiting)
             {
                 case WaitForSeconds _: return Time.time >= co.resumeAt;
-                case WWW w: return w.isDone;
+                case WWW w: return w.WaitDone();
                 case AsyncOperation a: return a.isDone;
                 case Coroutine c: return c.done;
                 default: return true;

@@ -90,6 +90,13 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string name) => Find(name);
+        internal void Replace(Transform old)
+        {
+            parentT = old.parentT;
+            if (parentT != null) parentT.children[parentT.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (var c in children) c.parentT = this;
+        }
         public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
     }
 }

@@ -41,6 +41,9 @@ namespace UnityEngine
             catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
         }
 
+        // A coroutine yielding a WWW resumes at the next frame with the answer in (the frame waits for it, up to the timeout).
+        internal bool WaitDone() { try { task.Wait(TimeSpan.FromSeconds(TimeoutSeconds + 1)); } catch { } return true; }
+
         public void Dispose() { }
     }
 }
