@@ -4,8 +4,10 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; }
-        /// <summary>Host: a silent clip of that many seconds.</summary>
-        public AudioClip(string name, float length) { this.name = name; this.length = length; }
+        AudioClip(string name, float length) { this.name = name; this.length = length; }
+        /// <summary>A silent clip of lengthSamples / frequency seconds (host-made).</summary>
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip(name, (float)lengthSamples / frequency);
     }
 
     public class AudioSource : Behaviour

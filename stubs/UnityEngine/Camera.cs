@@ -17,8 +17,8 @@ namespace UnityEngine
         public int pixelHeight => Screen.height;
 
         public static Camera main =>
-            Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
-        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>();
+            Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 
         // Offsets from the camera's centre (right, up) per unit of depth (perspective) or absolute (orthographic).
         Vector2 Offset(Vector3 screen)
