@@ -121,33 +121,53 @@ namespace UnityEngine
         }
 
         static readonly Assembly engine = typeof(Object).Assembly;
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
             for (Type type = src.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    bool copy = type.Assembly == engine ? !f.IsDefined(typeof(NonSerializedAttribute)) :
-                        (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly;
-                    if (copy) f.SetValue(dst, CopyValue(f.GetValue(src), map));
-                }
+                foreach (var f in type.GetFields(Fields))
+                    if (type.Assembly == engine ? !f.IsDefined(typeof(NonSerializedAttribute)) : Serialized(f))
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map)
+        // What Unity's serializer keeps: public or [SerializeField] fields of serializable types.
+        static bool Serialized(FieldInfo f) => (f.IsPublic || f.IsDefined(typeof(SerializeField))) &&
+            !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && Serializable(f.FieldType, true);
+        static bool Serializable(Type t, bool container)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return container && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), false);
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return container && Serializable(t.GetGenericArguments()[0], false);
+            if (t.Assembly == engine && t.IsValueType) return true;
+            return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
         {
             switch (v)
             {
+                case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case string _: return v;
                 case Array a:
                     var na = (Array)a.Clone();
-                    for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e) na.SetValue(CopyValue(e, map), i);
+                    for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map, depth), i);
                     return na;
                 case IList l when v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>):
                     var nl = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (var e in l) nl.Add(CopyValue(e, map));
+                    foreach (var e in l) nl.Add(CopyValue(e, map, depth));
                     return nl;
                 case Events.UnityEventBase ev: return ev.Copy();
-                default: return v;
             }
+            Type t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum || t.Assembly == engine || !t.IsDefined(typeof(SerializableAttribute), false) || depth > 7) return v;
+            // A [Serializable] class or struct is copied field by field, as Unity does.
+            object copy = t.IsValueType ? v : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            for (Type bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
+                foreach (var f in bt.GetFields(Fields))
+                    if (Serialized(f)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+            return copy;
         }
     }
 }
