@@ -39,7 +39,7 @@ public class CardPuller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
         // The card only reacts in the deck scene. Leaving the scene clears initialized, so on
         // return the scene objects are looked up again instead of using stale references.
-        if (SceneManager.GetActiveScene().name == "DeckManagerScene")
+        if (SceneManager.GetActiveScene().name == "DeckManagerNew")
         {
             if (!initialized)
             {

@@ -309,7 +309,7 @@ public class MainSceneManager : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Z))
             {
                 // Debug shortcuts, active on every platform except Android.
-                LevelUnlocker.LevelBeat(0, CloudVariables.get_levels_passed(0) + 1);
+                LevelUnlocker.LevelBeat(0, CloudVariables.get_levels_passed(0) + 1, 1);
                 // Reaching level 5 in the first branch grants the same 20-card starter set so the
                 // 20-card unlock threshold can be tested.
                 if (CloudVariables.get_levels_passed(0) == 5)
@@ -336,7 +336,7 @@ public class MainSceneManager : MonoBehaviour
             //X - seuraava taso läpäisty toisessa tasohaarukassa
             if (Input.GetKeyDown(KeyCode.X))
             {
-                LevelUnlocker.LevelBeat(1, CloudVariables.get_levels_passed(1) + 1);
+                LevelUnlocker.LevelBeat(1, CloudVariables.get_levels_passed(1) + 1, 1);
                 GameObject.Find("GameManager").GetComponent<GooglePlayServicesManager>().SaveData();
             }
             //C - 20 korttia
@@ -354,7 +354,7 @@ public class MainSceneManager : MonoBehaviour
                 13,13,13
                 };
                 bool[] new_golds = new bool[0];
-                CloudVariables.add_to_pool(new_cards);
+                CloudVariables.add_to_pool(new_cards, ref new_golds);
                 GameObject.Find("GameManager").GetComponent<GooglePlayServicesManager>().SaveData();
             }
 

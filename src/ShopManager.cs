@@ -551,8 +551,8 @@ public class ShopManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only logs which pack tier would be bought and saves. No store purchase call and no card
-    /// grant happen here.
+    /// Starts the store purchase of the pack tier and saves. The cards are granted only when the
+    /// store completes it, in IAPManager.ProcessPurchase.
     /// </summary>
     private void buyPackWithRealMoney()
     {
@@ -563,11 +563,13 @@ public class ShopManager : MonoBehaviour
             if (CloudVariables.get_value(CloudVariables.CONCECUTIVE_CARDPACK_PURCHASES) >= 4)
             {
                 Debug.Log("ShopManager: Starting buying process for BETTER pack with real money");
+                purchaser.BuyBetterCardPack();
             }
 
             else
             {
                 Debug.Log("ShopManager: Starting buying process for pack with real money");
+                purchaser.BuyNormalCardPack();
             }
 
         }
