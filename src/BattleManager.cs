@@ -140,6 +140,12 @@ public class BattleManager : MonoBehaviour
     public const int STATE_VICTORYANIMATION = 10;
     public const int STATE_VICTORY = 11;
 
+    public static class BATTLE_STATE {
+        public const int PLAYER_ATTACKING = STATE_PLAYER_ATTACKING;
+        public const int ENEMY_DYING_STARTED = STATE_ENEMIES_DIE;
+        public const int ENEMY_INCOMING_ATTACK = STATE_PLAYER_STARTS_ATTACK;
+    }
+
     void update_battle_state_timers()
     {
         // Frames are counted before the state handler runs, so battle_state_frames == 1 marks the

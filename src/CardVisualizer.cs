@@ -313,7 +313,7 @@ public class CardVisualizer : MonoBehaviour {
 			Transform keyword_transform = keyword_parent_transform.Find(name);
 			if (keyword_transform != null) {
 				SpriteRenderer sr = keyword_transform.GetComponent<SpriteRenderer>();
-				if (k[i] == CardDatabase.keyword.EMPTY){
+				if (k[i] == CardDatabase.keyword.NONE){
 					sr.sprite = null;
 				} else {
 					// The icon array has no entry for EMPTY, so enum value n uses icon n - 1.
