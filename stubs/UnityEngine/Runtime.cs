@@ -204,11 +204,7 @@ namespace UnityEngine
         internal static void LoadNow(string name)
         {
             pendingScene = null;
-            if (!scenes.TryGetValue(name, out var build))
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-                return;
-            }
+            if (!scenes.TryGetValue(name, out var build)) return;
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.kept && !g.prefab).ToList()) DestroyNow(go);
             pendingDestroy.RemoveAll(p => p.obj.destroyed);
             sceneName = name;
@@ -227,7 +223,8 @@ namespace UnityEngine
             Time.Advance(dt);
             Input.BeginFrame();
             if (loading.Count > 0 && loading[0].Tick()) { var a = loading[0]; loading.RemoveAt(0); LoadNow(a.scene); a.Finish(); }
-            if (pendingScene != null) LoadNow(pendingScene);
+            // A direct load drops async loads still held back, so they cannot block later ones.
+            if (pendingScene != null) { loading.Clear(); LoadNow(pendingScene); }
             RunStarts();
             foreach (var mb in Live()) if (mb.started && !mb.dying) Call(mb, "Update");
             RunCoroutines();

@@ -13,12 +13,19 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() => new Scene { name = Runtime.sceneName };
         // Loads at the start of the next frame, as Unity does.
-        public static void LoadScene(string sceneName) => Runtime.pendingScene = sceneName;
+        public static void LoadScene(string sceneName) { if (Known(sceneName)) Runtime.pendingScene = sceneName; }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
+            if (!Known(sceneName)) return null;
             var op = new AsyncOperation(sceneName);
             Runtime.loading.Add(op);
             return op;
+        }
+        static bool Known(string name)
+        {
+            if (Runtime.scenes.ContainsKey(name)) return true;
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            return false;
         }
     }
 }
