@@ -66,24 +66,25 @@ public static class BattleSceneBuilder
         foreach (GameObject c in new[] { mainCamera, cardCamera })
         {
             c.GetComponent<Camera>().orthographic = true;
-            c.GetComponent<Camera>().orthographicSize = 5f;
+            c.GetComponent<Camera>().orthographicSize = 8f;
         }
 
         // the board
-        GameObject levelGrid = Obj("LevelGrid", new Vector3(0f, 1.5f, 0f), typeof(LevelDatabase), typeof(LevelGridManager));
+        // a portrait screen: the board above, the hero below it, the slots and the hand at the bottom
+        GameObject levelGrid = Obj("LevelGrid", new Vector3(0f, 2.5f, 0f), typeof(LevelDatabase), typeof(LevelGridManager));
         levelGrid.GetComponent<LevelDatabase>().enemies = Enemies();
-        levelGrid.transform.localScale = new Vector3(5f, 5f, 1f);
+        levelGrid.transform.localScale = new Vector3(7.5f, 7.5f, 1f);
         Child(levelGrid, "LevelGridVisible", Vector3.zero, typeof(MeshRenderer));
         Obj("CustomTime", Vector3.zero, typeof(CustomTime));
         Obj("animation_parent", new Vector3(0f, 0f, -2f), typeof(MeshRenderer));
-        Obj("playerstatetext_temp", new Vector3(-8f, 4.6f, 0f), typeof(TextMesh));
-        Obj("battlestatetext_temp", new Vector3(-8f, 4.2f, 0f), typeof(TextMesh));
-        GameObject fps = Obj("fpscounter", new Vector3(8f, 4.6f, 0f), typeof(TextMesh));
-        Marker("_3D_GAME_AREA", Vector3.zero, 17.8f).AddComponent<GetMouse3dCoordinates>();
+        Obj("playerstatetext_temp", new Vector3(-4f, 7.6f, 0f), typeof(TextMesh));
+        Obj("battlestatetext_temp", new Vector3(-4f, 7.2f, 0f), typeof(TextMesh));
+        GameObject fps = Obj("fpscounter", new Vector3(3f, 7.6f, 0f), typeof(TextMesh));
+        Marker("_3D_GAME_AREA", Vector3.zero, 16f).AddComponent<GetMouse3dCoordinates>();
         Obj("ShowFPS", Vector3.zero, typeof(ShowFPS)).GetComponent<ShowFPS>().fpscounter = fps;
 
         // the hero, on the start row below the board
-        GameObject player = Obj("Player", new Vector3(0f, -1.5f, 0f), typeof(PlayerScript));
+        GameObject player = Obj("Player", new Vector3(0f, -2f, 0f), typeof(PlayerScript));
         Image(player, "shadow", 1);
         Image(player, "player_image", 2);
         PlayerScript ps = player.GetComponent<PlayerScript>();
@@ -102,35 +103,36 @@ public static class BattleSceneBuilder
         // cards: deck, discard pile, hand fan, won cards
         GameObject cards = Obj("Cards", Vector3.zero, typeof(CardInstantiater), typeof(CardDatabase));
         cards.GetComponent<CardInstantiater>().card_prefab = Prefabs.Card();
-        Marker("3d_startdeck", new Vector3(-8f, -1f, -1f), 1.2f);
-        Marker("3d_discardpile", new Vector3(8f, -1f, -1f), 1.2f);
+        Marker("3d_startdeck", new Vector3(-3.8f, -2f, -1f), 1.2f);
+        Marker("3d_discardpile", new Vector3(3.8f, -2f, -1f), 1.2f);
         for (int i = 0; i < 8; i++)
         {
-            Marker("3d_cardfan_" + i, new Vector3(-6.3f + 1.8f * i, -3.8f, -1f), 1.4f);
+            float x = -3.85f + 1.1f * i;
+            Marker("3d_cardfan_" + i, new Vector3(x, -7f - 0.04f * x * x, -1f), 1.2f, -3f * x);
         }
-        Marker("cardfan_ui_rectangle", new Vector3(0f, -3.8f, 0f), 1f);
+        Marker("cardfan_ui_rectangle", new Vector3(0f, -7f, 0f), 1f);
         // the four slots beside the board, each with its two rotation icons
         for (int i = 1; i <= 4; i++)
         {
-            Vector3 at = new Vector3(i % 2 == 1 ? 4.6f : 6.4f, i <= 2 ? 2.2f : 0.2f, -1f);
-            Marker("3d_slot" + i, at, 1.4f);
+            Vector3 at = new Vector3(-3.3f + 2.2f * (i - 1), -4.3f, -1f);
+            Marker("3d_slot" + i, at, 1.8f);
             for (int d = 0; d < 2; d++)
             {
-                GameObject icon = Obj("3d_slot" + i + "_rotate" + d, at + new Vector3(d == 0 ? -0.45f : 0.45f, -0.9f, -1f), typeof(BoxCollider), typeof(SpriteRenderer));
-                icon.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+                GameObject icon = Obj("3d_slot" + i + "_rotate" + d, at + new Vector3(d == 0 ? -0.5f : 0.5f, -1.2f, -1f), typeof(BoxCollider), typeof(SpriteRenderer));
+                icon.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
                 icon.GetComponent<SpriteRenderer>().sprite = Common.Sprite(d == 0 ? "rotate_left" : "rotate_right");
             }
         }
-        Marker("3d_achieved_slot0", new Vector3(-5f, 0.5f, -5f), 1.6f, 15f);
-        Marker("3d_achieved_slot1", new Vector3(5f, 0.5f, -5f), 1.6f, -15f);
-        Marker("3d_achieved_slot", new Vector3(0f, -0.5f, -5f), 1.6f);
-        Marker("3d_achieved_deck", new Vector3(0f, -7f, -5f), 1.6f);
+        Marker("3d_achieved_slot0", new Vector3(-2.5f, 0f, -5f), 1.6f, 15f);
+        Marker("3d_achieved_slot1", new Vector3(2.5f, 0f, -5f), 1.6f, -15f);
+        Marker("3d_achieved_slot", new Vector3(0f, -0.8f, -5f), 1.6f);
+        Marker("3d_achieved_deck", new Vector3(0f, -10f, -5f), 1.6f);
         Obj("SetOffRenderers", Vector3.zero, typeof(SetOffRenderers));
 
         // UI
         GameObject canvas = Obj("Canvas", Vector3.zero, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler));
         GameObject fade = Obj("FadeInRectangle", new Vector3(0f, 0f, -3f), typeof(SpriteRenderer), typeof(FitRectangleToScreen), typeof(FadeInRectangle));
-        fade.transform.localScale = new Vector3(10f, 10f, 1f);
+        fade.transform.localScale = new Vector3(16f, 16f, 1f);
         fade.GetComponent<SpriteRenderer>().sprite = Common.Sprite("fade_rectangle");
         fade.GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0f);
         fade.GetComponent<SpriteRenderer>().sortingOrder = 100;
@@ -183,14 +185,16 @@ public static class BattleSceneBuilder
 
         // the tutorial: the animated overlay, the page that unrolls, the page buttons
         GameObject tutorial = Common.Child(canvas, "Tutorial", typeof(RectTransform), typeof(Animator), typeof(Tutorial));
-        GameObject scroll = Obj("tutorialscroll", new Vector3(10f, 1f, -4f));
+        GameObject scroll = Obj("tutorialscroll", new Vector3(10f, 1.5f, -4f));
         GameObject page = Child(scroll, "tutorialpage", Vector3.zero, typeof(MeshRenderer), typeof(TutorialPageScroller));
-        page.transform.localScale = new Vector3(9f, 6f, 1f);
-        page.GetComponent<MeshRenderer>().material = new Material(Shader.Find("Sprites/Default"));
-        page.GetComponent<TutorialPageScroller>().pages = new Texture[] { Common.Sprite("tutorial_page1").texture, Common.Sprite("tutorial_page2").texture, Common.Sprite("tutorial_page3").texture };
+        page.transform.localScale = new Vector3(8f, 10f, 1f);
+        Texture[] pages = new Texture[3];
+        for (int i = 0; i < 3; i++) pages[i] = new Texture2D(4, 4) { name = "tutorial_page" + (i + 1) };
+        page.GetComponent<TutorialPageScroller>().pages = pages;
+        page.GetComponent<MeshRenderer>().material.mainTexture = pages[0];
         for (int i = 1; i <= 3; i++)
         {
-            Child(scroll, "tutorialnappi" + i, new Vector3(-3f + 2f * (i - 1), -2.5f, -0.5f), typeof(BoxCollider));
+            Child(scroll, "tutorialnappi" + i, new Vector3(-2f + 2f * (i - 1), -4f, -0.5f), typeof(BoxCollider));
         }
 
         // blockers over the hand for the first tutorial level
@@ -200,7 +204,7 @@ public static class BattleSceneBuilder
             GameObject b = EngineHost.Prefab("Blockerboi");
             b.AddComponent<BoxCollider>();
             b.AddComponent<SpriteRenderer>().sprite = Common.Sprite("blocker");
-            b.transform.localScale = new Vector3(1.6f, 1.6f, 3f);
+            b.transform.localScale = new Vector3(1.2f, 1.6f, 3f);
             return b;
         });
         Common.Set(blocker.GetComponent<RayCastTutorialBlocker>(), "Blockerboi", blockerPrefab);
