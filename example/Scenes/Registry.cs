@@ -1,0 +1,14 @@
+using UnityEngine;
+
+// The scenes the start builds, one line each.
+public static class Registry
+{
+    public static void RegisterAll()
+    {
+        EngineHost.RegisterScene("SplashScreen", SplashScreenBuilder.Build);
+        EngineHost.RegisterScene("LoadScreenScene", LoadScreenSceneBuilder.Build);
+        EngineHost.RegisterScene("ClassSelectionScene", ClassSelectionSceneBuilder.Build);
+        EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
+        EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
+    }
+}
