@@ -10,5 +10,6 @@ public static class Registry
         EngineHost.RegisterScene("ClassSelectionScene", ClassSelectionSceneBuilder.Build);
         EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
         EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
+        EngineHost.RegisterScene("BattleScene", BattleSceneBuilder.Build);
     }
 }
