@@ -253,7 +253,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            // Silent: no OnDisable/OnDestroy, so nothing of one run leaks into the next.
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); coroutines.Clear();
             building = suspendAwake = false; built.Clear();
             sceneName = ""; loading.Clear(); pendingScene = null;
