@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using GooglePlayGames;
@@ -81,7 +82,12 @@ public static class Start
 
     static void OnLog(string condition, string stackTrace, LogType type)
     {
-        Emit(type == LogType.Log ? condition : type + ": " + condition);
+        if (type == LogType.Log) { Emit(condition); return; }
+        // Errors show where they happened: the first line of the stack trace.
+        string at = (stackTrace ?? "").Trim().Split('\n')[0].Trim();
+        int slash = at.LastIndexOf('/');
+        if (slash >= 0 && at.Contains(" in ")) at = at.Substring(0, at.IndexOf(" in ")) + " (" + at.Substring(slash + 1) + ")";
+        Emit(type + ": " + condition + (at.Length > 0 ? " " + at : ""));
     }
 
     static void Run(List<string> t)
@@ -390,16 +396,31 @@ public static class Start
         s.Append(" color=(" + F(c.r) + "," + F(c.g) + "," + F(c.b) + "," + F(c.a) + ")");
     }
 
-    // A new run of the game starts with the game's static fields as a fresh process has them.
+    // A new run of the game starts with the game's static fields as a fresh process has them: their
+    // values are taken once, before any run, and put back (arrays and lists copied) at each boot.
+    static List<KeyValuePair<FieldInfo, object>> initial;
+
     static void ResetGameStatics()
     {
-        foreach (Type type in typeof(StartGame).Assembly.GetTypes())
+        if (initial == null)
         {
-            if (type.ContainsGenericParameters || type.Name.StartsWith("<")) continue;
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            initial = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type type in typeof(StartGame).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters || type.Name.StartsWith("<")) continue;
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+            }
         }
+        foreach (KeyValuePair<FieldInfo, object> p in initial) p.Key.SetValue(null, Copy(p.Value));
+    }
+
+    static object Copy(object v)
+    {
+        if (v is Array a) return a.Clone();
+        if (v is System.Collections.IList && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
+        return v;
     }
 
     // Answers every request with 200 OK: what the connectivity check counts as connected. The
