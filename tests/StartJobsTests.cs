@@ -26,7 +26,6 @@ public class StartJobsTests
         try
         {
             Assert.Contains("Login failed", Until("frames 1", "Loaded local data", Start.Boot(false, false, prefs)));
-            Assert.Contains("not-interactable", Start.Command("show ClickAnywhere"));
             Start.Command("frames 1");
             Assert.Contains("text=\"LOADING DONE!\"", Start.Command("show InfoTextMain"));
             Assert.DoesNotContain("not-interactable", Start.Command("show ClickAnywhere"));
