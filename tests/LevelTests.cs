@@ -58,6 +58,8 @@ public class LevelTests
     {
         Application.logMessageReceived -= CountWins;
         LevelGridManager.set_grid_clock(true);
+        foreach (var f in typeof(LevelGridManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            if (f.FieldType == typeof(int)) f.SetValue(null, 0);
         CustomTime.deltaTime = 0;
         CustomTime.time = 0;
         EngineHost.Reset();
