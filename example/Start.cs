@@ -271,30 +271,31 @@ public static class Start
         return false;
     }
 
-    static bool OnCanvas(Transform t)
-    {
-        for (; t != null; t = t.parent) if (t.GetComponent<Canvas>() != null) return true;
-        return false;
-    }
-
-    // Where the object shows on the screen: a canvas object at its UI position, any other through
-    // the camera that sees it (Camera.main first), preferring one whose ray hits it.
+    // Where the object shows on the screen: an object on an overlay canvas at its UI position, any
+    // other through the camera that sees it (the canvas camera, Camera.main, then the others),
+    // preferring one whose ray hits it.
     static Vector3 ScreenPoint(GameObject g)
     {
-        if (g.GetComponent<RectTransform>() != null && OnCanvas(g.transform))
-        {
-            Vector3 p = g.transform.position;
-            return new Vector3(p.x, p.y, 0);
-        }
         List<Camera> cams = new List<Camera>();
-        if (Camera.main != null) cams.Add(Camera.main);
-        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>())
-            if (!cams.Contains(cam)) cams.Add(cam);
+        Canvas canvas = g.GetComponentInParent<Canvas>();
+        if (canvas != null && g.GetComponent<RectTransform>() != null)
+        {
+            if (canvas.renderMode == RenderMode.ScreenSpaceOverlay)
+            {
+                Vector3 p = g.transform.position;
+                return new Vector3(p.x, p.y, 0);
+            }
+            if (canvas.worldCamera != null) cams.Add(canvas.worldCamera);
+        }
+        if (Camera.main != null && !cams.Contains(Camera.main)) cams.Add(Camera.main);
+        foreach (Camera cam in Camera.allCameras)
+            if (!cams.Contains(cam) && cam.gameObject.activeInHierarchy) cams.Add(cam);
         Vector3 seen = Vector3.zero;
         bool any = false;
         foreach (Camera cam in cams)
         {
-            Vector3 s = WorldToScreen(cam, g.transform.position);
+            Vector3 s = cam.WorldToScreenPoint(g.transform.position);
+            s.z = 0;
             if (s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
             RaycastHit hit;
             if (Physics.Raycast(cam.ScreenPointToRay(s), out hit, 1000f) && Under(hit.collider.transform, g)) return s;
@@ -302,15 +303,6 @@ public static class Start
         }
         if (!any) throw new ArgumentException(g.name + " is not on the screen of any camera");
         return seen;
-    }
-
-    // Orthographic mapping, read back from the camera's own screen-to-world corners.
-    static Vector3 WorldToScreen(Camera cam, Vector3 p)
-    {
-        float d = p.z - cam.transform.position.z;
-        Vector3 a = cam.ScreenToWorldPoint(new Vector3(0, 0, d));
-        Vector3 b = cam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, d));
-        return new Vector3((p.x - a.x) / (b.x - a.x) * Screen.width, (p.y - a.y) / (b.y - a.y) * Screen.height, 0);
     }
 
     // The handlers on the object, else on the nearest parent that has one (as the event system does).
