@@ -13,24 +13,22 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop, playOnAwake = true;
-        public float volume = 1f, pitch = 1f;
+        public bool mute, loop;
+        public float volume = 1f;
         float playUntil = -1f, oneShotUntil = -1f;
         bool looping;
 
-        public bool isPlaying => isActiveAndEnabled && (looping || Time.unscaledTime < playUntil || Time.unscaledTime < oneShotUntil);
-        public float time => clip == null || !isPlaying ? 0f : clip.length - (playUntil - Time.unscaledTime);
+        public bool isPlaying => isActiveAndEnabled && (looping || Time.time < playUntil || Time.time < oneShotUntil);
         public void Play()
         {
             if (clip == null) return;
             looping = loop;
-            playUntil = Time.unscaledTime + clip.length;
+            playUntil = Time.time + clip.length;
         }
         public void Stop() { looping = false; playUntil = oneShotUntil = -1f; }
-        public void Pause() => Stop();
         public void PlayOneShot(AudioClip c, float volumeScale = 1f)
         {
-            if (c != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.unscaledTime + c.length);
+            if (c != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.time + c.length);
         }
     }
 }

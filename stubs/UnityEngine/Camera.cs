@@ -9,15 +9,11 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public float depth;
-        public Color backgroundColor = Color.black;
+        public float nearClipPlane = 0.3f;
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public static Camera main =>
-            Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+            Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
         public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 
         // Offsets from the camera's centre (right, up) per unit of depth (perspective) or absolute (orthographic).
@@ -42,7 +38,6 @@ namespace UnityEngine
             float nx = local.x / (h * aspect), ny = local.y / h;
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
         public Ray ScreenPointToRay(Vector3 screen)
         {
             Transform t = transform;
@@ -55,16 +50,13 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal virtual (Vector3 center, Vector3 size) Box => (Vector3.zero, Vector3.one);
 
         // Ray against this collider's box (world position, rotation, lossy scale times size); entry hits only.
@@ -86,7 +78,7 @@ namespace UnityEngine
                 tmin = Math.Max(tmin, Math.Min(a, b)); tmax = Math.Min(tmax, Math.Max(a, b));
             }
             if (tmin > tmax || tmin < 0f || tmin > maxDistance) return false;
-            hit = new RaycastHit { collider = this, distance = tmin, point = ray.GetPoint(tmin), normal = -ray.direction };
+            hit = new RaycastHit { collider = this, distance = tmin, point = ray.GetPoint(tmin), };
             return true;
         }
     }
@@ -100,17 +92,16 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        // Layer 2 (Ignore Raycast) is never hit, as Unity's default mask has it.
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default; bool any = false;
             foreach (var c in Object.FindObjectsOfType<Collider>())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (c.gameObject.layer == 2) continue;
                 if (c.Raycast(ray, out var h, maxDistance) && (!any || h.distance < hit.distance)) { hit = h; any = true; }
             }
             return any;
         }
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity) => Raycast(ray, out _, maxDistance);
     }
 }

@@ -13,13 +13,10 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
 
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => go.tag == t;
         public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
         public override string ToString() => (go?.name ?? "") + " (" + GetType().FullName + ")";
     }
@@ -49,9 +46,6 @@ namespace UnityEngine
         internal bool awoken, onEnabled, started, startQueued;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Runtime.coroutines.ForEach(c => { if (c.owner == this && c.stack.Count > 0 && c.stack.ToArray()[^1] == routine) c.done = true; });
-        public void StopAllCoroutines() => Runtime.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -66,9 +60,4 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
 }

@@ -18,8 +18,8 @@ namespace UnityEngine
         /// <summary>Runs frames of 1/60 s until that much game time has passed.</summary>
         public static void Wait(float seconds)
         {
-            float end = Time.unscaledTime + seconds - 1e-4f;
-            while (Time.unscaledTime < end) Frame();
+            float end = Time.time + seconds - 1e-4f;
+            while (Time.time < end) Frame();
         }
 
         /// <summary>Destroys every object and clears engine state (scene registry kept).</summary>

@@ -16,17 +16,14 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> wasHeld = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> wasHeld = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
         internal static readonly bool[] mouseHeld = new bool[3];
-        static readonly bool[] mouseWas = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+        static readonly bool[] mouseWas = new bool[3], mouseDown = new bool[3];
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKey(KeyCode k) => now.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetKey(string name) => GetKey(Key(name));
         public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
         // Unity's key names: "a", "1", "space", "escape", "return", "up", "f1"...
         static KeyCode Key(string name)
         {
@@ -46,24 +43,19 @@ namespace UnityEngine
                 case "left": return KeyCode.LeftArrow;
                 case "right": return KeyCode.RightArrow;
             }
-            if (n.Length > 1 && n[0] == 'f' && int.TryParse(n.Substring(1), out int f) && f >= 1 && f <= 12) return KeyCode.F1 + (f - 1);
             throw new System.ArgumentException("Input Key named: " + name + " is unknown");
         }
         public static bool anyKey => now.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2];
-        public static bool anyKeyDown => down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2];
         public static bool GetMouseButton(int b) => mouseHeld[b] || mouseDown[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
-        public static bool GetMouseButtonUp(int b) => mouseUp[b];
-        public static int touchCount => 0;
 
-        // Derives this frame's down/up edges from what the host holds and presses.
+        // Derives this frame's down edges from what the host holds and presses.
         internal static void BeginFrame()
         {
             now.Clear(); now.UnionWith(held); now.UnionWith(pressed);
-            down.Clear(); up.Clear();
+            down.Clear();
             foreach (var k in now) if (!wasHeld.Contains(k) || pressed.Contains(k)) down.Add(k);
-            foreach (var k in wasHeld) if (!now.Contains(k)) up.Add(k);
-            for (int b = 0; b < 3; b++) { mouseDown[b] = mouseHeld[b] && !mouseWas[b]; mouseUp[b] = !mouseHeld[b] && mouseWas[b]; }
+            for (int b = 0; b < 3; b++) mouseDown[b] = mouseHeld[b] && !mouseWas[b];
         }
         internal static void EndFrame()
         {
@@ -72,8 +64,8 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            held.Clear(); pressed.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); now.Clear();
-            for (int b = 0; b < 3; b++) mouseHeld[b] = mouseWas[b] = mouseDown[b] = mouseUp[b] = false;
+            held.Clear(); pressed.Clear(); wasHeld.Clear(); down.Clear(); now.Clear();
+            for (int b = 0; b < 3; b++) mouseHeld[b] = mouseWas[b] = mouseDown[b] = false;
             mousePosition = Vector3.zero;
         }
     }

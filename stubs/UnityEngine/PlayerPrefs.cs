@@ -24,17 +24,12 @@ namespace UnityEngine
         }
         static void Put(string key, object v) => values[key] = JsonSerializer.SerializeToElement(v);
         public static void SetInt(string key, int value) => Put(key, value);
-        public static void SetFloat(string key, float value) => Put(key, value);
         public static void SetString(string key, string value) => Put(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) =>
             values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") =>
             values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
         public static void Save() { if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(values)); }
         internal static void Reset() { path = null; values = new Dictionary<string, JsonElement>(); }
     }
@@ -42,7 +37,6 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        public static Object Load(string path) => assets.TryGetValue(path, out var a) ? a : null;
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
+        public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out var a) ? a as T : null;
     }
 }

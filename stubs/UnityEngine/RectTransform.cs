@@ -43,12 +43,6 @@ namespace UnityEngine
             set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2Scale(d, pivot); }
         }
         static Vector2 Vector2Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-        public void SetSizeWithCurrentAnchors(int axis, float size)
-        {
-            Rect pr = ParentRect;
-            if (axis == 0) sizeDelta = new Vector2(size - pr.width * (anchorMax.x - anchorMin.x), sizeDelta.y);
-            else sizeDelta = new Vector2(sizeDelta.x, size - pr.height * (anchorMax.y - anchorMin.y));
-        }
     }
 
     public static class RectTransformUtility

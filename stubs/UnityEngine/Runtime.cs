@@ -124,7 +124,6 @@ namespace UnityEngine
         {
             switch (co.waiting)
             {
-                case WaitForSeconds _: return Time.time >= co.resumeAt;
                 case WWW w: return w.WaitDone();
                 case AsyncOperation a: return a.isDone;
                 case Coroutine c: return c.done;
@@ -143,7 +142,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = y;
-                if (y is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
                 return;
             }
             co.done = true;

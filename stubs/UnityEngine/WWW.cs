@@ -6,23 +6,19 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         /// <summary>Host: proxy every request goes through (e.g. "http://127.0.0.1:5055"); null = direct.</summary>
         public static string Proxy;
-        public static float TimeoutSeconds = 10f;
+        const float TimeoutSeconds = 10f;
 
         readonly Task task;
-        public string url { get; }
         public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1f : 0f;
 
         public WWW(string url)
         {
-            this.url = url;
             string proxy = Proxy;
             task = Task.Run(() => Get(url, proxy));
         }
@@ -34,8 +30,7 @@ namespace UnityEngine
                 var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy != null ? new WebProxy(proxy) : null };
                 using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(TimeoutSeconds) };
                 using var resp = await client.GetAsync(url).ConfigureAwait(false);
-                bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                text = System.Text.Encoding.UTF8.GetString(bytes);
+                text = await resp.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
@@ -44,6 +39,5 @@ namespace UnityEngine
         // A coroutine yielding a WWW resumes at the next frame with the answer in (the frame waits for it, up to the timeout).
         internal bool WaitDone() { try { task.Wait(TimeSpan.FromSeconds(TimeoutSeconds + 1)); } catch { } return true; }
 
-        public void Dispose() { }
     }
 }
