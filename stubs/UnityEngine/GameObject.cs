@@ -30,9 +30,12 @@ namespace UnityEngine
             if (Runtime.building) Runtime.built.Add(this);
         }
 
-        internal bool InPrefab => transform.root.gameObject.prefab;
+        internal bool InPrefab { get { var t = transform; while (t.parentT is not null) t = t.parentT; return t.gameObject.prefab; } }
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy
+        {
+            get { for (var t = transform; t is not null; t = t.parentT) if (!t.gameObject.active) return false; return true; }
+        }
         internal void SetActiveRaw(bool v) => active = v;
 
         public void SetActive(bool value)
@@ -95,24 +98,25 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null) => Runtime.SendMessage(this, methodName, value);
 
-        internal static IEnumerable<GameObject> InScene() => Runtime.objects.Where(g => !g.destroyed && !g.InPrefab).ToList();
+        // Scene objects (not prefabs) that pass a cheap test first, active in the hierarchy.
+        internal static List<GameObject> InScene(Func<GameObject, bool> test) =>
+            Runtime.objects.Where(g => test(g) && !g.destroyed && g.activeInHierarchy && !g.InPrefab).ToList();
 
         public static GameObject Find(string name)
         {
             if (name.Contains('/'))
             {
                 string[] parts = name.TrimStart('/').Split('/', 2);
-                foreach (var g in InScene())
-                    if (g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy)
+                foreach (var g in InScene(g => g.name == parts[0] && g.transform.parentT is null))
                     {
                         var t = g.transform.Find(parts[1]);
                         if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                     }
                 return null;
             }
-            return InScene().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return InScene(g => g.name == name).FirstOrDefault();
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            InScene().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+            InScene(g => g.tag == tag).ToArray();
     }
 }

@@ -50,13 +50,9 @@ namespace UnityEngine
         static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
-            foreach (var go in Runtime.objects)
-            {
-                if (!go.activeInHierarchy || go.InPrefab) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
+            foreach (var go in GameObject.InScene(g => g.components.Exists(type.IsInstanceOfType)))
                 foreach (var c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
-            }
             return found.ToArray();
         }
 

@@ -231,8 +231,19 @@ namespace UnityEngine
             DestroyDue();
             Input.EndFrame();
         }
-        static List<MonoBehaviour> Live() => objects.Where(g => !g.destroyed && !g.dying && !g.InPrefab && g.activeInHierarchy)
-            .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(mb => mb.enabled && mb.onEnabled).ToList();
+        // Enabled behaviours of active scene objects, found by walking the active trees from the roots.
+        static List<MonoBehaviour> Live()
+        {
+            var list = new List<MonoBehaviour>();
+            foreach (var g in objects) if (g.transform.parentT is null && !g.prefab) Collect(g, list);
+            return list;
+        }
+        static void Collect(GameObject g, List<MonoBehaviour> list)
+        {
+            if (!g.activeSelf || g.destroyed || g.dying) return;
+            foreach (var c in g.components) if (c is MonoBehaviour mb && mb.enabled && mb.onEnabled) list.Add(mb);
+            foreach (var t in g.transform.children) Collect(t.gameObject, list);
+        }
         static void RunStarts()
         {
             while (pendingStart.Count > 0)
