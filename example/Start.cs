@@ -122,7 +122,7 @@ public static class Start
                 Toggle tg = g.GetComponent<Toggle>();
                 if (b != null)
                 {
-                    if (!b.interactable) { Emit(g.name + " is not interactable"); return; }
+                    if (!b.interactable || !b.enabled) { Emit(g.name + " is not interactable"); return; }
                     b.onClick.Invoke();
                 }
                 else if (tg != null) tg.isOn = !tg.isOn;
@@ -382,8 +382,9 @@ public static class Start
         if (sr != null) Art(s, sr.sprite, sr.color);
         Image im = g.GetComponent<Image>();
         if (im != null) Art(s, im.sprite, im.color);
+        if (im != null && !im.enabled) s.Append(" hidden");
         Button b = g.GetComponent<Button>();
-        if (b != null && !b.interactable) s.Append(" not-interactable");
+        if (b != null && (!b.interactable || !b.enabled)) s.Append(" not-interactable");
         Toggle tg = g.GetComponent<Toggle>();
         if (tg != null) s.Append(tg.isOn ? " on" : " off");
         Emit(s.ToString());

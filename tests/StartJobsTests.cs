@@ -52,8 +52,7 @@ public class StartJobsTests
         Assert.Contains("No internet connection available!", Until("frames 1", "No internet connection available!", Start.Boot(true, false, null, "MainScene")));
         Start.Command("frames 1");
         Assert.DoesNotContain("ConnectionPanel (inactive)", Start.Command("show ConnectionPanel"));
-        Start.Command("click RetryConnection");
-        Assert.Contains("No internet connection available!", Until("frames 1", "No internet connection available!"));
+        Assert.Contains("No internet connection available!", Until("frames 1", "No internet connection available!", Start.Command("click RetryConnection")));
         Assert.DoesNotContain("ConnectionPanel (inactive)", Start.Command("show ConnectionPanel"));
         EngineHost.Reset();
     }

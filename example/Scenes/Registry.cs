@@ -11,5 +11,6 @@ public static class Registry
         EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
         EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
         EngineHost.RegisterScene("BattleScene", BattleSceneBuilder.Build);
+        EngineHost.RegisterScene("MainScene", MainSceneBuilder.Build);
     }
 }

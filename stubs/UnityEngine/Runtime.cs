@@ -220,6 +220,7 @@ namespace UnityEngine
 
         internal static void Frame(float dt)
         {
+            DestroyDue(); // what the host's input destroyed goes with the frame it belongs to, before new Starts
             Time.Advance(dt);
             Input.BeginFrame();
             if (loading.Count > 0 && loading[0].Tick()) { var a = loading[0]; loading.RemoveAt(0); LoadNow(a.scene); a.Finish(); }

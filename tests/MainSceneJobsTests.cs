@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 3, 4, 5 (menu part), 6, 10 and 19, played in the main menu through the start.
+public class MainSceneJobsTests
+{
+    // Runs the command until the printed text holds 'expect' (web requests answer on other threads).
+    static string Until(string command, string expect, string all = "", int tries = 300)
+    {
+        for (int i = 0; i < tries && !all.Contains(expect); i++)
+        {
+            all += Start.Command(command);
+            if (!all.Contains(expect)) System.Threading.Thread.Sleep(5);
+        }
+        return all;
+    }
+
+    static string Repeat(string command, int times)
+    {
+        string all = "";
+        for (int i = 0; i < times; i++) all += Start.Command(command);
+        return all;
+    }
+
+    // Boots at the splash screen, which loads the save, and runs until it is loaded.
+    static string BootWithSave(string prefs)
+    {
+        string log = Until("frames 1", "Loaded local data", Start.Boot(true, false, prefs));
+        return log + Start.Command("frames 2");
+    }
+
+    // The saved values array inside the prefs file, read or changed at one index.
+    static int Saved(string prefs, int index, int? value = null)
+    {
+        JsonObject file = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
+        JsonObject save = JsonNode.Parse((string)file["SaveData"]).AsObject();
+        int old = (int)save["SaveData"][index];
+        if (value != null)
+        {
+            save["SaveData"][index] = value.Value;
+            file["SaveData"] = save.ToJsonString();
+            File.WriteAllText(prefs, file.ToJsonString());
+        }
+        return old;
+    }
+
+    static string TempPrefs()
+    {
+        string prefs = Path.GetTempFileName();
+        File.Delete(prefs);
+        return prefs;
+    }
+
+    [Fact]
+    public void Job3_NewDayMakesFreePackClaimableAndShowsBonusMark()
+    {
+        string prefs = TempPrefs();
+        try
+        {
+            BootWithSave(prefs);
+            Start.Command("quit");
+            int today = DateTime.Now.DayOfYear;
+            Saved(prefs, CloudVariables.DAYNUMBER_OF_LAST_LOGIN_BONUS, today);
+            Saved(prefs, CloudVariables.LOGIN_BONUS_USABLE, 0);
+
+            Assert.DoesNotContain("resetting login bonus", BootWithSave(prefs));
+            Start.Command("scene MainScene");
+            Assert.Contains("BonusMark (inactive)", Start.Command("show Shop"));
+
+            Saved(prefs, CloudVariables.DAYNUMBER_OF_LAST_LOGIN_BONUS, today - 1);
+            Assert.Contains("TimeKeeper: Time limit reached, resetting login bonus!", BootWithSave(prefs));
+            Start.Command("scene MainScene");
+            Assert.Contains("  BonusMark pos=", Start.Command("show Shop"));
+            Start.Command("quit");
+            Assert.Equal(1, Saved(prefs, CloudVariables.LOGIN_BONUS_USABLE));
+            Assert.Equal(today, Saved(prefs, CloudVariables.DAYNUMBER_OF_LAST_LOGIN_BONUS));
+        }
+        finally
+        {
+            EngineHost.Reset();
+            File.Delete(prefs);
+        }
+    }
+
+    [Fact]
+    public void Job4_MenuUnlocksAt20CardsSlidesMapPanelAndOpensSettings()
+    {
+        Start.Boot(false, false, null, "MainScene");
+        Assert.Contains("text=\"0\"", Start.Command("show Gold"));
+        Assert.Contains("  DeckLock pos=", Start.Command("show DeckManager"));
+        Assert.Contains("less than 20 in pool", Start.Command("click DeckManager"));
+
+        Start.Command("click Tutorial");
+        Start.Command("wait 1.2");
+        Assert.Contains("MainPanel pos=(1620,960,0) anchored=(1080,0)", Start.Command("show MainPanel"));
+        Assert.Contains("MapPanel pos=(540,960,0) anchored=(0,0)", Start.Command("show MapPanel"));
+        Start.Command("key Escape");
+        Start.Command("wait 1.2");
+        Assert.Contains("MainPanel pos=(540,960,0) anchored=(0,0)", Start.Command("show MainPanel"));
+        Assert.Contains("anchored=(1080,0)", Start.Command("show MapPanel"));
+        Assert.Contains("not-interactable", Start.Command("show BackButton"));
+
+        Assert.Contains("Showing settings", Start.Command("click Settings"));
+        Assert.Contains("SettingsPanel(Clone)", Start.Command("show InfoPanelHolder"));
+        Start.Command("click PanelCloseButton");
+        Assert.DoesNotContain("SettingsPanel(Clone)", Start.Command("show InfoPanelHolder"));
+
+        Start.Command("key C");
+        Start.Command("scene MainScene");
+        Assert.Contains("DeckLock (inactive)", Start.Command("show DeckManager"));
+        Assert.Contains("ShopLock (inactive)", Start.Command("show Shop"));
+        Assert.Contains("MAINSCENEMANAGER: Load deck manager", Start.Command("click DeckManager"));
+        EngineHost.Reset();
+    }
+
+    [Fact]
+    public void Job5_MenuSoundTogglesMuteAndPersist()
+    {
+        string prefs = TempPrefs();
+        try
+        {
+            Start.Boot(true, false, prefs, "MainScene");
+            Start.Command("click Settings");
+            Start.Command("click BGToggle");
+            Assert.Matches(@"BGToggle pos=\S+ anchored=\S+ off", Start.Command("show SettingsPanel(Clone)"));
+            Start.Command("quit");
+
+            Start.Boot(true, false, prefs, "MainScene");
+            Assert.True(GameObject.Find("GameManager").GetComponent<PlaySound>().audioPlayer2.mute);
+            Start.Command("click Settings");
+            string panel = Start.Command("show SettingsPanel(Clone)");
+            Assert.Matches(@"BGToggle pos=\S+ anchored=\S+ off", panel);
+            Assert.Matches(@"FXToggle pos=\S+ anchored=\S+ on", panel);
+        }
+        finally
+        {
+            EngineHost.Reset();
+            File.Delete(prefs);
+        }
+    }
+
+    [Fact]
+    public void Job6_MapUnlocksFromSaveMarkerWalksAndLevelOpensBattle()
+    {
+        Start.Boot(false, false, null, "MainScene");
+        Assert.Contains("Stage1Image pos=(540,1110,0) anchored=(0,0) sprite=Stage1Image color=(0.4,0.4,0.4,1)", Start.Command("show Stage1"));
+        Assert.Contains("Stage1 is not interactable", Start.Command("click Stage1"));
+        Repeat("key Z", 3);
+        Start.Command("scene MainScene");
+        Start.Command("click Tutorial");
+        Start.Command("wait 1.2");
+        Assert.Contains("Beaten pos=(740,104.44,0) anchored=(0,0) sprite=Beaten color=(1,1,1,1)\n", Start.Command("show Level2"));
+        Assert.Contains("Next pos=(740,593.33,0) anchored=(0,0) sprite=Next color=(1,1,1,1)\n", Start.Command("show Level4"));
+        Assert.Contains("Level5 is not interactable", Start.Command("click Level5"));
+        Repeat("key RightArrow", 20);
+        Start.Command("frames 30");
+        Assert.Contains("Character pos=(740,104.44,0)", Start.Command("show Character"));
+
+        Repeat("key Z", 7);
+        Start.Command("scene MainScene");
+        Assert.Contains("sprite=Stage1Image color=(1,1,1,1)", Start.Command("show Stage1"));
+        Start.Command("click Stage1");
+        Start.Command("wait 1.2");
+        Start.Command("click Level1");
+        string log = Until("frames 1", "Loading scene with index: BattleScene");
+        Assert.Contains("Internet connection is OK", log);
+        Assert.Contains("PlayerInfo: stage is now=1", log);
+        EngineHost.Reset();
+    }
+
+    [Fact]
+    public void Job6_OfflineLevelTapStaysOnMap()
+    {
+        Start.Boot(true, false, null, "MainScene");
+        Start.Command("click Tutorial");
+        Start.Command("wait 1.2");
+        Start.Command("click Level1");
+        Assert.Contains("MainSceneManager: No internet connection!", Until("frames 1", "No internet connection!\n"));
+        Start.Command("frames 2");
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        EngineHost.Reset();
+    }
+
+    [Fact]
+    public void Job10_EndlessRunFromMainMenuCountsWinsAndEndsOnLoss()
+    {
+        Start.Boot(false, false, null, "MainScene");
+        Assert.Contains("generating endless level. level number=0", Until("frames 10", "generating endless level", Start.Command("key E")));
+        Start.Command("send BattleManager playerWin");
+        Start.Command("wait 6");
+        Start.Command("click VictoryPanelButton");
+        Assert.Contains("generating endless level. level number=1", Until("frames 10", "generating endless level"));
+        Start.Command("send BattleManager playerLose");
+        Start.Command("click LosePanelButton");
+        Start.Command("wait 4");
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, CloudVariables.get_value(CloudVariables.UNDERWORLD_WINS));
+        EngineHost.Reset();
+    }
+
+    [Fact]
+    public void Job19_TestButtonShowsPlayerAndSaveValues()
+    {
+        Start.Boot(false, false, null, "MainScene");
+        Start.Command("key C");
+        Start.Command("wait 2.1");
+        Assert.Contains("PAINETTIIIN TESTINAPPIA", Start.Command("click _TEST_BUTTON"));
+        string values = Start.Command("show ValuePanel(Clone)");
+        Assert.Contains("cur.lev=-1 cur.stg=-1", values);
+        Assert.Contains("poolcard=20 gold=0", values);
+        EngineHost.Reset();
+    }
+}
