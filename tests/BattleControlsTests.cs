@@ -1,9 +1,76 @@
 using UnityEngine;
 using Xunit;
 
-// Battle controls (issue 5): multi-cell objects, bitmap text.
+// Battle controls (issue 5): choosing cards into slots, rotation, Go, multi-cell objects, bitmap text.
 public class BattleControlsTests
 {
+    // The battle scene at its first choice of cards (level 21, the new player's deck).
+    static BattleManager Choosing()
+    {
+        EngineHost.Reset();
+        Start.Boot(offline: true, signedIn: false, prefsFile: null, firstScene: "BattleScene");
+        Start.Command("wait 3");
+        BattleManager battle = GameObject.Find("BattleManager").GetComponent<BattleManager>();
+        Assert.Equal(BattleManager.STATE_CHOOSING_CARDS, battle.get_battle_state());
+        return battle;
+    }
+
+    static string StackOf(CardInterface card) => CardManager.get_stack_name(card.get_stack());
+
+    [Fact]
+    public void TappedHandCardGoesToASlotAndBack()
+    {
+        BattleManager battle = Choosing();
+        CardInterface card = CardManager.get_card_in_stack("handfan0");
+        card.set_manacost(2);
+
+        Start.Command("tap 3d_cardfan_0");
+        Start.Command("wait 0.5");   // the card flies to the slot
+        Assert.Equal("slot1", StackOf(card));
+        Assert.Equal(2, battle.get_mana_used());
+
+        Start.Command("tap 3d_slot1");
+        Assert.StartsWith("handfan", StackOf(card));
+        Assert.Equal(0, battle.get_mana_used());
+    }
+
+    [Fact]
+    public void CardCostingMoreThanTheManaLeftStaysInTheHand()
+    {
+        BattleManager battle = Choosing();
+        CardInterface card = CardManager.get_card_in_stack("handfan0");
+        card.set_manacost(battle.get_mana() + 1);
+
+        Start.Command("tap 3d_cardfan_0");
+        Assert.Equal("handfan0", StackOf(card));
+        Assert.Equal(0, CardManager.get_number_of_cards_in_stack("slot1"));
+    }
+
+    [Fact]
+    public void RotationsCountInTheManaUsed()
+    {
+        BattleManager battle = Choosing();
+        CardInterface card = CardManager.get_card_in_stack("handfan0");
+        card.set_manacost(1);
+        Start.Command("tap 3d_cardfan_0");
+
+        Start.Command("tap 3d_slot1_rotate1");
+        Assert.Equal(1, card.get_rotated());
+        Assert.Equal(1 + 1, battle.get_mana_used());
+        Start.Command("tap 3d_slot1_rotate1");   // two turns: 1 + 2
+        Assert.Equal(1 + 3, battle.get_mana_used());
+    }
+
+    [Fact]
+    public void GoMovesTheBattleOnOnlyWhileChoosing()
+    {
+        BattleManager battle = Choosing();
+        Start.Command("click GoButton");   // nothing slotted: straight to the enemies' turn
+        Assert.Equal(BattleManager.STATE_ENEMIES_DIE, battle.get_battle_state());
+        Start.Command("click GoButton");
+        Assert.Equal(BattleManager.STATE_ENEMIES_DIE, battle.get_battle_state());
+    }
+
     [Fact]
     public void MultiCellObjectIsDamagedOnlyWhenAllSquaresAreHitInOneAttack()
     {
