@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using GooglePlayGames;
@@ -81,7 +82,12 @@ public static class Start
 
     static void OnLog(string condition, string stackTrace, LogType type)
     {
-        Emit(type == LogType.Log ? condition : type + ": " + condition);
+        if (type == LogType.Log) { Emit(condition); return; }
+        // Errors show where they happened: the first line of the stack trace.
+        string at = (stackTrace ?? "").Trim().Split('\n')[0].Trim();
+        int slash = at.LastIndexOf('/');
+        if (slash >= 0 && at.Contains(" in ")) at = at.Substring(0, at.IndexOf(" in ")) + " (" + at.Substring(slash + 1) + ")";
+        Emit(type + ": " + condition + (at.Length > 0 ? " " + at : ""));
     }
 
     static void Run(List<string> t)
@@ -265,30 +271,31 @@ public static class Start
         return false;
     }
 
-    static bool OnCanvas(Transform t)
-    {
-        for (; t != null; t = t.parent) if (t.GetComponent<Canvas>() != null) return true;
-        return false;
-    }
-
-    // Where the object shows on the screen: a canvas object at its UI position, any other through
-    // the camera that sees it (Camera.main first), preferring one whose ray hits it.
+    // Where the object shows on the screen: an object on an overlay canvas at its UI position, any
+    // other through the camera that sees it (the canvas camera, Camera.main, then the others),
+    // preferring one whose ray hits it.
     static Vector3 ScreenPoint(GameObject g)
     {
-        if (g.GetComponent<RectTransform>() != null && OnCanvas(g.transform))
-        {
-            Vector3 p = g.transform.position;
-            return new Vector3(p.x, p.y, 0);
-        }
         List<Camera> cams = new List<Camera>();
-        if (Camera.main != null) cams.Add(Camera.main);
-        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>())
-            if (!cams.Contains(cam)) cams.Add(cam);
+        Canvas canvas = g.GetComponentInParent<Canvas>();
+        if (canvas != null && g.GetComponent<RectTransform>() != null)
+        {
+            if (canvas.renderMode == RenderMode.ScreenSpaceOverlay)
+            {
+                Vector3 p = g.transform.position;
+                return new Vector3(p.x, p.y, 0);
+            }
+            if (canvas.worldCamera != null) cams.Add(canvas.worldCamera);
+        }
+        if (Camera.main != null && !cams.Contains(Camera.main)) cams.Add(Camera.main);
+        foreach (Camera cam in Camera.allCameras)
+            if (!cams.Contains(cam) && cam.gameObject.activeInHierarchy) cams.Add(cam);
         Vector3 seen = Vector3.zero;
         bool any = false;
         foreach (Camera cam in cams)
         {
-            Vector3 s = WorldToScreen(cam, g.transform.position);
+            Vector3 s = cam.WorldToScreenPoint(g.transform.position);
+            s.z = 0;
             if (s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
             RaycastHit hit;
             if (Physics.Raycast(cam.ScreenPointToRay(s), out hit, 1000f) && Under(hit.collider.transform, g)) return s;
@@ -296,15 +303,6 @@ public static class Start
         }
         if (!any) throw new ArgumentException(g.name + " is not on the screen of any camera");
         return seen;
-    }
-
-    // Orthographic mapping, read back from the camera's own screen-to-world corners.
-    static Vector3 WorldToScreen(Camera cam, Vector3 p)
-    {
-        float d = p.z - cam.transform.position.z;
-        Vector3 a = cam.ScreenToWorldPoint(new Vector3(0, 0, d));
-        Vector3 b = cam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, d));
-        return new Vector3((p.x - a.x) / (b.x - a.x) * Screen.width, (p.y - a.y) / (b.y - a.y) * Screen.height, 0);
     }
 
     // The handlers on the object, else on the nearest parent that has one (as the event system does).
@@ -390,16 +388,31 @@ public static class Start
         s.Append(" color=(" + F(c.r) + "," + F(c.g) + "," + F(c.b) + "," + F(c.a) + ")");
     }
 
-    // A new run of the game starts with the game's static fields as a fresh process has them.
+    // A new run of the game starts with the game's static fields as a fresh process has them: their
+    // values are taken once, before any run, and put back (arrays and lists copied) at each boot.
+    static List<KeyValuePair<FieldInfo, object>> initial;
+
     static void ResetGameStatics()
     {
-        foreach (Type type in typeof(StartGame).Assembly.GetTypes())
+        if (initial == null)
         {
-            if (type.ContainsGenericParameters || type.Name.StartsWith("<")) continue;
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            initial = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type type in typeof(StartGame).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters || type.Name.StartsWith("<")) continue;
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+            }
         }
+        foreach (KeyValuePair<FieldInfo, object> p in initial) p.Key.SetValue(null, Copy(p.Value));
+    }
+
+    static object Copy(object v)
+    {
+        if (v is Array a) return a.Clone();
+        if (v is System.Collections.IList && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
+        return v;
     }
 
     // Answers every request with 200 OK: what the connectivity check counts as connected. The

@@ -124,7 +124,6 @@ namespace UnityEngine
         {
             switch (co.waiting)
             {
-                case WaitForSeconds _: return Time.time >= co.resumeAt;
                 case WWW w: return w.WaitDone();
                 case AsyncOperation a: return a.isDone;
                 case Coroutine c: return c.done;
@@ -143,7 +142,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = y;
-                if (y is WaitForSeconds ws) co.resumeAt = Time.time + ws.seconds;
                 return;
             }
             co.done = true;
@@ -204,11 +202,7 @@ namespace UnityEngine
         internal static void LoadNow(string name)
         {
             pendingScene = null;
-            if (!scenes.TryGetValue(name, out var build))
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-                return;
-            }
+            if (!scenes.TryGetValue(name, out var build)) return;
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.kept && !g.prefab).ToList()) DestroyNow(go);
             pendingDestroy.RemoveAll(p => p.obj.destroyed);
             sceneName = name;
@@ -227,7 +221,8 @@ namespace UnityEngine
             Time.Advance(dt);
             Input.BeginFrame();
             if (loading.Count > 0 && loading[0].Tick()) { var a = loading[0]; loading.RemoveAt(0); LoadNow(a.scene); a.Finish(); }
-            if (pendingScene != null) LoadNow(pendingScene);
+            // A direct load drops async loads still held back, so they cannot block later ones.
+            if (pendingScene != null) { loading.Clear(); LoadNow(pendingScene); }
             RunStarts();
             foreach (var mb in Live()) if (mb.started && !mb.dying) Call(mb, "Update");
             RunCoroutines();
@@ -256,7 +251,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            // Silent: no OnDisable/OnDestroy, so nothing of one run leaks into the next.
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); coroutines.Clear();
             building = suspendAwake = false; built.Clear();
             sceneName = ""; loading.Clear(); pendingScene = null;
