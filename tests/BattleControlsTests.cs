@@ -9,7 +9,7 @@ public class BattleControlsTests
     {
         EngineHost.Reset();
         Start.Boot(offline: true, signedIn: false, prefsFile: null, firstScene: "BattleScene");
-        Start.Command("wait 3");
+        Start.Command("wait 1");
         BattleManager battle = GameObject.Find("BattleManager").GetComponent<BattleManager>();
         Assert.Equal(BattleManager.STATE_CHOOSING_CARDS, battle.get_battle_state());
         return battle;
@@ -38,12 +38,14 @@ public class BattleControlsTests
     public void CardCostingMoreThanTheManaLeftStaysInTheHand()
     {
         BattleManager battle = Choosing();
-        CardInterface card = CardManager.get_card_in_stack("handfan0");
-        card.set_manacost(battle.get_mana() + 1);
-
+        CardManager.get_card_in_stack("handfan0").set_manacost(2);
         Start.Command("tap 3d_cardfan_0");
-        Assert.Equal("handfan0", StackOf(card));
-        Assert.Equal(0, CardManager.get_number_of_cards_in_stack("slot1"));
+        CardInterface card = CardManager.get_card_in_stack("handfan1");
+        card.set_manacost(battle.get_mana() - 2 + 1);
+
+        Start.Command("tap 3d_cardfan_1");
+        Assert.Equal("handfan1", StackOf(card));
+        Assert.Equal(0, CardManager.get_number_of_cards_in_stack("slot2"));
     }
 
     [Fact]
