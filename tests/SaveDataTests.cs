@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class SaveDataTests
+public class SaveDataTests : System.IDisposable
 {
     // Save array layout: 9 values, stars of 50 stages x 20 levels, deck 0 (20 slots), then the pool.
     const int DeckStart = 9 + 50 * 20;
@@ -14,6 +14,11 @@ public class SaveDataTests
     {
         EngineHost.Reset();
         CloudVariables.erase_all_data("test");
+    }
+
+    public void Dispose()
+    {
+        CloudVariables.erase_all_data("test end");
     }
 
     [Fact]
@@ -83,35 +88,22 @@ public class SaveDataTests
         Assert.False(CloudVariables.check_pool_size_availability(298));
     }
 
-    static GooglePlayServicesManager StartRun(string prefsFile)
-    {
-        EngineHost.Reset();
-        CloudVariables.erase_all_data("new run");
-        PlayerPrefs.FilePath = prefsFile;
-        GameObject gm = new GameObject("GameManager");
-        gm.AddComponent<CloudVariables>();
-        GooglePlayServicesManager play = gm.AddComponent<GooglePlayServicesManager>();
-        EngineHost.Frame();
-        play.LoadData();
-        return play;
-    }
-
     [Fact]
     public void SaveComesBackInTheNextRunAndAMalformedSaveKeepsTheValues()
     {
         string file = Path.Combine(Path.GetTempPath(), "savedata-" + System.Guid.NewGuid() + ".json");
         try
         {
-            GooglePlayServicesManager play = StartRun(file);
+            Start.Boot(true, false, file);
             Assert.Equal(1, CloudVariables.IS_DATA_INITIALIZED);
             CloudVariables.set_value(CloudVariables.GOLD, 250);
             CloudVariables.set_level_stars(0, 1, 3);
             bool[] added = new bool[0];
             CloudVariables.add_to_pool(new[] { Common }, ref added);
-            play.SaveData();
-            PlayerPrefs.Save();
+            Start.Command("send GameManager SaveData");
+            Start.Command("quit");
 
-            play = StartRun(file);
+            Start.Boot(true, false, file);
             Assert.Equal(250, CloudVariables.get_value(CloudVariables.GOLD));
             Assert.Equal(1, CloudVariables.get_levels_passed(0));
             Assert.Equal(Common, CloudVariables.get_pool(0));
@@ -119,14 +111,13 @@ public class SaveDataTests
 
             PlayerPrefs.SetString("SaveData", "{\"SaveData\":[1,2");
             CloudVariables.set_value(CloudVariables.GOLD, 77);
-            play.LoadData();
+            Assert.Contains("not in correct format", Start.Command("send GameManager LoadData"));
             Assert.Equal(77, CloudVariables.get_value(CloudVariables.GOLD));
             Assert.Equal(1, CloudVariables.get_pool_card_amount());
         }
         finally
         {
             File.Delete(file);
-            Fresh();
         }
     }
 }
