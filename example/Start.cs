@@ -122,7 +122,7 @@ public static class Start
                 Toggle tg = g.GetComponent<Toggle>();
                 if (b != null)
                 {
-                    if (!b.interactable) { Emit(g.name + " is not interactable"); return; }
+                    if (!b.interactable || !b.enabled) { Emit(g.name + " is not interactable"); return; }
                     b.onClick.Invoke();
                 }
                 else if (tg != null) tg.isOn = !tg.isOn;
@@ -372,6 +372,8 @@ public static class Start
         if (mesh != null) s.Append(" text=\"" + mesh.text + "\"");
         SpriteRenderer sr = g.GetComponent<SpriteRenderer>();
         if (sr != null) Art(s, sr.sprite, sr.color);
+        MeshRenderer mr = g.GetComponent<MeshRenderer>();
+        if (mr != null && mr.material.mainTexture != null) s.Append(" texture=" + mr.material.mainTexture.name);
         Image im = g.GetComponent<Image>();
         if (im != null) Art(s, im.sprite, im.color);
         Button b = g.GetComponent<Button>();
