@@ -20,6 +20,7 @@ public class ArenaManager2 : MonoBehaviour {
         loadingScreen = GameObject.Find("GameManager").GetComponent<LoadingScreen>();
         playSound = GameObject.Find("GameManager").GetComponent<PlaySound>();
         playerInfo = GameObject.Find("GameManager").GetComponent<PlayerInfo>();
+        loadingScreen.preloadLoadingScreen();
 
         mainButton = mainButtonObject.GetComponent<Button>();
         mainButtonText = mainButtonTextObject.GetComponent<Text>();

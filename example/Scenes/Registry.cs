@@ -11,5 +11,8 @@ public static class Registry
         EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
         EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
         EngineHost.RegisterScene("BattleScene", BattleSceneBuilder.Build);
+        EngineHost.RegisterScene("ArenaScene", ArenaSceneBuilder.Build);
+        EngineHost.RegisterScene("RewardScene", RewardSceneBuilder.Build);
+        EngineHost.RegisterScene("LevelTestingScene", LevelTestingSceneBuilder.Build);
     }
 }

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The arena lobby: the main button (start a run, or battle on with a deck), the win counter and two loss icons.
+public static class ArenaSceneBuilder
+{
+    public static void Build()
+    {
+        Common.GameManager();
+        Common.MainCamera();
+        GameObject canvas = Common.Canvas();
+        Common.Text(canvas, "WinCounter", "0/5");
+        Button main = Common.Button(canvas, "MainButton");
+        Text label = Common.Text(main.gameObject, "MainButtonText");
+        ArenaManager2 arena = new GameObject("ArenaManager").AddComponent<ArenaManager2>();
+        arena.mainButtonObject = main.gameObject;
+        arena.mainButtonTextObject = label.gameObject;
+        arena.loss1 = Loss(canvas, "Loss1");
+        arena.loss2 = Loss(canvas, "Loss2");
+    }
+
+    static GameObject Loss(GameObject canvas, string name)
+    {
+        GameObject g = Common.Child(canvas, name, typeof(RectTransform), typeof(Image));
+        g.GetComponent<Image>().sprite = Common.Sprite("loss_icon");
+        return g;
+    }
+}
