@@ -122,7 +122,7 @@ public static class Start
                 Toggle tg = g.GetComponent<Toggle>();
                 if (b != null)
                 {
-                    if (!b.interactable) { Emit(g.name + " is not interactable"); return; }
+                    if (!b.interactable || !b.enabled) { Emit(g.name + " is not interactable"); return; }
                     b.onClick.Invoke();
                 }
                 else if (tg != null) tg.isOn = !tg.isOn;
@@ -372,10 +372,13 @@ public static class Start
         if (mesh != null) s.Append(" text=\"" + mesh.text + "\"");
         SpriteRenderer sr = g.GetComponent<SpriteRenderer>();
         if (sr != null) Art(s, sr.sprite, sr.color);
+        MeshRenderer mr = g.GetComponent<MeshRenderer>();
+        if (mr != null && mr.material.mainTexture != null) s.Append(" texture=" + mr.material.mainTexture.name);
         Image im = g.GetComponent<Image>();
         if (im != null) Art(s, im.sprite, im.color);
+        if (im != null && !im.enabled) s.Append(" hidden");
         Button b = g.GetComponent<Button>();
-        if (b != null && !b.interactable) s.Append(" not-interactable");
+        if (b != null && (!b.interactable || !b.enabled)) s.Append(" not-interactable");
         Toggle tg = g.GetComponent<Toggle>();
         if (tg != null) s.Append(tg.isOn ? " on" : " off");
         Emit(s.ToString());
