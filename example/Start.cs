@@ -376,8 +376,9 @@ public static class Start
         if (mr != null && mr.material.mainTexture != null) s.Append(" texture=" + mr.material.mainTexture.name);
         Image im = g.GetComponent<Image>();
         if (im != null) Art(s, im.sprite, im.color);
+        if (im != null && !im.enabled) s.Append(" hidden");
         Button b = g.GetComponent<Button>();
-        if (b != null && !b.interactable) s.Append(" not-interactable");
+        if (b != null && (!b.interactable || !b.enabled)) s.Append(" not-interactable");
         Toggle tg = g.GetComponent<Toggle>();
         if (tg != null) s.Append(tg.isOn ? " on" : " off");
         Emit(s.ToString());
