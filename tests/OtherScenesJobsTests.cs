@@ -47,7 +47,9 @@ public class OtherScenesJobsTests
         string chosen = Start.Command("click Slot2");
         Assert.Equal(before + 1, player.getPoolCount());
         Assert.StartsWith(player.getPool(before) + "\n", chosen.Replace("\r", ""));
-        Assert.Contains("Loading scene with index: MainScene", chosen);
+        Start.Command("wait 3");
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(before + 1, player.getPoolCount());
         EngineHost.Reset();
     }
 
