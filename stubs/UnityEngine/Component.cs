@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (outside code).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         internal bool awoken, onEnabled, started, startQueued;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -56,8 +54,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waiting;
-        internal float resumeAt;
         internal bool done;
     }
-
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity player's host side (outside code): what the start and tests drive the engine with.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,7 +8,7 @@ namespace UnityEngine
         /// <summary>Registers a scene: loading it destroys unkept objects and calls build; Awake/OnEnable run after it returns.</summary>
         public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
 
-        /// <summary>Runs one frame: pending scene load, Start, Update, coroutines, LateUpdate, end-of-frame Destroy.</summary>
+        /// <summary>Runs one frame: destroys the host's input caused, pending scene load, Start, Update, coroutines, LateUpdate, end-of-frame Destroy.</summary>
         public static void Frame(float deltaTime = 1f / 60f) => Runtime.Frame(deltaTime);
 
         /// <summary>Runs n frames.</summary>
@@ -46,7 +45,7 @@ namespace UnityEngine
         /// <summary>Sets the mouse's screen position (pixels, origin bottom-left).</summary>
         public static void SetMouse(Vector3 screenPos) => Input.mousePosition = screenPos;
 
-        /// <summary>Holds or releases a mouse button (0 left); down/up edges show in the next frame.</summary>
+        /// <summary>Holds or releases a mouse button (0 left); a press shows as GetMouseButtonDown in the next frame.</summary>
         public static void SetMouseButton(int button, bool down) => Input.mouseHeld[button] = down;
 
         /// <summary>Sets the screen size in pixels.</summary>
