@@ -6,7 +6,7 @@ public static class Prefabs
     static GameObject card;
 
     // The card: CardInterface and CardVisualizer on a tapped box, tagged card_new, with the
-    // graphics children CardVisualizer and CardDatabase fill in.
+    // graphics children CardVisualizer and CardDatabase fill in; CardPuller (drag, deck scene only).
     public static GameObject Card()
     {
         if (card != null) return card;
@@ -48,6 +48,7 @@ public static class Prefabs
         v.sprite_borderhorizontal = Common.Sprites("border_horizontal_", 1);
         v.sprite_rarity = Common.Sprites("rarity_", 5);
         card.AddComponent<CardInterface>();
+        card.AddComponent<CardPuller>();
         return card;
     }
 

@@ -322,15 +322,18 @@ public static class Start
         return e;
     }
 
+    // A press comes after a frame with the pointer resting on the object, as a mouse arrives.
     static void Pointer(GameObject g, bool down, Vector2 offset)
     {
         Vector3 p = ScreenPoint(g) + new Vector3(offset.x, offset.y, 0);
         EngineHost.SetMouse(p);
+        if (down) EngineHost.Frame();
         EngineHost.SetMouseButton(0, down);
         if (down) foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(g)) h.OnPointerDown(Event(p));
         else foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(g)) h.OnPointerUp(Event(p));
     }
 
+    // Moves in five steps of 0.1 s (a hand's pace).
     static void Drag(GameObject g, Vector2 by)
     {
         Vector3 start = ScreenPoint(g);
@@ -344,7 +347,7 @@ public static class Start
             p = start + new Vector3(by.x * i / steps, by.y * i / steps, 0);
             EngineHost.SetMouse(p);
             foreach (IDragHandler h in Handlers<IDragHandler>(g)) h.OnDrag(Event(p));
-            EngineHost.Frame();
+            EngineHost.Frames(6);
         }
         EngineHost.SetMouseButton(0, false);
         foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(g)) h.OnPointerUp(Event(p));
@@ -369,7 +372,7 @@ public static class Start
         Text text = g.GetComponent<Text>();
         if (text != null) s.Append(" text=\"" + text.text + "\"");
         TextMesh mesh = g.GetComponent<TextMesh>();
-        if (mesh != null) s.Append(" text=\"" + mesh.text + "\"");
+        if (mesh != null) s.Append(" text=\"" + mesh.text + "\" color=(" + F(mesh.color.r) + "," + F(mesh.color.g) + "," + F(mesh.color.b) + "," + F(mesh.color.a) + ")");
         SpriteRenderer sr = g.GetComponent<SpriteRenderer>();
         if (sr != null) Art(s, sr.sprite, sr.color);
         Image im = g.GetComponent<Image>();

@@ -65,6 +65,8 @@ public class DeckManager : MonoBehaviour {
 
         // Both lists are filled from PlayerInfo at startup. The deck is not checked against the
         // 20-card limit here.
+        playerInfo.setDeck(0);
+        playerInfo.setPool();
         for (int i = 0; i < playerInfo.getDeckCount(); i++)
         {
             deckList.Add(playerInfo.getDeck(i));

@@ -61,8 +61,7 @@ public class MenuPartsTests
     public void RealMoneyPack_EndsUnpaidWhileATestCompletedPurchaseAddsFiveCardsAndOpensThePack()
     {
         EngineHost.Reset();
-        EngineHost.RegisterScene("MenuPartsShop", BuildShop);
-        string log = Start.Boot(false, false, null, "MenuPartsShop");
+        string log = Start.Boot(false, false, null, "ShopScene");
         Random.InitState(6);
         log += Start.Command("click BuyWithRealMoney");
         for (int i = 0; i < 300 && !log.Contains("OnPurchaseFailed"); i++)
@@ -84,53 +83,5 @@ public class MenuPartsTests
         Assert.Equal(5, cards.Length);
         for (int i = 0; i < 5; i++)
             Assert.Contains(CloudVariables.get_pool(i), System.Array.ConvertAll(cards, c => c.GetComponent<CardInterface>().get_card_type()));
-    }
-
-    // The objects ShopManager, IAPManager and CardPackOpener look up (until a ShopScene is built).
-    static void BuildShop()
-    {
-        Common.GameManager();
-        GameObject checker = new GameObject("ConnectionChecker");
-        checker.AddComponent<ConnectivityChecker>();
-        GameObject canvas = Common.Canvas();
-        Common.Button(canvas, "RetryConnection");
-        Common.Child(canvas, "ConnectionPanel");
-        foreach (string b in new[] { "ClaimFree", "BuyWithGold", "BuyWithRealMoney", "Back", "InfoButton", "BonusBar" })
-            Common.Button(canvas, b);
-        foreach (string t in new[] { "TimerText", "TimerTextTitle", "BonusCount" })
-            Common.Text(canvas, t);
-        foreach (string o in new[] { "NotFree", "Chest", "OpenChest", "PackHolder" })
-            Common.Child(canvas, o, typeof(RectTransform));
-        Common.Child(canvas, "Darkening", typeof(RectTransform), typeof(Image));
-        for (int i = 0; i < 5; i++)
-            Common.Child(null, "Slot_" + i);
-
-        GameObject pack = EngineHost.Prefab("CardPack");
-        pack.AddComponent<RectTransform>();
-        CardPackOpener opener = pack.AddComponent<CardPackOpener>();
-        GameObject goldPile = EngineHost.Prefab("GoldPile");
-        Common.Child(Common.Child(goldPile, "pile"), "text", typeof(TextMesh));
-        Common.Set(opener, "knotLeft", Common.Child(pack, "KnotLeft", typeof(RectTransform), typeof(Image)));
-        Common.Set(opener, "knotRight", Common.Child(pack, "KnotRight", typeof(RectTransform), typeof(Image)));
-        Common.Set(opener, "cardPack", Common.Child(pack, "Pack", typeof(RectTransform)));
-        Common.Set(opener, "flash", Common.Child(pack, "Flash"));
-        Common.Set(opener, "slash", Common.Child(pack, "Slash"));
-        Common.Set(opener, "emptyCard", Prefabs.Card());
-        Common.Set(opener, "goldPile", goldPile);
-
-        ShopManager shop = new GameObject("_Scripts").AddComponent<ShopManager>();
-        shop.infoPanels = new List<GameObject>();
-        shop.panelHolder = Common.Child(canvas, "PanelHolder", typeof(RectTransform));
-        Common.Set(shop, "bar", Common.Child(canvas, "Bar", typeof(RectTransform)).GetComponent<RectTransform>());
-        Common.Set(shop, "goldObject", Common.Text(canvas, "Gold").gameObject);
-        Common.Set(shop, "continueText", Common.Text(canvas, "ContinueText").gameObject);
-        Common.Set(shop, "cardPack", pack);
-        Common.Set(shop, "forward", Common.Button(canvas, "Forward"));
-        Common.Set(shop, "backward", Common.Button(canvas, "Backward"));
-        Common.Set(shop, "lockedContent", Common.Child(canvas, "LockedContent", typeof(RectTransform), typeof(Image)));
-        List<GameObject> carousel = new List<GameObject>();
-        for (int i = 0; i < 3; i++)
-            carousel.Add(Common.Child(canvas, "Carousel" + i, typeof(RectTransform)));
-        Common.Set(shop, "carouselContents", carousel);
     }
 }

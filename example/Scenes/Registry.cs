@@ -11,5 +11,7 @@ public static class Registry
         EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
         EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
         EngineHost.RegisterScene("BattleScene", BattleSceneBuilder.Build);
+        EngineHost.RegisterScene("DeckManagerNew", DeckManagerNewBuilder.Build);
+        EngineHost.RegisterScene("ShopScene", ShopSceneBuilder.Build);
     }
 }

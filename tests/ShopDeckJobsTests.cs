@@ -1,0 +1,85 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 11 (deck manager) and 12 (shop), played through the start.
+public class ShopDeckJobsTests
+{
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void Job11_DeckManager_ShowsDeckAndPoolHoldShowsKeywordsConfirmWarnsOrSavesTheDeck()
+    {
+        EngineHost.Reset();
+        Start.Boot(false, false, null, "ClassSelectionScene");
+        // The saved deck: the starter deck with its three card-1s replaced by card 30; card 1 and 40 in the pool.
+        for (int i = 7; i < 10; i++) CloudVariables.set_deck(0, i, 30);
+        bool[] added = null;
+        CloudVariables.add_to_pool(new[] { 1, 40 }, ref added);
+        Start.Command("scene DeckManagerNew");
+        Assert.Equal("20/20", Text("DeckCount"));
+        Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
+        Assert.Equal(2, GameObject.Find("PoolPos").transform.childCount);
+
+        Start.Command("press PoolPos/card(Clone)");
+        Start.Command("wait 1");
+        Assert.True(GameObject.Find("InfoScreen") != null);
+        Assert.Contains("SCRAMBLE", Text("CardInfoText"));
+        Start.Command("release Canvas/card(Clone)");
+        Assert.True(GameObject.Find("InfoScreen") == null);
+
+        Start.Command("tap MasterDeckPos/card(Clone)");
+        Assert.Equal("19/20", Text("DeckCount"));
+        Start.Command("click Button");
+        Start.Command("frames 10");
+        Assert.True(GameObject.Find("warningtext").GetComponent<TextMesh>().color.a > 0.9f);
+
+        Start.Command("drag PoolPos/card(Clone) 0 400");
+        Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
+        Start.Command("click Button");
+        int[] saved = Enumerable.Range(0, 20).Select(i => CloudVariables.get_deck(0, i)).ToArray();
+        Assert.Equal(1, saved.Count(c => c == 1));
+        Assert.Equal(1, saved.Count(c => c == 2));
+    }
+
+    [Fact]
+    public void Job12_Shop_FifthPackIsBetterAndCardsOverTheLimitTurnToGold()
+    {
+        EngineHost.Reset();
+        Start.Boot(false, false, null, "ClassSelectionScene");
+        // Every card already at its copy limit; four packs bought in a row.
+        bool[] added = null;
+        for (int c = 1; c <= CardDatabase.getDatabaseCount(); c++) CloudVariables.add_to_pool(new[] { c, c, c }, ref added);
+        int pool = CloudVariables.get_pool_card_amount();
+        CloudVariables.set_value(CloudVariables.GOLD, 0);
+        CloudVariables.set_value(CloudVariables.CONCECUTIVE_CARDPACK_PURCHASES, 4);
+        Start.Command("scene ShopScene");
+        Assert.True(GameObject.Find("OpenChest") != null);
+        Start.Command("key G");
+        Assert.Equal("100", Text("Gold"));
+
+        string log = Start.Command("click BuyWithGold") + Start.Command("frames 2");
+        Assert.Contains("BOUGHT BETTER PACK WITH GOLD", log);
+        Start.Command("wait 7");
+        Assert.Equal("Touch to continue", Text("ContinueText"));
+        int[] extra = { 0, 5, 10, 25, 100 };
+        int[] cards = GameObject.FindGameObjectsWithTag("card_new").Select(c => c.GetComponent<CardInterface>().get_card_type()).ToArray();
+        Assert.Equal(5, cards.Length);
+        Assert.Contains(cards, c => CardDatabase.get_card_rarity(c) >= 3);
+        int gold = cards.Sum(c => extra[CardDatabase.get_card_rarity(c)]);
+        string[] piles = Object.FindObjectsOfType<TextMesh>().Select(t => t.text).ToArray();
+        Assert.Equal(5, piles.Length);
+        Assert.All(piles, t => Assert.StartsWith("EXTRA\n+", t));
+
+        Start.Command("tap Darkening");
+        Assert.Equal(gold.ToString(), Text("Gold"));
+        Assert.Equal(pool, CloudVariables.get_pool_card_amount());
+        Assert.Equal(0, CloudVariables.get_value(CloudVariables.CONCECUTIVE_CARDPACK_PURCHASES));
+        Assert.True(GameObject.Find("Chest") != null);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("card_new"));
+    }
+}
