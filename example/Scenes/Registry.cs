@@ -11,6 +11,10 @@ public static class Registry
         EngineHost.RegisterScene("VictoryAnimTest", VictoryAnimTestBuilder.Build);
         EngineHost.RegisterScene("CardTestScene", CardTestSceneBuilder.Build);
         EngineHost.RegisterScene("BattleScene", BattleSceneBuilder.Build);
+        EngineHost.RegisterScene("MainScene", MainSceneBuilder.Build);
+        EngineHost.RegisterScene("ArenaScene", ArenaSceneBuilder.Build);
+        EngineHost.RegisterScene("RewardScene", RewardSceneBuilder.Build);
+        EngineHost.RegisterScene("LevelTestingScene", LevelTestingSceneBuilder.Build);
         EngineHost.RegisterScene("DeckManagerNew", DeckManagerNewBuilder.Build);
         EngineHost.RegisterScene("ShopScene", ShopSceneBuilder.Build);
     }
