@@ -85,7 +85,7 @@ public static class BattleSceneBuilder
 
         // the hero, on the start row below the board
         GameObject player = Obj("Player", new Vector3(0f, -2f, 0f), typeof(PlayerScript));
-        Image(player, "shadow", 1);
+        Image(player, "shadow", 1).sprite = Common.Sprite("shadow");
         Image(player, "player_image", 2);
         PlayerScript ps = player.GetComponent<PlayerScript>();
         ps.entry1_animation = Sprites("hero_entry1_", 2);
@@ -396,7 +396,7 @@ public static class BattleSceneBuilder
         }
         string n = kind.ToLowerInvariant();
         GameObject p = EngineHost.Prefab(n);
-        Image(p, "shadow", 0);
+        Image(p, "shadow", 0).sprite = Common.Sprite("shadow");
         Image(p, "image", 2);
         if (!hostage) Image(p, "counter", 3);
         if (style == 2)
