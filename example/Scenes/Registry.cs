@@ -15,5 +15,7 @@ public static class Registry
         EngineHost.RegisterScene("ArenaScene", ArenaSceneBuilder.Build);
         EngineHost.RegisterScene("RewardScene", RewardSceneBuilder.Build);
         EngineHost.RegisterScene("LevelTestingScene", LevelTestingSceneBuilder.Build);
+        EngineHost.RegisterScene("DeckManagerNew", DeckManagerNewBuilder.Build);
+        EngineHost.RegisterScene("ShopScene", ShopSceneBuilder.Build);
     }
 }
