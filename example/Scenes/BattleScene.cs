@@ -21,13 +21,6 @@ public static class BattleSceneBuilder
         return go;
     }
 
-    static Sprite[] Sprites(string name, int n)
-    {
-        Sprite[] s = new Sprite[n];
-        for (int i = 0; i < n; i++) s[i] = Common.Sprite(name + i);
-        return s;
-    }
-
     static SpriteRenderer Image(GameObject parent, string name, int order = 0)
     {
         SpriteRenderer sr = Common.Child(parent, name, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
@@ -69,7 +62,6 @@ public static class BattleSceneBuilder
             c.GetComponent<Camera>().orthographicSize = 8f;
         }
 
-        // the board
         // a portrait screen: the board above, the hero below it, the slots and the hand at the bottom
         GameObject levelGrid = Obj("LevelGrid", new Vector3(0f, 2.5f, 0f), typeof(LevelDatabase), typeof(LevelGridManager));
         levelGrid.GetComponent<LevelDatabase>().enemies = Enemies();
@@ -88,21 +80,20 @@ public static class BattleSceneBuilder
         Image(player, "shadow", 1).sprite = Common.Sprite("shadow");
         Image(player, "player_image", 2);
         PlayerScript ps = player.GetComponent<PlayerScript>();
-        ps.entry1_animation = Sprites("hero_entry1_", 2);
-        ps.entry2_animation = Sprites("hero_entry2_", 2);
-        ps.idle_animation = Sprites("hero_idle_", 2);
-        ps.attack_animation = Sprites("hero_attack_", 2);
-        ps.return_from_attack_animation = Sprites("hero_return_", 2);
-        ps.die_animation = Sprites("hero_die_", 2);
-        ps.victory_animation = Sprites("hero_victory_", 2);
+        ps.entry1_animation = Common.Sprites("hero_entry1_", 2);
+        ps.entry2_animation = Common.Sprites("hero_entry2_", 2);
+        ps.idle_animation = Common.Sprites("hero_idle_", 2);
+        ps.attack_animation = Common.Sprites("hero_attack_", 2);
+        ps.return_from_attack_animation = Common.Sprites("hero_return_", 2);
+        ps.die_animation = Common.Sprites("hero_die_", 2);
+        ps.victory_animation = Common.Sprites("hero_victory_", 2);
         ps.damage_popup = DamagePopup();
         ps.blood1 = Effect("blood", 0.5f);
         ps.eye_and_sword_animation = EyeAndSword();
         ps.grid_attack_animation = Effect("grid_attack", 0.4f);
 
         // cards: deck, discard pile, hand fan, won cards
-        GameObject cards = Obj("Cards", Vector3.zero, typeof(CardInstantiater), typeof(CardDatabase));
-        cards.GetComponent<CardInstantiater>().card_prefab = Prefabs.Card();
+        Obj("Cards", Vector3.zero, typeof(CardInstantiater), typeof(CardDatabase)).GetComponent<CardInstantiater>().card_prefab = Prefabs.Card();
         Marker("3d_startdeck", new Vector3(-3.8f, -2f, -1f), 1.2f);
         Marker("3d_discardpile", new Vector3(3.8f, -2f, -1f), 1.2f);
         for (int i = 0; i < 8; i++)
@@ -111,7 +102,7 @@ public static class BattleSceneBuilder
             Marker("3d_cardfan_" + i, new Vector3(x, -7f - 0.04f * x * x, -1f), 1.2f, -3f * x);
         }
         Marker("cardfan_ui_rectangle", new Vector3(0f, -7f, 0f), 1f);
-        // the four slots beside the board, each with its two rotation icons
+        // the four slots above the hand, each with its two rotation icons below it
         for (int i = 1; i <= 4; i++)
         {
             Vector3 at = new Vector3(-3.3f + 2.2f * (i - 1), -4.3f, -1f);
@@ -184,7 +175,7 @@ public static class BattleSceneBuilder
         lose.SetActive(false);
 
         // the tutorial: the animated overlay, the page that unrolls, the page buttons
-        GameObject tutorial = Common.Child(canvas, "Tutorial", typeof(RectTransform), typeof(Animator), typeof(Tutorial));
+        Common.Child(canvas, "Tutorial", typeof(RectTransform), typeof(Animator), typeof(Tutorial));
         GameObject scroll = Obj("tutorialscroll", new Vector3(10f, 1.5f, -4f));
         GameObject page = Child(scroll, "tutorialpage", Vector3.zero, typeof(MeshRenderer), typeof(TutorialPageScroller));
         page.transform.localScale = new Vector3(8f, 10f, 1f);
@@ -290,7 +281,7 @@ public static class BattleSceneBuilder
         GameObject p = EngineHost.Prefab(name);
         Image(p, "image", 10);
         SmallSpriteAnimation a = p.AddComponent<SmallSpriteAnimation>();
-        a.sprites = Sprites(name + "_", 3);
+        a.sprites = Common.Sprites(name + "_", 3);
         a.ANIMATION_LENGTH = seconds;
         return p;
     }
@@ -320,11 +311,11 @@ public static class BattleSceneBuilder
         GameObject p = EngineHost.Prefab("movementIndicator");
         Image(p, "image", 3);
         GridMovementIndicator g = p.AddComponent<GridMovementIndicator>();
-        g.start = Sprites("step_start_", 2);
-        g.straight = Sprites("step_straight_", 2);
-        g.curve_left = Sprites("step_left_", 2);
-        g.curve_right = Sprites("step_right_", 2);
-        g.end = Sprites("step_end_", 2);
+        g.start = Common.Sprites("step_start_", 2);
+        g.straight = Common.Sprites("step_straight_", 2);
+        g.curve_left = Common.Sprites("step_left_", 2);
+        g.curve_right = Common.Sprites("step_right_", 2);
+        g.end = Common.Sprites("step_end_", 2);
         return p;
     }
 
@@ -341,7 +332,7 @@ public static class BattleSceneBuilder
         {
             Image(p, n, 20);
         }
-        p.AddComponent<DamagePopup>().numbers = Sprites("number_", 10);
+        p.AddComponent<DamagePopup>().numbers = Common.Sprites("number_", 10);
         return p;
     }
 
@@ -356,8 +347,8 @@ public static class BattleSceneBuilder
         Image(p, "eye_image", 30);
         Image(p, "sword_image", 31);
         EyeAndSwordAnimation a = p.AddComponent<EyeAndSwordAnimation>();
-        a.eyes = Sprites("eye_", 4);
-        a.swords = Sprites("sword_", 4);
+        a.eyes = Common.Sprites("eye_", 4);
+        a.swords = Common.Sprites("sword_", 4);
         return p;
     }
 
@@ -423,13 +414,13 @@ public static class BattleSceneBuilder
         g.ATTACK_COUNTER = counter;
         g.SHIELD = shield;
         g.NUMBER_OF_ATTACK_ROWS = rows;
-        g.idle_animation = Sprites(n + "_idle_", 2);
+        g.idle_animation = Common.Sprites(n + "_idle_", 2);
         g.IDLE_ANIMATION_TIME = 1f;
-        g.attack_animation = Sprites(n + "_attack_", 2);
+        g.attack_animation = Common.Sprites(n + "_attack_", 2);
         g.ATTACK_ANIMATION_TIME = 0.5f;
-        g.dying_animation = Sprites(n + "_dying_", 2);
+        g.dying_animation = Common.Sprites(n + "_dying_", 2);
         g.DYING_ANIMATION_TIME = 0.8f;
-        g.counter_numbers = Sprites("counter_", 10);
+        g.counter_numbers = Common.Sprites("counter_", 10);
         g.hurt_animation = Effect("hurt", 0.3f);
         if (counter > 0) g.turn_change_effect = TurnChangeEffect();
         if (size > 1) p.AddComponent<MustAttackAllSquares>();
@@ -464,8 +455,8 @@ public static class BattleSceneBuilder
         Image(p, "image", 6);
         Image(p, "number", 7);
         EnemyTurnChangeEffect e = p.AddComponent<EnemyTurnChangeEffect>();
-        e.frames = Sprites("turn_change_", 4);
-        e.numbers = Sprites("counter_", 10);
+        e.frames = Common.Sprites("turn_change_", 4);
+        e.numbers = Common.Sprites("counter_", 10);
         return p;
     }
 }
