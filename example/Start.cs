@@ -52,6 +52,7 @@ public static class Start
         Application.logMessageReceived += OnLog;
         StartResponder();
         PlayerPrefs.FilePath = prefsFile;
+        PlayGamesPlatform.HostReset(true);   // a new run is signed out; the cloud keeps its saves
         PlayGamesPlatform.HostSignInAccepted = signedIn;
         WWW.Proxy = "http://127.0.0.1:" + (offline ? closedPort : responderPort);
         Registry.RegisterAll();

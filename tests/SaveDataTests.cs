@@ -1,4 +1,5 @@
 using System.IO;
+using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -114,9 +115,18 @@ public class SaveDataTests : System.IDisposable
             Assert.Contains("not in correct format", Start.Command("send GameManager LoadData"));
             Assert.Equal(77, CloudVariables.get_value(CloudVariables.GOLD));
             Assert.Equal(1, CloudVariables.get_pool_card_amount());
+
+            // signed in, the cloud copy comes back in a run with no local save
+            Start.Boot(true, true, null);
+            CloudVariables.set_value(CloudVariables.GOLD, 120);
+            Start.Command("send GameManager SaveData");
+            Start.Command("send GameManager SaveData");
+            Start.Boot(true, true, null);
+            Assert.Equal(120, CloudVariables.get_value(CloudVariables.GOLD));
         }
         finally
         {
+            PlayGamesPlatform.HostReset();
             File.Delete(file);
         }
     }
