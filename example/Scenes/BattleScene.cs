@@ -53,14 +53,9 @@ public static class BattleSceneBuilder
     {
         Common.GameManager();
 
-        GameObject mainCamera = Obj("Main Camera", new Vector3(0f, 0f, -10f), typeof(Camera));
-        mainCamera.tag = "MainCamera";
+        GameObject mainCamera = Common.MainCamera(8f).gameObject;
         GameObject cardCamera = Obj("Card Camera", new Vector3(0f, 0f, -10f), typeof(Camera));
-        foreach (GameObject c in new[] { mainCamera, cardCamera })
-        {
-            c.GetComponent<Camera>().orthographic = true;
-            c.GetComponent<Camera>().orthographicSize = 8f;
-        }
+        cardCamera.GetComponent<Camera>().orthographicSize = 8f;
 
         // a portrait screen: the board above, the hero below it, the slots and the hand at the bottom
         GameObject levelGrid = Obj("LevelGrid", new Vector3(0f, 2.5f, 0f), typeof(LevelDatabase), typeof(LevelGridManager));
