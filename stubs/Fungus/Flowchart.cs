@@ -6,29 +6,23 @@ namespace Fungus
 {
     public class Flowchart : MonoBehaviour
     {
-        readonly List<Block> blocks = new List<Block>();
+        readonly Dictionary<string, Block> blocks = new Dictionary<string, Block>();
 
+        // Host: the scene's story content.
         public Block AddBlock(string blockName)
         {
-            Block block = new Block(blockName);
-            blocks.Add(block);
-            return block;
-        }
-
-        public Block FindBlock(string blockName)
-        {
-            return blocks.Find(b => b.BlockName == blockName);
+            return blocks[blockName] = new Block();
         }
 
         public bool HasBlock(string blockName)
         {
-            return FindBlock(blockName) != null;
+            return blocks.ContainsKey(blockName);
         }
 
         public bool ExecuteBlock(string blockName)
         {
-            Block block = FindBlock(blockName);
-            if (block == null)
+            Block block;
+            if (!blocks.TryGetValue(blockName, out block))
             {
                 Debug.LogError("Block " + blockName + " does not exist");
                 return false;
@@ -40,37 +34,21 @@ namespace Fungus
 
     public class Block
     {
-        public string BlockName { get; private set; }
-        public readonly List<CallMethod> CommandList = new List<CallMethod>();
+        readonly List<(GameObject target, string method)> commands = new List<(GameObject, string)>();
 
-        public Block(string blockName)
-        {
-            BlockName = blockName;
-        }
+        internal Block() { }
 
         // Adds a "call method" command; returns the block so calls can be chained.
         public Block CallMethod(GameObject targetObject, string methodName)
         {
-            CommandList.Add(new CallMethod { targetObject = targetObject, methodName = methodName });
+            commands.Add((targetObject, methodName));
             return this;
         }
 
         internal void Execute()
         {
-            foreach (CallMethod command in CommandList.ToArray())
-                command.Execute();
-        }
-    }
-
-    public class CallMethod
-    {
-        public GameObject targetObject;
-        public string methodName;
-
-        public void Execute()
-        {
-            if (targetObject != null)
-                targetObject.SendMessage(methodName);
+            foreach (var command in commands.ToArray())
+                if (command.target != null) command.target.SendMessage(command.method);
         }
     }
 }
