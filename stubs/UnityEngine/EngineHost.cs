@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears engine state (scene registry kept).</summary>
         public static void Reset()
         {
-            Runtime.Reset(); Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Resources.assets.Clear();
+            Runtime.Reset(); Time.Reset(); Input.Reset(); PlayerPrefs.Reset();
             WWW.Proxy = null; Screen.width = 1080; Screen.height = 1920;
         }
 
@@ -39,19 +39,10 @@ namespace UnityEngine
         /// <summary>The key is down and held for the next frame only.</summary>
         public static void PressKey(KeyCode k) => Input.pressed.Add(k);
 
-        /// <summary>Holds or releases a key from the next frame on.</summary>
-        public static void HoldKey(KeyCode k, bool held) { if (held) Input.held.Add(k); else Input.held.Remove(k); }
-
         /// <summary>Sets the mouse's screen position (pixels, origin bottom-left).</summary>
         public static void SetMouse(Vector3 screenPos) => Input.mousePosition = screenPos;
 
         /// <summary>Holds or releases a mouse button (0 left); a press shows as GetMouseButtonDown in the next frame.</summary>
         public static void SetMouseButton(int button, bool down) => Input.mouseHeld[button] = down;
-
-        /// <summary>Sets the screen size in pixels.</summary>
-        public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
-
-        /// <summary>Makes an asset loadable by Resources.Load(path).</summary>
-        public static void RegisterResource(string path, Object asset) => Resources.assets[path] = asset;
     }
 }

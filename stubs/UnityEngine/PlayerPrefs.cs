@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs and Resources (outside code): prefs in memory (and a JSON file when named), host-registered assets.
+// Stand-in for Unity's PlayerPrefs and Resources (outside code): prefs in memory (and a JSON file when named); no resource assets.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        public static T Load<T>(string path) where T : Object => assets.TryGetValue(path, out var a) ? a as T : null;
+        // The art is not rebuilt: every path loads as a missing one does.
+        public static T Load<T>(string path) where T : Object => null;
     }
 }
