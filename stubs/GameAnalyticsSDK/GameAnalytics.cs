@@ -3,9 +3,9 @@ using UnityEngine;
 
 namespace GameAnalyticsSDK
 {
-    public enum GAResourceFlowType { Undefined, Source, Sink }
+    public enum GAResourceFlowType { Source, Sink }
 
-    public enum GAProgressionStatus { Undefined, Start, Complete, Fail }
+    public enum GAProgressionStatus { Complete }
 
     public static class GameAnalytics
     {

@@ -7,7 +7,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus { Success = 1, InternalError = -2, AuthenticationError = -3, BadInputError = -4 }
 
-    public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged, UseMostRecentlySaved }
+    public enum ConflictResolutionStrategy { UseMostRecentlySaved }
 
     public interface ISavedGameMetadata { }
 

@@ -13,19 +13,16 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop;
+        public bool mute;
         public float volume = 1f;
         float playUntil = -1f, oneShotUntil = -1f;
-        bool looping;
 
-        public bool isPlaying => isActiveAndEnabled && (looping || Time.time < playUntil || Time.time < oneShotUntil);
+        public bool isPlaying => isActiveAndEnabled && (Time.time < playUntil || Time.time < oneShotUntil);
         public void Play()
         {
-            if (clip == null) return;
-            looping = loop;
-            playUntil = Time.time + clip.length;
+            if (clip != null) playUntil = Time.time + clip.length;
         }
-        public void Stop() { looping = false; playUntil = oneShotUntil = -1f; }
+        public void Stop() { playUntil = oneShotUntil = -1f; }
         public void PlayOneShot(AudioClip c, float volumeScale = 1f)
         {
             if (c != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.time + c.length);

@@ -43,8 +43,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string playing;
-        public void Play(string stateName) => playing = stateName;
+        public void Play(string stateName) { }
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }

@@ -18,7 +18,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android, WebGLPlayer }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Application
     {

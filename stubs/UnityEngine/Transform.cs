@@ -88,6 +88,5 @@ namespace UnityEngine
             children.AddRange(old.children);
             foreach (var c in children) c.parentT = this;
         }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
     }
 }
