@@ -15,14 +15,7 @@ public static class ArenaSceneBuilder
         ArenaManager2 arena = new GameObject("ArenaManager").AddComponent<ArenaManager2>();
         arena.mainButtonObject = main.gameObject;
         arena.mainButtonTextObject = label.gameObject;
-        arena.loss1 = Loss(canvas, "Loss1");
-        arena.loss2 = Loss(canvas, "Loss2");
-    }
-
-    static GameObject Loss(GameObject canvas, string name)
-    {
-        GameObject g = Common.Child(canvas, name, typeof(RectTransform), typeof(Image));
-        g.GetComponent<Image>().sprite = Common.Sprite("loss_icon");
-        return g;
+        arena.loss1 = Common.Image(canvas, "Loss1", "loss_icon");
+        arena.loss2 = Common.Image(canvas, "Loss2", "loss_icon");
     }
 }

@@ -12,13 +12,13 @@ public static class RewardSceneBuilder
         GameObject canvas = Common.Canvas();
         Common.Text(canvas, "InfoMessage", "");
         Common.Child(canvas, "ChestPoint", typeof(RectTransform)).GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -300);
-        Art(canvas, "Star");
-        Art(canvas, "Smoke").AddComponent<Animator>();
+        Common.Image(canvas, "Star");
+        Common.Image(canvas, "Smoke").AddComponent<Animator>();
         Button chest = Common.Button(canvas, "Chest");
         chest.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -1400);
-        Art(chest.gameObject, "ChestImage");
-        Art(chest.gameObject, "ChestOpen");
-        Art(chest.gameObject, "ChestOpenLid");
+        Common.Image(chest.gameObject, "ChestImage");
+        Common.Image(chest.gameObject, "ChestOpen");
+        Common.Image(chest.gameObject, "ChestOpenLid");
         for (int i = 1; i <= 3; i++)
         {
             Button slot = Common.Button(canvas, "Slot" + i);
@@ -26,12 +26,5 @@ public static class RewardSceneBuilder
             slot.gameObject.AddComponent<CardMover>();
         }
         chest.gameObject.AddComponent<RewardManager>().cardPrefab = Prefabs.Card();
-    }
-
-    static GameObject Art(GameObject parent, string name)
-    {
-        GameObject g = Common.Child(parent, name, typeof(RectTransform), typeof(Image));
-        g.GetComponent<Image>().sprite = Common.Sprite(name);
-        return g;
     }
 }

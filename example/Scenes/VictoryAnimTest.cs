@@ -8,13 +8,11 @@ public static class VictoryAnimTestBuilder
         Common.GameManager();
         Common.MainCamera();
         GameObject canvas = Common.Canvas();
-        GameObject mask = Common.Child(canvas, "Mask", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+        GameObject mask = Common.Image(canvas, "Mask", "mask");
         mask.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 390);
         mask.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 195);
-        GameObject player = Common.Child(canvas, "Player", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+        GameObject player = Common.Image(canvas, "Player", "player");
         player.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
-        mask.GetComponent<UnityEngine.UI.Image>().sprite = Common.Sprite("mask");
-        player.GetComponent<UnityEngine.UI.Image>().sprite = Common.Sprite("player");
         VictoryAnimTest v = new GameObject("VictoryAnim").AddComponent<VictoryAnimTest>();
         Common.Set(v, "mask", mask);
         Common.Set(v, "player", player);
