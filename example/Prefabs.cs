@@ -1,16 +1,33 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-// Prefabs several scenes share, made once and kept until the engine is reset.
+// The scenes' prefabs: each made once, under its name, and kept until the engine is reset.
 public static class Prefabs
 {
-    static GameObject card;
+    static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+
+    // The prefab of that name; the first time (and after a reset) fill gives it its parts.
+    public static GameObject Made(string name, Action<GameObject> fill)
+    {
+        GameObject p;
+        if (!made.TryGetValue(name, out p) || p == null)
+        {
+            made[name] = p = EngineHost.Prefab(name);
+            fill(p);
+        }
+        return p;
+    }
+
+    public static GameObject Card()
+    {
+        return Made("card", FillCard);
+    }
 
     // The card: CardInterface and CardVisualizer on a tapped box, tagged card_new, with the
     // graphics children CardVisualizer and CardDatabase fill in; CardPuller (drag, deck scene only).
-    public static GameObject Card()
+    static void FillCard(GameObject card)
     {
-        if (card != null) return card;
-        card = EngineHost.Prefab("card");
         card.tag = "card_new";
         card.AddComponent<BoxCollider>();
         GameObject g = Common.Child(card, "graphics_parent");
@@ -49,7 +66,6 @@ public static class Prefabs
         v.sprite_rarity = Common.Sprites("rarity_", 5);
         card.AddComponent<CardInterface>();
         card.AddComponent<CardPuller>();
-        return card;
     }
 
     // A BitmapFont line: one glyph child per character place.

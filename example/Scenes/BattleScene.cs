@@ -28,18 +28,6 @@ public static class BattleSceneBuilder
         return sr;
     }
 
-    static Text Label(GameObject parent, string name, string text)
-    {
-        Text t = Common.Child(parent, name, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
-    static Button UIButton(GameObject parent, string name)
-    {
-        return Common.Child(parent, name, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>();
-    }
-
     // A marker the card and board scripts find by name; its MeshRenderer is what SetOffRenderers hides.
     static GameObject Marker(string name, Vector3 pos, float scale, float rotz = 0f)
     {
@@ -82,9 +70,9 @@ public static class BattleSceneBuilder
         ps.return_from_attack_animation = Common.Sprites("hero_return_", 2);
         ps.die_animation = Common.Sprites("hero_die_", 2);
         ps.victory_animation = Common.Sprites("hero_victory_", 2);
-        ps.damage_popup = DamagePopup();
+        ps.damage_popup = Prefabs.Made("damage_popup", DamagePopup);
         ps.blood1 = Effect("blood", 0.5f);
-        ps.eye_and_sword_animation = EyeAndSword();
+        ps.eye_and_sword_animation = Prefabs.Made("eye_and_sword", EyeAndSword);
         ps.grid_attack_animation = Effect("grid_attack", 0.4f);
 
         // cards: deck, discard pile, hand fan, won cards
@@ -116,7 +104,8 @@ public static class BattleSceneBuilder
         Obj("SetOffRenderers", Vector3.zero, typeof(SetOffRenderers));
 
         // UI
-        GameObject canvas = Obj("Canvas", Vector3.zero, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler));
+        GameObject canvas = Common.Canvas();
+        canvas.AddComponent<CanvasScaler>();
         GameObject fade = Obj("FadeInRectangle", new Vector3(0f, 0f, -3f), typeof(SpriteRenderer), typeof(FitRectangleToScreen), typeof(FadeInRectangle));
         fade.transform.localScale = new Vector3(16f, 16f, 1f);
         fade.GetComponent<SpriteRenderer>().sprite = Common.Sprite("fade_rectangle");
@@ -129,44 +118,44 @@ public static class BattleSceneBuilder
             Common.Child(mana, "icon" + i, typeof(RectTransform), typeof(Image));
             Common.Child(mana, "iconused" + i, typeof(RectTransform), typeof(Image));
         }
-        Label(canvas, "LowerManaNumber", "0");
-        Label(canvas, "UpperManaNumber", "");
+        Common.Text(canvas, "LowerManaNumber", "0");
+        Common.Text(canvas, "UpperManaNumber", "");
         foreach (string bar in new[] { "HealthPivot", "HealthBlockPivot", "IncomingDamagePivot" })
         {
             Common.Child(canvas, bar, typeof(RectTransform), typeof(Image), typeof(HealthBar));
         }
-        Label(canvas, "HealthText", "100");
+        Common.Text(canvas, "HealthText", "100");
 
         GameObject slots = Common.Child(canvas, "SlotHandler", typeof(RectTransform), typeof(SlotHandler));
         for (int i = 1; i <= 4; i++) Common.Child(slots, "Image" + i, typeof(RectTransform), typeof(Image));
 
-        Button go = UIButton(canvas, "GoButton");
-        Button skip = UIButton(canvas, "SkipButton");
-        UIButton(canvas, "OptionsButton");
+        Button go = Common.Button(canvas, "GoButton");
+        Button skip = Common.Button(canvas, "SkipButton");
+        Common.Button(canvas, "OptionsButton");
         GoAndSkipButton buttons = mainCamera.AddComponent<GoAndSkipButton>();
         buttons.canvas = canvas;
-        buttons.skipTurnPanel = Made("SkipTurnPanel", SkipTurnPanel);
-        buttons.optionsPanel = Made("OptionsPanel", OptionsPanel);
+        buttons.skipTurnPanel = Prefabs.Made("SkipTurnPanel", SkipTurnPanel);
+        buttons.optionsPanel = Prefabs.Made("OptionsPanel", OptionsPanel);
         mainCamera.AddComponent<CameraMovementInBattle>();
         cardCamera.AddComponent<CardfanPicker>();
-        UIButton(canvas, "TutorialButton");
+        Common.Button(canvas, "TutorialButton");
 
         GameObject victory = Common.Child(canvas, "VictoryPanel", typeof(RectTransform), typeof(Image));
-        Label(victory, "VictoryPanelText", "VICTORY");
-        Label(victory, "VictoryPanelGainedText", "NEW CARDS");
-        Button victoryButton = UIButton(victory, "VictoryPanelButton");
+        Common.Text(victory, "VictoryPanelText", "VICTORY");
+        Common.Text(victory, "VictoryPanelGainedText", "NEW CARDS");
+        Button victoryButton = Common.Button(victory, "VictoryPanelButton");
         Child(victory, "VictoryPanelButtonPosition0", new Vector3(0f, -8f, 0f), typeof(RectTransform));
         Child(victory, "VictoryPanelButtonPosition1", new Vector3(0f, -3f, 0f), typeof(RectTransform));
         GameObject goldBag = Common.Child(victory, "GoldBag", typeof(SpriteRenderer));
         goldBag.GetComponent<SpriteRenderer>().sprite = Common.Sprite("gold_bag");
         GameObject goldPile = Common.Child(goldBag, "GoldPile", typeof(SpriteRenderer), typeof(GoldPile));
         goldPile.GetComponent<SpriteRenderer>().sprite = Common.Sprite("gold_pile");
-        Text goldText = Label(goldPile, "GoldText", "");
+        Text goldText = Common.Text(goldPile, "GoldText", "");
         victory.SetActive(false);
 
         GameObject lose = Common.Child(canvas, "LosePanel", typeof(RectTransform), typeof(Image));
-        Label(lose, "LosePanelText", "DEFEAT");
-        Button loseButton = UIButton(lose, "LosePanelButton");
+        Common.Text(lose, "LosePanelText", "DEFEAT");
+        Button loseButton = Common.Button(lose, "LosePanelButton");
         lose.SetActive(false);
 
         // the tutorial: the animated overlay, the page that unrolls, the page buttons
@@ -185,13 +174,11 @@ public static class BattleSceneBuilder
 
         // blockers over the hand for the first tutorial level
         GameObject blocker = Obj("TutorialBlocker", Vector3.zero, typeof(RayCastTutorialBlocker));
-        GameObject blockerPrefab = Made("Blockerboi", () =>
+        GameObject blockerPrefab = Prefabs.Made("Blockerboi", b =>
         {
-            GameObject b = EngineHost.Prefab("Blockerboi");
             b.AddComponent<BoxCollider>();
             b.AddComponent<SpriteRenderer>().sprite = Common.Sprite("blocker");
             b.transform.localScale = new Vector3(1.2f, 1.6f, 3f);
-            return b;
         });
         Common.Set(blocker.GetComponent<RayCastTutorialBlocker>(), "Blockerboi", blockerPrefab);
         Common.Set(blocker.GetComponent<RayCastTutorialBlocker>(), "skipButton", skip.gameObject);
@@ -211,7 +198,7 @@ public static class BattleSceneBuilder
         bm.attackIndicatorPrefab = Indicator("attackIndicator", true);
         bm.blockIndicatorPrefab = Indicator("blockIndicator", false);
         bm.playerPositionIndicatorPrefab = Indicator("playerPositionIndicator", false);
-        bm.movementIndicatorPrefab = MovementIndicator();
+        bm.movementIndicatorPrefab = Prefabs.Made("movementIndicator", MovementIndicator);
         bm.attackAnimationPrefab = Effect("attack", 0.4f);
         bm.splatterAnimationPrefab = Effect("splatter", 0.4f);
         bm.LEVEL_FOR_TESTING = 21;
@@ -224,86 +211,58 @@ public static class BattleSceneBuilder
     }
 
     // panels GoAndSkipButton makes under the canvas when opened
-    static GameObject SkipTurnPanel()
+    static void SkipTurnPanel(GameObject p)
     {
-        GameObject p = EngineHost.Prefab("SkipTurnPanel");
         p.AddComponent<RectTransform>();
-        UIButton(p, "PanelBG");
-        Label(p, "SkipTurnText", "Skip this turn? You draw an extra card next turn.");
-        UIButton(p, "YesButton");
-        UIButton(p, "NoButton");
+        Common.Button(p, "PanelBG");
+        Common.Text(p, "SkipTurnText", "Skip this turn? You draw an extra card next turn.");
+        Common.Button(p, "YesButton");
+        Common.Button(p, "NoButton");
         p.AddComponent<SkipTurnPanel>();
-        return p;
     }
 
-    static GameObject OptionsPanel()
+    static void OptionsPanel(GameObject p)
     {
-        GameObject p = EngineHost.Prefab("OptionsPanel");
         p.AddComponent<RectTransform>();
-        UIButton(p, "PanelBG");
-        UIButton(p, "PanelCloseButton");
-        UIButton(p, "ExitButton");
-        UIButton(p, "RetryButton");
-        UIButton(p, "YesButton");
-        UIButton(p, "NoButton");
-        Label(p, "ConfirmationText", "");
+        Common.Button(p, "PanelBG");
+        Common.Button(p, "PanelCloseButton");
+        Common.Button(p, "ExitButton");
+        Common.Button(p, "RetryButton");
+        Common.Button(p, "YesButton");
+        Common.Button(p, "NoButton");
+        Common.Text(p, "ConfirmationText", "");
         foreach (string t in new[] { "FXToggle", "BGToggle" })
         {
             Common.Child(p, t, typeof(RectTransform), typeof(Image), typeof(Toggle)).GetComponent<Toggle>().isOn = true;
         }
         p.AddComponent<OptionsBattle>();
-        return p;
     }
 
     // effects that play their frames and go (SmallSpriteAnimation on a root with an "image" child)
-    static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
-
-    // Prefabs are made once and kept until the engine is reset.
-    static GameObject Made(string name, System.Func<GameObject> make)
-    {
-        GameObject p;
-        if (!made.TryGetValue(name, out p) || p == null) made[name] = p = make();
-        return p;
-    }
-
     static GameObject Effect(string name, float seconds)
     {
-        return Made(name, () => NewEffect(name, seconds));
-    }
-
-    static GameObject NewEffect(string name, float seconds)
-    {
-        GameObject p = EngineHost.Prefab(name);
-        Image(p, "image", 10);
-        SmallSpriteAnimation a = p.AddComponent<SmallSpriteAnimation>();
-        a.sprites = Common.Sprites(name + "_", 3);
-        a.ANIMATION_LENGTH = seconds;
-        return p;
+        return Prefabs.Made(name, p =>
+        {
+            Image(p, "image", 10);
+            SmallSpriteAnimation a = p.AddComponent<SmallSpriteAnimation>();
+            a.sprites = Common.Sprites(name + "_", 3);
+            a.ANIMATION_LENGTH = seconds;
+        });
     }
 
     static GameObject Indicator(string name, bool attack)
     {
-        return Made(name, () => NewIndicator(name, attack));
+        return Prefabs.Made(name, p =>
+        {
+            p.AddComponent<SpriteRenderer>().sprite = Common.Sprite(name);
+            IndicatorAlpha a = p.AddComponent<IndicatorAlpha>();
+            a.attack = attack;
+            a.movement = !attack;
+        });
     }
 
-    static GameObject NewIndicator(string name, bool attack)
+    static void MovementIndicator(GameObject p)
     {
-        GameObject p = EngineHost.Prefab(name);
-        p.AddComponent<SpriteRenderer>().sprite = Common.Sprite(name);
-        IndicatorAlpha a = p.AddComponent<IndicatorAlpha>();
-        a.attack = attack;
-        a.movement = !attack;
-        return p;
-    }
-
-    static GameObject MovementIndicator()
-    {
-        return Made("movementIndicator", NewMovementIndicator);
-    }
-
-    static GameObject NewMovementIndicator()
-    {
-        GameObject p = EngineHost.Prefab("movementIndicator");
         Image(p, "image", 3);
         GridMovementIndicator g = p.AddComponent<GridMovementIndicator>();
         g.start = Common.Sprites("step_start_", 2);
@@ -311,40 +270,25 @@ public static class BattleSceneBuilder
         g.curve_left = Common.Sprites("step_left_", 2);
         g.curve_right = Common.Sprites("step_right_", 2);
         g.end = Common.Sprites("step_end_", 2);
-        return p;
     }
 
-    static GameObject DamagePopup()
+    static void DamagePopup(GameObject p)
     {
-        return Made("damage_popup", NewDamagePopup);
-    }
-
-    static GameObject NewDamagePopup()
-    {
-        GameObject p = EngineHost.Prefab("damage_popup");
         p.AddComponent<SpriteRenderer>().sortingOrder = 20;
         foreach (string n in new[] { "single_digit_0", "single_digit_shoutmark", "double_digit_0", "double_digit_1", "double_digit_shoutmark" })
         {
             Image(p, n, 20);
         }
         p.AddComponent<DamagePopup>().numbers = Common.Sprites("number_", 10);
-        return p;
     }
 
-    static GameObject EyeAndSword()
+    static void EyeAndSword(GameObject p)
     {
-        return Made("eye_and_sword", NewEyeAndSword);
-    }
-
-    static GameObject NewEyeAndSword()
-    {
-        GameObject p = EngineHost.Prefab("eye_and_sword");
         Image(p, "eye_image", 30);
         Image(p, "sword_image", 31);
         EyeAndSwordAnimation a = p.AddComponent<EyeAndSwordAnimation>();
         a.eyes = Common.Sprites("eye_", 4);
         a.swords = Common.Sprites("sword_", 4);
-        return p;
     }
 
     // Enemy prefabs in LevelDatabase.ENEMIES order (also used by the level browser).
@@ -355,12 +299,12 @@ public static class BattleSceneBuilder
         for (int i = 0; i < names.Length; i++)
         {
             string kind = names[i];
-            enemies[i] = Made(kind.ToLowerInvariant(), () => Enemy(kind));
+            enemies[i] = Prefabs.Made(kind.ToLowerInvariant(), p => Enemy(p, kind));
         }
         return enemies;
     }
 
-    static GameObject Enemy(string kind)
+    static void Enemy(GameObject p, string kind)
     {
         // health, attack style, power, counter, rows, shield, width, kind of script
         int health = 1, style = 1, power = 5, counter = 2, rows = 1, size = 1;
@@ -380,8 +324,7 @@ public static class BattleSceneBuilder
                 if (kind.Contains("BOSS")) { health = 5; style = 0; counter = 0; rows = 0; size = 2; boss = true; script = typeof(EnemyPassiveBoss); }
                 break;
         }
-        string n = kind.ToLowerInvariant();
-        GameObject p = EngineHost.Prefab(n);
+        string n = p.name;
         Image(p, "shadow", 0).sprite = Common.Sprite("shadow");
         Image(p, "image", 2);
         if (!hostage) Image(p, "counter", 3);
@@ -417,17 +360,15 @@ public static class BattleSceneBuilder
         g.DYING_ANIMATION_TIME = 0.8f;
         g.counter_numbers = Common.Sprites("counter_", 10);
         g.hurt_animation = Effect("hurt", 0.3f);
-        if (counter > 0) g.turn_change_effect = TurnChangeEffect();
+        if (counter > 0) g.turn_change_effect = Prefabs.Made("turn_change", TurnChangeEffect);
         if (size > 1) p.AddComponent<MustAttackAllSquares>();
         if (boss)
         {
-            Common.Set(g, "boss_appear_animation", Made("boss_appear", () =>
+            Common.Set(g, "boss_appear_animation", Prefabs.Made("boss_appear", appear =>
             {
-                GameObject appear = EngineHost.Prefab("boss_appear");
                 Image(appear, "image0", 40);
                 Image(appear, "image1", 41);
                 appear.AddComponent<BossAppearAnimation>();
-                return appear;
             }));
         }
         if (script == typeof(EnemyShootingBoss))
@@ -436,22 +377,14 @@ public static class BattleSceneBuilder
             ((EnemyShootingBoss)g).bullet_explosion_particles = Effect("bullet_explosion", 0.3f);
         }
         if (script == typeof(EnemyBombman)) ((EnemyBombman)g).bomb_explosion = Effect("bomb_explosion", 0.5f);
-        return p;
     }
 
-    static GameObject TurnChangeEffect()
+    static void TurnChangeEffect(GameObject p)
     {
-        return Made("turn_change", NewTurnChangeEffect);
-    }
-
-    static GameObject NewTurnChangeEffect()
-    {
-        GameObject p = EngineHost.Prefab("turn_change");
         Image(p, "image", 6);
         Image(p, "number", 7);
         EnemyTurnChangeEffect e = p.AddComponent<EnemyTurnChangeEffect>();
         e.frames = Common.Sprites("turn_change_", 4);
         e.numbers = Common.Sprites("counter_", 10);
-        return p;
     }
 }

@@ -5,8 +5,6 @@ using UnityEngine;
 // two example tiles upleft and downright mark the span the tiles fill.
 public static class LevelTestingSceneBuilder
 {
-    static GameObject tile;
-
     public static void Build()
     {
         Common.GameManager();
@@ -26,12 +24,12 @@ public static class LevelTestingSceneBuilder
 
     static GameObject Tile()
     {
-        if (tile != null) return tile;
-        tile = EngineHost.Prefab("leveltile");
-        tile.AddComponent<SpriteRenderer>().sprite = Common.Sprite("tile");
-        Common.Child(tile, "collider", typeof(BoxCollider)).tag = "Respawn";
-        Common.Child(tile, "leveltext", typeof(TextMesh));
-        Common.Child(tile, "errortext", typeof(TextMesh)).transform.localPosition = new Vector3(0f, -0.3f, 0f);
-        return tile;
+        return Prefabs.Made("leveltile", tile =>
+        {
+            tile.AddComponent<SpriteRenderer>().sprite = Common.Sprite("tile");
+            Common.Child(tile, "collider", typeof(BoxCollider)).tag = "Respawn";
+            Common.Child(tile, "leveltext", typeof(TextMesh));
+            Common.Child(tile, "errortext", typeof(TextMesh)).transform.localPosition = new Vector3(0f, -0.3f, 0f);
+        });
     }
 }

@@ -27,19 +27,19 @@ public static class MainSceneBuilder
         Button deck = Common.Button(menu, "DeckManager");
         deck.transform.localPosition = new Vector3(-250, -700, 0);
         Common.Text(deck.gameObject, "DeckManagerText", "DECK");
-        Image("DeckLock", deck.gameObject);
+        Common.Image(deck.gameObject, "DeckLock");
         Button shop = Common.Button(menu, "Shop");
         shop.transform.localPosition = new Vector3(250, -700, 0);
         Common.Text(shop.gameObject, "ShopText", "SHOP");
-        Image("ShopLock", shop.gameObject);
-        GameObject mark = Image("BonusMark", shop.gameObject);
+        Common.Image(shop.gameObject, "ShopLock");
+        GameObject mark = Common.Image(shop.gameObject, "BonusMark");
         mark.transform.localPosition = new Vector3(80, 80, 0);
         string[] maps = { "Tutorial", "Stage1", "Stage2", "UnderworldButton" };
         for (int i = 0; i < maps.Length; i++)
         {
             Button b = Common.Button(menu, maps[i]);
             b.transform.localPosition = new Vector3(0, 400 - 250 * i, 0);
-            Image(maps[i] + "Image", b.gameObject);
+            Common.Image(b.gameObject, maps[i] + "Image");
         }
 
         // Panel 1: the stage map, off to the right until a map is chosen; panel 2 holds the info panels.
@@ -50,13 +50,12 @@ public static class MainSceneBuilder
         Common.Button(canvas, "BackButton").transform.localPosition = new Vector3(-450, 850, 0);
         Common.Button(canvas, "_TEST_BUTTON").transform.localPosition = new Vector3(450, -900, 0);
 
-        GameObject offline = Image("ConnectionPanel", canvas);
+        GameObject offline = Common.Image(canvas, "ConnectionPanel");
         Common.Text(offline, "ConnectionText", "NO INTERNET CONNECTION");
         Common.Button(offline, "RetryConnection");
         new GameObject("ConnectionChecker").AddComponent<ConnectivityChecker>();
 
-        if (prefabs == null || prefabs[0] == null) prefabs = new[] { ValuePanel(), Stage("Stage 49", 0), Stage("Stage 0", 10), Stage("Stage 1", 20), Stage("Stage 2", 20), SettingsPanel(), InfoPanel("ProfilePanel"), NoticePanel() };
-        new GameObject("_SHOW_VALUES").AddComponent<_SHOW_VALUES>().valuepanel = prefabs[0];
+        new GameObject("_SHOW_VALUES").AddComponent<_SHOW_VALUES>().valuepanel = Prefabs.Made("ValuePanel", ValuePanel);
 
         // Story blocks: each carries the game on to the battle.
         GameObject fungus = new GameObject("Fungus");
@@ -75,20 +74,15 @@ public static class MainSceneBuilder
         Common.Set(m, "goldObject", menu.transform.Find("Gold").gameObject);
         Common.Set(m, "exclamationImage", mark);
         m.panels = new List<GameObject> { menu, map, info };
-        m.stages = new List<GameObject> { prefabs[1], prefabs[2], prefabs[3], prefabs[4] };
-        m.infoPanels = new List<GameObject> { prefabs[5], prefabs[6], prefabs[7] };
+        m.stages = new List<GameObject> { Stage("Stage 49", 0), Stage("Stage 0", 10), Stage("Stage 1", 20), Stage("Stage 2", 20) };
+        m.infoPanels = new List<GameObject> { Prefabs.Made("SettingsPanel", SettingsPanel), Prefabs.Made("ProfilePanel", InfoPanel), Prefabs.Made("NoticePanel", NoticePanel) };
     }
 
-    // Made once and kept until the engine is reset.
-    static GameObject[] prefabs;
-
-    static GameObject ValuePanel()
+    static void ValuePanel(GameObject p)
     {
-        GameObject p = EngineHost.Prefab("ValuePanel");
         p.AddComponent<RectTransform>();
         p.AddComponent<UnityEngine.UI.Image>();
         Common.Text(p, "Values");
-        return p;
     }
 
     static GameObject Panel(GameObject canvas, string name)
@@ -98,25 +92,23 @@ public static class MainSceneBuilder
         return p;
     }
 
-    static GameObject Image(string name, GameObject parent)
-    {
-        GameObject g = Common.Child(parent, name, typeof(RectTransform));
-        g.AddComponent<UnityEngine.UI.Image>().sprite = Common.Sprite(name);
-        return g;
-    }
-
     // A map: its root named and tagged "Stage N" (LevelUnlocker reads the number from the copy's
     // name, MapPointNumber from its tag), dragged as a whole; its children are the map points in
     // order, each with the locked, next and beaten images (beaten shows until LevelUnlocker says
     // otherwise). The walking marker rides on the first point.
     static GameObject Stage(string name, int points)
     {
-        GameObject root = EngineHost.Prefab(name);
+        return Prefabs.Made(name, root => Stage(root, points));
+    }
+
+    static void Stage(GameObject root, int points)
+    {
+        string name = root.name;
         root.tag = name;
         RectTransform rt = root.AddComponent<RectTransform>();
         rt.sizeDelta = new Vector2(1080, 2400);
         root.AddComponent<UnityEngine.UI.Image>().sprite = Common.Sprite(name.Replace(" ", "") + "Map");
-        if (points == 0) return root;
+        if (points == 0) return;
         root.AddComponent<StageManager>();
         root.AddComponent<ImageDragger>().draggable = root;
         int stage = name[6] - '0';
@@ -128,39 +120,34 @@ public static class MainSceneBuilder
             MapPointNumber p = b.gameObject.AddComponent<MapPointNumber>();
             p.NUMBER = i;
             p.STAGENUMBER = stage;
-            Image("Locked", b.gameObject).GetComponent<UnityEngine.UI.Image>().enabled = false;
-            Image("Next", b.gameObject).GetComponent<UnityEngine.UI.Image>().enabled = false;
-            Image("Beaten", b.gameObject);
+            Common.Image(b.gameObject, "Locked").GetComponent<UnityEngine.UI.Image>().enabled = false;
+            Common.Image(b.gameObject, "Next").GetComponent<UnityEngine.UI.Image>().enabled = false;
+            Common.Image(b.gameObject, "Beaten");
         }
-        Image("Character", root.transform.GetChild(0).gameObject).AddComponent<MapCharacterMover>();
-        return root;
+        Common.Image(root.transform.GetChild(0).gameObject, "Character").AddComponent<MapCharacterMover>();
     }
 
-    static GameObject InfoPanel(string name)
+    static void InfoPanel(GameObject p)
     {
-        GameObject p = EngineHost.Prefab(name);
         p.AddComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
         p.AddComponent<PanelScript>();
         Common.Button(p, "PanelBG").GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1920);
         Common.Button(p, "PanelCloseButton").transform.localPosition = new Vector3(350, 500, 0);
-        return p;
     }
 
-    static GameObject SettingsPanel()
+    static void SettingsPanel(GameObject p)
     {
-        GameObject p = InfoPanel("SettingsPanel");
+        InfoPanel(p);
         p.AddComponent<Options>();
         Common.Text(p, "SettingsTitle", "SETTINGS");
         Common.Child(p, "BGToggle", typeof(RectTransform), typeof(Toggle)).transform.localPosition = new Vector3(0, 100, 0);
         Common.Child(p, "FXToggle", typeof(RectTransform), typeof(Toggle)).transform.localPosition = new Vector3(0, -100, 0);
-        return p;
     }
 
     // MainSceneManager clears the flags NoticeScript reads before its Start: the text set here shows.
-    static GameObject NoticePanel()
+    static void NoticePanel(GameObject p)
     {
-        GameObject p = InfoPanel("NoticePanel");
+        InfoPanel(p);
         Common.Set(p.AddComponent<NoticeScript>(), "noticeText", Common.Text(p, "NoticeText", "Cards over the copy limit have been removed from your pool!"));
-        return p;
     }
 }

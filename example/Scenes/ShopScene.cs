@@ -45,12 +45,12 @@ public static class ShopSceneBuilder
             new GameObject("Slot_" + i).transform.localScale = new Vector3(2f, 2f, 1f);
 
         ShopManager shop = new GameObject("_Scripts").AddComponent<ShopManager>();
-        shop.infoPanels = new List<GameObject> { InfoPanel("PackInfoPanel"), InfoPanel("BonusInfoPanel") };
+        shop.infoPanels = new List<GameObject> { Prefabs.Made("PackInfoPanel", InfoPanel), Prefabs.Made("BonusInfoPanel", InfoPanel) };
         shop.panelHolder = panelHolder;
         Common.Set(shop, "bar", bar);
         Common.Set(shop, "goldObject", Common.Text(canvas, "Gold").gameObject);
         Common.Set(shop, "continueText", Common.Text(canvas, "ContinueText").gameObject);
-        Common.Set(shop, "cardPack", CardPack());
+        Common.Set(shop, "cardPack", Prefabs.Made("CardPack", CardPack));
         Common.Set(shop, "forward", Common.Button(canvas, "Forward"));
         Common.Set(shop, "backward", Common.Button(canvas, "Backward"));
         Common.Set(shop, "lockedContent", locked.gameObject);
@@ -58,9 +58,8 @@ public static class ShopSceneBuilder
     }
 
     // The pack CardPackOpener animates: it rises from below, bursts and spills five cards.
-    static GameObject CardPack()
+    static void CardPack(GameObject pack)
     {
-        GameObject pack = EngineHost.Prefab("CardPack");
         pack.AddComponent<RectTransform>();
         CardPackOpener opener = pack.AddComponent<CardPackOpener>();
         GameObject inner = Common.Child(pack, "Pack", typeof(RectTransform), typeof(Image));
@@ -71,24 +70,22 @@ public static class ShopSceneBuilder
         Common.Set(opener, "flash", Common.Child(pack, "Flash", typeof(RectTransform), typeof(Image)));
         Common.Set(opener, "slash", Common.Child(pack, "Slash", typeof(RectTransform), typeof(Image)));
         Common.Set(opener, "emptyCard", Prefabs.Card());
-        GameObject goldPile = EngineHost.Prefab("GoldPile");
-        goldPile.transform.localScale = new Vector3(0f, 1f, 1f);
-        GameObject pile = Common.Child(goldPile, "pile", typeof(SpriteRenderer));
-        pile.GetComponent<SpriteRenderer>().sprite = Common.Sprite("gold_pile");
-        Common.Child(pile, "text", typeof(TextMesh));
-        Common.Set(opener, "goldPile", goldPile);
-        return pack;
+        Common.Set(opener, "goldPile", Prefabs.Made("GoldPile", goldPile =>
+        {
+            goldPile.transform.localScale = new Vector3(0f, 1f, 1f);
+            GameObject pile = Common.Child(goldPile, "pile", typeof(SpriteRenderer));
+            pile.GetComponent<SpriteRenderer>().sprite = Common.Sprite("gold_pile");
+            Common.Child(pile, "text", typeof(TextMesh));
+        }));
     }
 
     // An info panel PanelScript closes with its close button or its background.
-    static GameObject InfoPanel(string name)
+    static void InfoPanel(GameObject panel)
     {
-        GameObject panel = EngineHost.Prefab(name);
         panel.AddComponent<RectTransform>();
         Common.Button(panel, "PanelBG");
         Common.Text(panel, "PanelText");
         Common.Button(panel, "PanelCloseButton");
         panel.AddComponent<PanelScript>();
-        return panel;
     }
 }
