@@ -316,7 +316,7 @@ public class CardVisualizer : MonoBehaviour {
 				if (k[i] == CardDatabase.keyword.NONE){
 					sr.sprite = null;
 				} else {
-					// The icon array has no entry for EMPTY, so enum value n uses icon n - 1.
+					// The icon array has no entry for NONE, so enum value n uses icon n - 1.
 					sr.sprite = sprite_keywordicon[(int)k[i] - 1]; // KEYWORD_EMPTY is the first one
 				}
 				add_sprite_to_sorting_list(sr, true);
