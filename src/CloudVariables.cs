@@ -40,10 +40,10 @@ public class CloudVariables : MonoBehaviour
 	public static bool ILLEGAL_DECK = false;
 	public static bool ILLEGAL_POOL = false;
 
-	private static int[] values = new int[NUMBER_OF_VALUES];
-	private static int[,] level_stars = new int[NUMBER_OF_STAGES, LEVELS_PER_STAGE];
-	private static int[,] decks = new int[NUMBER_OF_DECKS, DECK_SIZE];
-	private static int[] pool = new int[POOL_SIZE];
+	private static int[] values;
+	private static int[,] level_stars;
+	private static int[,] decks;
+	private static int[] pool;
 
 	static CloudVariables()
 	{
