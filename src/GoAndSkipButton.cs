@@ -27,7 +27,7 @@ public class GoAndSkipButton : MonoBehaviour
         GameObject.Find("OptionsButton").GetComponent<Button>().onClick.AddListener(options);
     }
 
-    public void go()
+    private void go()
     {
         if (battle.get_battle_state() == BattleManager.STATE_CHOOSING_CARDS)
         {
@@ -36,7 +36,7 @@ public class GoAndSkipButton : MonoBehaviour
         }
     }
 
-    public void skip()
+    private void skip()
     {
         if (battle.get_battle_state() == BattleManager.STATE_CHOOSING_CARDS)
         {
@@ -44,7 +44,7 @@ public class GoAndSkipButton : MonoBehaviour
         }
     }
 
-    public void options()
+    private void options()
     {
         openInfoPanel(optionsPanel);
     }
