@@ -24,10 +24,7 @@ public class MustAttackAllSquares : MonoBehaviour
             GridObjectMovement movement = GetComponent<GridObjectMovement>();
             damaged = new bool[movement.WIDTH, movement.HEIGHT];
         }
-        if (dx >= 0 && dy >= 0 && dx < damaged.GetLength(0) && dy < damaged.GetLength(1))
-        {
-            damaged[dx, dy] = true;
-        }
+        damaged[dx, dy] = true;
     }
 
     public bool are_all_squares_damaged()
