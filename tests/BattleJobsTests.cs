@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 5 (in battle), 7, 8, 9 and 16, played in the BattleScene as a player types them. The splash
+// Jobs 7, 8, 9 and 16, played in the BattleScene as a player types them. The splash
 // screen's test keys open a level: a stage key (A = tutorial, B = stage one) then the level's number.
 // Tutorial levels 1-4 deal a fixed deck (FirmStep and FirmStrike), so the hand is known.
 public class BattleJobsTests
@@ -20,24 +20,6 @@ public class BattleJobsTests
         string s = "";
         foreach (int p in places) s += Start.Command("tap 3d_cardfan_" + p);
         return s + Start.Command("click GoButton") + Start.Command("wait 8");
-    }
-
-    [Fact]
-    public void Job5_EffectsToggleInBattleMutesAndIsKept()
-    {
-        EngineHost.Reset();
-        Battle("A", "2");
-        Start.Command("click OptionsButton");
-        Assert.Contains("FXToggle pos", Start.Command("show FXToggle"));
-        Assert.Contains(" on", Start.Command("show FXToggle"));
-        Start.Command("click FXToggle");
-        Assert.Equal(0, PlayerPrefs.GetInt("FXOn", 1));
-        Assert.Equal(1, PlayerPrefs.GetInt("MusicOn", 1));
-        Start.Command("click PanelCloseButton");
-        Start.Command("click OptionsButton");
-        Assert.Contains(" off", Start.Command("show FXToggle"));
-        Assert.Contains(" on", Start.Command("show BGToggle"));
-        EngineHost.Reset();
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 3, 4, 5 (menu part), 6, 10 and 19, played in the main menu through the start.
+// Jobs 3, 4, 5, 6, 10 and 19, played from the main menu through the start.
 public class MainSceneJobsTests
 {
     // Runs the command until the printed text holds 'expect' (web requests answer on other threads).
@@ -118,7 +118,7 @@ public class MainSceneJobsTests
     }
 
     [Fact]
-    public void Job5_MenuSoundTogglesMuteAndPersist()
+    public void Job5_SoundTogglesMuteAndPersistFromMenuToBattle()
     {
         string prefs = TempPrefs();
         try
@@ -129,12 +129,21 @@ public class MainSceneJobsTests
             Assert.Matches(@"BGToggle pos=\S+ anchored=\S+ off", Start.Command("show SettingsPanel(Clone)"));
             Start.Command("quit");
 
-            Start.Boot(true, false, prefs, "MainScene");
+            // the next run, in battle (the splash screen's test keys open tutorial level 2)
+            Start.Boot(true, false, prefs);
+            Start.Command("key A");
+            Start.Command("key 2");
+            Start.Command("wait 4");
             Assert.True(GameObject.Find("GameManager").GetComponent<PlaySound>().audioPlayer2.mute);
-            Start.Command("click Settings");
-            string panel = Start.Command("show SettingsPanel(Clone)");
-            Assert.Matches(@"BGToggle pos=\S+ anchored=\S+ off", panel);
-            Assert.Matches(@"FXToggle pos=\S+ anchored=\S+ on", panel);
+            Start.Command("click OptionsButton");
+            Assert.Contains(" off", Start.Command("show BGToggle"));
+            Assert.Contains(" on", Start.Command("show FXToggle"));
+            Start.Command("click FXToggle");
+            Assert.Equal(0, PlayerPrefs.GetInt("FXOn", 1));
+            Assert.Equal(0, PlayerPrefs.GetInt("MusicOn", 1));
+            Start.Command("click PanelCloseButton");
+            Start.Command("click OptionsButton");
+            Assert.Contains(" off", Start.Command("show FXToggle"));
         }
         finally
         {
@@ -173,7 +182,7 @@ public class MainSceneJobsTests
     }
 
     [Fact]
-    public void Job6_OfflineLevelTapStaysOnMap()
+    public void OfflineLevelTapStaysOnMap()
     {
         Start.Boot(true, false, null, "MainScene");
         Start.Command("click Tutorial");
