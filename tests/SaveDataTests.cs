@@ -23,7 +23,7 @@ public class SaveDataTests : System.IDisposable
     }
 
     [Fact]
-    public void AddToPoolKeepsCopyLimitsAndPaysGoldForTheRest()
+    public void AddToPoolKeepsCopyLimitsPaysGoldForTheRestAndLeavesRoomForThreeHundred()
     {
         Fresh();
         bool[] added = new bool[0];
@@ -33,6 +33,8 @@ public class SaveDataTests : System.IDisposable
         Assert.Equal(4, CloudVariables.get_pool_card_amount());
         Assert.Equal(5 + 100, CloudVariables.get_value(CloudVariables.GOLD));
         Assert.True(CloudVariables.add_to_pool(new[] { StarterCard }, ref added));
+        Assert.True(CloudVariables.check_pool_size_availability(300 - 5));
+        Assert.False(CloudVariables.check_pool_size_availability(300 - 4));
     }
 
     [Fact]
@@ -78,19 +80,7 @@ public class SaveDataTests : System.IDisposable
     }
 
     [Fact]
-    public void PoolHasRoomForThreeHundredCards()
-    {
-        Fresh();
-        Assert.True(CloudVariables.check_pool_size_availability(300));
-        Assert.False(CloudVariables.check_pool_size_availability(301));
-        bool[] added = new bool[0];
-        CloudVariables.add_to_pool(new[] { 1, 2, 3 }, ref added);
-        Assert.True(CloudVariables.check_pool_size_availability(297));
-        Assert.False(CloudVariables.check_pool_size_availability(298));
-    }
-
-    [Fact]
-    public void SaveComesBackInTheNextRunAndAMalformedSaveKeepsTheValues()
+    public void Job2_SaveComesBackInTheNextRunAndAMalformedSaveKeepsTheValues()
     {
         string file = Path.Combine(Path.GetTempPath(), "savedata-" + System.Guid.NewGuid() + ".json");
         try
@@ -119,7 +109,6 @@ public class SaveDataTests : System.IDisposable
             // signed in, the cloud copy comes back in a run with no local save
             Start.Boot(true, true, null);
             CloudVariables.set_value(CloudVariables.GOLD, 120);
-            Start.Command("send GameManager SaveData");
             Start.Command("send GameManager SaveData");
             Start.Boot(true, true, null);
             Assert.Equal(120, CloudVariables.get_value(CloudVariables.GOLD));
