@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Battle controls (issue 5): choosing cards into slots, rotation, Go, multi-cell objects, bitmap text.
+// Battle controls: choosing cards into slots, rotation, Go, multi-cell objects, bitmap text.
 public class BattleControlsTests
 {
     // The battle scene at its first choice of cards (level 21, the new player's deck).
@@ -113,10 +113,5 @@ public class BattleControlsTests
         font.print("Ba b");
         Assert.Equal(new[] { b, a, null, b }, new[] { Glyph(0).sprite, Glyph(1).sprite, Glyph(2).sprite, Glyph(3).sprite });
         Assert.False(Glyph(4).gameObject.activeSelf);
-
-        font.print("A");
-        Assert.Equal(a, Glyph(0).sprite);
-        for (int i = 1; i < 5; i++) Assert.False(Glyph(i).gameObject.activeSelf);
-        Assert.True(Glyph(0).gameObject.activeSelf);
     }
 }

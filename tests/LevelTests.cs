@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Levels (issue 4) in the real BattleScene: LevelDatabase data and errors, LevelGridManager grid,
+// Levels in the real BattleScene: LevelDatabase data and errors, LevelGridManager grid,
 // arrivals and victory. The splash screen's test keys open a level as the game does (stage key, then
 // the level's number; 0 is level 10), E the endless mode.
 public class LevelTests
