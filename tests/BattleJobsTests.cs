@@ -7,11 +7,12 @@ using Xunit;
 // Tutorial levels 1-4 deal a fixed deck (FirmStep and FirmStrike), so the hand is known.
 public class BattleJobsTests
 {
-    static string Battle(string stage, string level)
+    // Boots at the splash screen and types these keys, then waits for the battle.
+    internal static string Battle(params string[] keys)
     {
-        Start.Boot(true, false, null);
-        Start.Command("key " + stage);
-        return Start.Command("key " + level) + Start.Command("wait 4");
+        string log = Start.Boot(true, false, null);
+        foreach (string k in keys) log += Start.Command("key " + k);
+        return log + Start.Command("wait 4");
     }
 
     // Taps the cards at these hand places into the slots, then Go, and waits for the next turn.

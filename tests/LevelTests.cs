@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static BattleJobsTests;
 
 // Levels in the real BattleScene: LevelDatabase data and errors, LevelGridManager grid,
 // arrivals and victory. The splash screen's test keys open a level as the game does (stage key, then
@@ -9,13 +10,6 @@ using Xunit;
 public class LevelTests
 {
     static LevelGridManager Grid => GameObject.Find("LevelGrid").GetComponent<LevelGridManager>();
-
-    static string Battle(params string[] keys)
-    {
-        string log = Start.Boot(true, false, null);
-        foreach (string k in keys) log += Start.Command("key " + k);
-        return log + Start.Command("wait 4");
-    }
 
     static int Wins(string log) => Regex.Matches(log, "WIN!").Count;
 

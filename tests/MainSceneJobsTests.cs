@@ -4,21 +4,11 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static StartJobsTests;
 
 // Jobs 3, 4, 5, 6, 10 and 19, played from the main menu through the start.
 public class MainSceneJobsTests
 {
-    // Runs the command until the printed text holds 'expect' (web requests answer on other threads).
-    static string Until(string command, string expect, string all = "", int tries = 300)
-    {
-        for (int i = 0; i < tries && !all.Contains(expect); i++)
-        {
-            all += Start.Command(command);
-            if (!all.Contains(expect)) System.Threading.Thread.Sleep(5);
-        }
-        return all;
-    }
-
     static string Repeat(string command, int times)
     {
         string all = "";

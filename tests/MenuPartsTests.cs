@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static StartJobsTests;
 
 // Parts of the shop (job 12): the carousel's swipe and the real-money purchase.
 public class MenuPartsTests
@@ -32,12 +33,7 @@ public class MenuPartsTests
         EngineHost.Reset();
         string log = Start.Boot(false, false, null, "ShopScene");
         Random.InitState(6);
-        log += Start.Command("click BuyWithRealMoney");
-        for (int i = 0; i < 300 && !log.Contains("OnPurchaseFailed"); i++)
-        {
-            log += Start.Command("frames 1");
-            System.Threading.Thread.Sleep(5);
-        }
+        log = Until("frames 1", "OnPurchaseFailed", log + Start.Command("click BuyWithRealMoney"));
         Assert.Contains("declined", log);
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'cardpack'", log);
         Assert.Equal(0, CloudVariables.get_value(CloudVariables.CARDS_IN_POOL));

@@ -6,8 +6,8 @@ using Xunit;
 // Jobs 1, 13, 18 and 20, played through the start as a player types them.
 public class StartJobsTests
 {
-    // Runs frames until the printed text holds 'expect' (web requests answer on other threads).
-    static string Until(string command, string expect, string all = "", int tries = 300)
+    // Runs the command until the printed text holds 'expect' (web requests answer on other threads).
+    internal static string Until(string command, string expect, string all = "", int tries = 300)
     {
         for (int i = 0; i < tries && !all.Contains(expect); i++)
         {
