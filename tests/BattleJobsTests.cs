@@ -2,16 +2,17 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 5 (in battle), 7, 8, 9 and 16, played in the BattleScene as a player types them. The splash
+// Jobs 7, 8, 9 and 16, played in the BattleScene as a player types them. The splash
 // screen's test keys open a level: a stage key (A = tutorial, B = stage one) then the level's number.
 // Tutorial levels 1-4 deal a fixed deck (FirmStep and FirmStrike), so the hand is known.
 public class BattleJobsTests
 {
-    static string Battle(string stage, string level)
+    // Boots at the splash screen and types these keys, then waits for the battle.
+    internal static string Battle(params string[] keys)
     {
-        Start.Boot(true, false, null);
-        Start.Command("key " + stage);
-        return Start.Command("key " + level) + Start.Command("wait 4");
+        string log = Start.Boot(true, false, null);
+        foreach (string k in keys) log += Start.Command("key " + k);
+        return log + Start.Command("wait 4");
     }
 
     // Taps the cards at these hand places into the slots, then Go, and waits for the next turn.
@@ -20,24 +21,6 @@ public class BattleJobsTests
         string s = "";
         foreach (int p in places) s += Start.Command("tap 3d_cardfan_" + p);
         return s + Start.Command("click GoButton") + Start.Command("wait 8");
-    }
-
-    [Fact]
-    public void Job5_EffectsToggleInBattleMutesAndIsKept()
-    {
-        EngineHost.Reset();
-        Battle("A", "2");
-        Start.Command("click OptionsButton");
-        Assert.Contains("FXToggle pos", Start.Command("show FXToggle"));
-        Assert.Contains(" on", Start.Command("show FXToggle"));
-        Start.Command("click FXToggle");
-        Assert.Equal(0, PlayerPrefs.GetInt("FXOn", 1));
-        Assert.Equal(1, PlayerPrefs.GetInt("MusicOn", 1));
-        Start.Command("click PanelCloseButton");
-        Start.Command("click OptionsButton");
-        Assert.Contains(" off", Start.Command("show FXToggle"));
-        Assert.Contains(" on", Start.Command("show BGToggle"));
-        EngineHost.Reset();
     }
 
     [Fact]
