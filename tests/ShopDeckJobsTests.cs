@@ -12,7 +12,7 @@ public class ShopDeckJobsTests
     }
 
     [Fact]
-    public void Job11_DeckManager_ShowsDeckAndPoolHoldShowsKeywordsConfirmWarnsOrSavesTheDeck()
+    public void Job11_DeckManagerShowsDeckAndPoolHoldShowsKeywordsConfirmWarnsOrSavesTheDeck()
     {
         EngineHost.Reset();
         Start.Boot(false, false, null, "ClassSelectionScene");
@@ -47,7 +47,7 @@ public class ShopDeckJobsTests
     }
 
     [Fact]
-    public void Job12_Shop_FifthPackIsBetterAndCardsOverTheLimitTurnToGold()
+    public void Job12_ShopFifthPackIsBetterAndCardsOverTheLimitTurnToGold()
     {
         EngineHost.Reset();
         Start.Boot(false, false, null, "ClassSelectionScene");
