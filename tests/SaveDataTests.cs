@@ -3,6 +3,8 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
+// Job 2 (the save comes back in a new run) and the save data's rules: copy limits, illegal saves,
+// levels passed.
 public class SaveDataTests : System.IDisposable
 {
     // Save array layout: 9 values, stars of 50 stages x 20 levels, deck 0 (20 slots), then the pool.
