@@ -318,9 +318,7 @@ public static class Start
 
     static PointerEventData Event(Vector3 p)
     {
-        PointerEventData e = new PointerEventData(EventSystem.current);
-        e.position = new Vector2(p.x, p.y);
-        return e;
+        return new PointerEventData { position = new Vector2(p.x, p.y) };
     }
 
     // A press comes after a frame with the pointer resting on the object, as a mouse arrives.

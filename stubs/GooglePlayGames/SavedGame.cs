@@ -11,23 +11,19 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public interface ISavedGameMetadata { }
 
+    // Nothing reads a save's description here, so the update carries none.
     public struct SavedGameMetadataUpdate
     {
-        internal string description;
-
         public class Builder
         {
-            string description;
-
             public Builder WithUpdatedDescription(string description)
             {
-                this.description = description;
                 return this;
             }
 
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate { description = description };
+                return new SavedGameMetadataUpdate();
             }
         }
     }
@@ -44,7 +40,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     class Metadata : ISavedGameMetadata
     {
         public string filename;
-        public string description;
         public bool isOpen;
     }
 
@@ -92,7 +87,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             Metadata m = (Metadata)metadata;
             m.isOpen = false;
             Saves[m.filename] = (byte[])updatedBinaryData.Clone();
-            callback(status, new Metadata { filename = m.filename, description = updateForMetadata.description });
+            callback(status, new Metadata { filename = m.filename });
         }
     }
 }

@@ -45,13 +45,12 @@ namespace UnityEngine.Purchasing
     public class Product
     {
         public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get; private set; }
+        public bool availableToPurchase => true;
 
         // Public so a test can name a product it completes by calling ProcessPurchase itself.
         public Product(string id)
         {
             definition = new ProductDefinition(id);
-            availableToPurchase = true;
         }
     }
 

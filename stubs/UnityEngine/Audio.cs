@@ -23,7 +23,7 @@ namespace UnityEngine
             if (clip != null) playUntil = Time.time + clip.length;
         }
         public void Stop() { playUntil = oneShotUntil = -1f; }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip c)
         {
             if (c != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.time + c.length);
         }

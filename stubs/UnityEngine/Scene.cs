@@ -31,7 +31,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal readonly string scene;
         internal AsyncOperation(string scene) { this.scene = scene; }
