@@ -34,7 +34,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Application.Emit(message?.ToString() ?? "Null", "", LogType.Log);
         public static void LogError(object message) => Application.Emit(message?.ToString() ?? "Null", "", LogType.Error);
-        public static void LogException(Exception e) =>
+        internal static void LogException(Exception e) =>
             Application.Emit(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);
     }
 
