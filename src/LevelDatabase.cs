@@ -221,7 +221,7 @@ public class LevelDatabase : MonoBehaviour
 		}
 		for (int r = 0; r < size; r++)
 		{
-			if (rows[r] == null || rows[r].Length != size)
+			if (rows[r].Length != size)
 			{
 				return "row " + (r + 1) + " is not " + size + " cells long";
 			}
