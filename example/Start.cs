@@ -371,7 +371,7 @@ public static class Start
         Text text = g.GetComponent<Text>();
         if (text != null) s.Append(" text=\"" + text.text + "\"");
         TextMesh mesh = g.GetComponent<TextMesh>();
-        if (mesh != null) s.Append(" text=\"" + mesh.text + "\" color=(" + F(mesh.color.r) + "," + F(mesh.color.g) + "," + F(mesh.color.b) + "," + F(mesh.color.a) + ")");
+        if (mesh != null) s.Append(" text=\"" + mesh.text + "\"" + Colour(mesh.color));
         SpriteRenderer sr = g.GetComponent<SpriteRenderer>();
         if (sr != null) Art(s, sr.sprite, sr.color);
         MeshRenderer mr = g.GetComponent<MeshRenderer>();
@@ -389,8 +389,12 @@ public static class Start
 
     static void Art(StringBuilder s, Sprite sprite, Color c)
     {
-        s.Append(" sprite=" + (sprite != null ? sprite.name : "none"));
-        s.Append(" color=(" + F(c.r) + "," + F(c.g) + "," + F(c.b) + "," + F(c.a) + ")");
+        s.Append(" sprite=" + (sprite != null ? sprite.name : "none") + Colour(c));
+    }
+
+    static string Colour(Color c)
+    {
+        return " color=(" + F(c.r) + "," + F(c.g) + "," + F(c.b) + "," + F(c.a) + ")";
     }
 
     // A new run of the game starts with the game's static fields as a fresh process has them: their
