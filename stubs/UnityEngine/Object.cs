@@ -27,17 +27,17 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, false);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Clone(original, null, (position, rotation), true);
+            (T)Clone(original, null, (position, rotation));
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        // Takes effect at the end of the frame (or, from the host's input, before the next one).
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            if (t <= 0f) obj.dying = true;
-            Runtime.pendingDestroy.Add((obj, Time.time + t));
+            obj.dying = true;
+            Runtime.pendingDestroy.Add(obj);
         }
         public static void DontDestroyOnLoad(Object target)
         {
@@ -57,7 +57,7 @@ namespace UnityEngine
         }
 
         // Copies a GameObject hierarchy (or a component's object) as Unity's Instantiate does.
-        static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? at, bool world)
+        static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? at)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;

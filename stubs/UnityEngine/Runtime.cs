@@ -11,7 +11,7 @@ namespace UnityEngine
     internal static class Runtime
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
+        internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -193,9 +193,9 @@ namespace UnityEngine
         }
         static void DestroyDue()
         {
-            var due = pendingDestroy.Where(p => p.at <= Time.time).ToList();
-            pendingDestroy.RemoveAll(p => p.at <= Time.time);
-            foreach (var p in due) DestroyNow(p.obj);
+            var due = pendingDestroy.ToArray();
+            pendingDestroy.Clear();
+            foreach (var obj in due) DestroyNow(obj);
         }
 
         // --- scenes ---
@@ -204,7 +204,7 @@ namespace UnityEngine
             pendingScene = null;
             if (!scenes.TryGetValue(name, out var build)) return;
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.kept && !g.prefab).ToList()) DestroyNow(go);
-            pendingDestroy.RemoveAll(p => p.obj.destroyed);
+            pendingDestroy.RemoveAll(obj => obj.destroyed);
             sceneName = name;
             built = new List<GameObject>();
             building = true;
