@@ -105,10 +105,10 @@ namespace UnityEngine
             {
                 string[] parts = name.TrimStart('/').Split('/', 2);
                 foreach (var g in InScene(g => g.name == parts[0] && g.transform.parentT is null))
-                    {
-                        var t = g.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
+                {
+                    var t = g.transform.Find(parts[1]);
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
                 return null;
             }
             return InScene(g => g.name == name).FirstOrDefault();

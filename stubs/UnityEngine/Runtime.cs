@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static bool building, suspendAwake;
-        internal static List<GameObject> built = new List<GameObject>();
+        internal static readonly List<GameObject> built = new List<GameObject>();
         internal static string sceneName = "";
         internal static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
         internal static string pendingScene;
@@ -206,7 +206,7 @@ namespace UnityEngine
             foreach (var go in objects.Where(g => g.transform.parent == null && !g.kept && !g.prefab).ToList()) DestroyNow(go);
             pendingDestroy.RemoveAll(obj => obj.destroyed);
             sceneName = name;
-            built = new List<GameObject>();
+            built.Clear();
             building = true;
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }

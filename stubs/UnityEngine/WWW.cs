@@ -13,9 +13,7 @@ namespace UnityEngine
         const float TimeoutSeconds = 10f;
 
         readonly Task task;
-        public string text { get; private set; } = "";
         public string error { get; private set; }
-        public bool isDone => task.IsCompleted;
 
         public WWW(string url)
         {
@@ -30,7 +28,6 @@ namespace UnityEngine
                 var handler = new HttpClientHandler { UseProxy = proxy != null, Proxy = proxy != null ? new WebProxy(proxy) : null };
                 using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(TimeoutSeconds) };
                 using var resp = await client.GetAsync(url).ConfigureAwait(false);
-                text = await resp.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
@@ -38,6 +35,5 @@ namespace UnityEngine
 
         // A coroutine yielding a WWW resumes at the next frame with the answer in (the frame waits for it, up to the timeout).
         internal bool WaitDone() { try { task.Wait(TimeSpan.FromSeconds(TimeoutSeconds + 1)); } catch { } return true; }
-
     }
 }
