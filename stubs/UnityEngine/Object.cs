@@ -90,7 +90,7 @@ namespace UnityEngine
             map[st] = t;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
             if (st is RectTransform sr && t is RectTransform r)
-            { r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; }
+                r.sizeDelta = sr.sizeDelta;
             foreach (var c in src.components)
             {
                 if (c is Transform) continue;

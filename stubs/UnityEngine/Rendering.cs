@@ -46,7 +46,7 @@ namespace UnityEngine
         public void Play(string stateName) { }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
     public class Canvas : Behaviour
     {
         public int sortingOrder;
