@@ -16,7 +16,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+        public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
         public Vector2 mainTextureOffset { get; set; }
     }
 
