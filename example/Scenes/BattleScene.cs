@@ -232,9 +232,7 @@ public static class BattleSceneBuilder
         Common.Button(p, "NoButton");
         Common.Text(p, "ConfirmationText", "");
         foreach (string t in new[] { "FXToggle", "BGToggle" })
-        {
-            Common.Child(p, t, typeof(RectTransform), typeof(Image), typeof(Toggle)).GetComponent<Toggle>().isOn = true;
-        }
+            Common.Child(p, t, typeof(RectTransform), typeof(Image), typeof(Toggle)); // on, as a toggle starts
         p.AddComponent<OptionsBattle>();
     }
 
