@@ -311,7 +311,7 @@ public static class Start
     {
         List<T> l = new List<T>();
         for (Transform t = g.transform; t != null && l.Count == 0; t = t.parent)
-            foreach (MonoBehaviour m in t.GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour m in t.gameObject.GetComponents<MonoBehaviour>())
                 if (m is T h) l.Add(h);
         return l;
     }

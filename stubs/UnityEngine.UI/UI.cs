@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
-        public RectTransform rectTransform => GetComponent<RectTransform>();
     }
     public class Text : Graphic
     {

@@ -49,7 +49,6 @@ namespace UnityEngine
             set => localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
         internal Vector3 lossyScale => parentT is null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-        public Vector3 eulerAngles => rotation.eulerAngles;
         internal Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         internal Vector3 forward => rotation * Vector3.forward;
