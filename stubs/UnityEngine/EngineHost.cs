@@ -8,11 +8,11 @@ namespace UnityEngine
         /// <summary>Registers a scene: loading it destroys unkept objects and calls build; Awake/OnEnable run after it returns.</summary>
         public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
 
-        /// <summary>Runs one frame: destroys the host's input caused, pending scene load, Start, Update, coroutines, LateUpdate, end-of-frame Destroy.</summary>
-        public static void Frame(float deltaTime = 1f / 60f) => Runtime.Frame(deltaTime);
+        /// <summary>Runs one frame of 1/60 s: destroys the host's input caused, pending scene load, Start, Update, coroutines, LateUpdate, end-of-frame Destroy.</summary>
+        public static void Frame() => Runtime.Frame(1f / 60f);
 
         /// <summary>Runs n frames.</summary>
-        public static void Frames(int n, float deltaTime = 1f / 60f) { for (int i = 0; i < n; i++) Frame(deltaTime); }
+        public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
         /// <summary>Runs frames of 1/60 s until that much game time has passed.</summary>
         public static void Wait(float seconds)
