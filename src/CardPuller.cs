@@ -114,14 +114,14 @@ public class CardPuller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 originalPos = transform.position;
                 pressing = true;
                 originalParent = transform.parent;
-                // The position is looked up by card type, not by this object. With duplicate
-                // types, IndexOf returns the first match, which may belong to another card of the
-                // same type. If the type is in neither list, the index from the last drag stays.
-                if (deckManager.poolList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type()) != -1)
+                // The position is looked up by card type in the list the card was pressed in.
+                // With duplicate types, IndexOf returns the first match, which has the same type.
+                // If the type is in neither list, the index from the last drag stays.
+                if (originPool == true && deckManager.poolList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type()) != -1)
                 {
                     indexInOriginalParent = deckManager.poolList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type());
                 }
-                else if (deckManager.deckList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type()) != -1)
+                else if (originMaster == true && deckManager.deckList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type()) != -1)
                 {
                     indexInOriginalParent = deckManager.deckList.IndexOf(this.gameObject.GetComponent<CardInterface>().get_card_type());
                 }
@@ -173,14 +173,14 @@ public class CardPuller : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                     deckManager.poolList.RemoveAt(indexInOriginalParent);
                 }
             }
-            else if(inPool == false && inMaster == false)
+            // A drop outside both areas, or on a full deck, goes back to its place.
+            else
             {
                 Debug.Log("Reset back to parent");
                 transform.SetParent(originalParent);
                 transform.position = originalPos;
             }
 
-            // The deck count text is not updated on this path, only the visual layout.
             deckManager.visualize();
             // The origin flags are cleared after every release so they do not leak into the next
             // drag.

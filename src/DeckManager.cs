@@ -78,7 +78,6 @@ public class DeckManager : MonoBehaviour {
         }
 
 
-        deckCount.text = deckList.Count.ToString() + "/20";
         visualize();
         loadingScreen.preloadLoadingScreen();
 
@@ -178,6 +177,7 @@ public class DeckManager : MonoBehaviour {
 
     public void visualize()
     {
+        deckCount.text = deckList.Count.ToString() + "/20";
         deckVisualizer.setNoPosition(true);
         deckVisualizer.showSortedDeck(deckList, cardPrefab, deckPos);
         deckVisualizer.showSortedDeck(poolList, cardPrefab, poolPos);
@@ -222,7 +222,6 @@ public class DeckManager : MonoBehaviour {
             deckList.Add(clickedCard.GetComponent<CardInterface>().get_card_type());
             poolList.Remove(clickedCard.GetComponent<CardInterface>().get_card_type());
         }
-        deckCount.text = deckList.Count.ToString() + "/20";
         visualize();
     }
 
@@ -237,7 +236,7 @@ public class DeckManager : MonoBehaviour {
                 // Deck slot 0 is written card by card before PlayerInfo reloads it.
                 CloudVariables.set_deck(0, i, deckList[i]);
             }
-
+            GameObject.Find("GameManager").GetComponent<GooglePlayServicesManager>().SaveData();
 
             playerInfo.setDeck(0);
             playerInfo.setPool();

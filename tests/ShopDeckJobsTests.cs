@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,36 +15,60 @@ public class ShopDeckJobsTests
     [Fact]
     public void Job11_DeckManagerShowsDeckAndPoolHoldShowsKeywordsConfirmWarnsOrSavesTheDeck()
     {
-        EngineHost.Reset();
-        Start.Boot(false, false, null, "ClassSelectionScene");
-        // The saved deck: the starter deck with its three card-1s replaced by card 30; card 1 and 40 in the pool.
-        for (int i = 7; i < 10; i++) CloudVariables.set_deck(0, i, 30);
-        bool[] added = null;
-        CloudVariables.add_to_pool(new[] { 1, 40 }, ref added);
-        Start.Command("scene DeckManagerNew");
-        Assert.Equal("20/20", Text("DeckCount"));
-        Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
-        Assert.Equal(2, GameObject.Find("PoolPos").transform.childCount);
+        string file = Path.Combine(Path.GetTempPath(), "deck-" + System.Guid.NewGuid() + ".json");
+        try
+        {
+            EngineHost.Reset();
+            Start.Boot(false, false, file, "ClassSelectionScene");
+            // The saved deck: the starter deck with its three card-1s replaced by card 30; card 1 and 40 in the pool.
+            for (int i = 7; i < 10; i++) CloudVariables.set_deck(0, i, 30);
+            bool[] added = null;
+            CloudVariables.add_to_pool(new[] { 1, 40 }, ref added);
+            Start.Command("scene DeckManagerNew");
+            Assert.Equal("20/20", Text("DeckCount"));
+            Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
+            Assert.Equal(2, GameObject.Find("PoolPos").transform.childCount);
 
-        Start.Command("press PoolPos/card(Clone)");
-        Start.Command("wait 1");
-        Assert.True(GameObject.Find("InfoScreen") != null);
-        Assert.Contains("SCRAMBLE", Text("CardInfoText"));
-        Start.Command("release Canvas/card(Clone)");
-        Assert.True(GameObject.Find("InfoScreen") == null);
+            Start.Command("press PoolPos/card(Clone)");
+            Start.Command("wait 1");
+            Assert.True(GameObject.Find("InfoScreen") != null);
+            Assert.Contains("SCRAMBLE", Text("CardInfoText"));
+            Start.Command("release Canvas/card(Clone)");
+            Assert.True(GameObject.Find("InfoScreen") == null);
 
-        Start.Command("tap MasterDeckPos/card(Clone)");
-        Assert.Equal("19/20", Text("DeckCount"));
-        Start.Command("click Button");
-        Start.Command("frames 10");
-        Assert.True(GameObject.Find("warningtext").GetComponent<TextMesh>().color.a > 0.9f);
+            // A card 2 tapped out, then the other card 2 dragged out: the pool holds a 2 by then.
+            Start.Command("tap MasterDeckPos/card(Clone)");
+            Assert.Equal("19/20", Text("DeckCount"));
+            Start.Command("click Button");
+            Start.Command("frames 10");
+            Assert.True(GameObject.Find("warningtext").GetComponent<TextMesh>().color.a > 0.9f);
+            Start.Command("drag MasterDeckPos/card(Clone) 0 -600");
+            int[] deck = GameObject.Find("MasterDeckPos").GetComponentsInChildren<CardInterface>().Select(c => c.get_card_type()).ToArray();
+            Assert.Equal(18, deck.Length);
+            Assert.DoesNotContain(2, deck);
+            Assert.Equal(3, deck.Count(c => c == 5));
+            Assert.Equal("18/20", Text("DeckCount"));
 
-        Start.Command("drag PoolPos/card(Clone) 0 400");
-        Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
-        Start.Command("click Button");
-        int[] saved = Enumerable.Range(0, 20).Select(i => CloudVariables.get_deck(0, i)).ToArray();
-        Assert.Equal(1, saved.Count(c => c == 1));
-        Assert.Equal(1, saved.Count(c => c == 2));
+            Start.Command("drag PoolPos/card(Clone) 0 400");
+            Start.Command("drag PoolPos/card(Clone) 0 400");
+            Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
+            // a drop on the full deck goes back to the pool
+            Start.Command("drag PoolPos/card(Clone) 0 400");
+            Assert.Equal(2, GameObject.Find("PoolPos").transform.childCount);
+            Assert.True(GameObject.Find("Canvas/card(Clone)") == null);
+            Start.Command("click Button");
+            int[] saved = Enumerable.Range(0, 20).Select(i => CloudVariables.get_deck(0, i)).ToArray();
+            Assert.Equal(1, saved.Count(c => c == 1));
+            Assert.Equal(1, saved.Count(c => c == 2));
+            Start.Command("quit");
+
+            Start.Boot(false, false, file);
+            Assert.Equal(saved, Enumerable.Range(0, 20).Select(i => CloudVariables.get_deck(0, i)).ToArray());
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 
     [Fact]
