@@ -158,6 +158,7 @@ public class MainSceneManager : MonoBehaviour
         DOTween.Init();
         //Tässä instantioidaan tasot uusiksi
         stage = Instantiate(stages[1], panels[1].transform);
+        currentStage = 1;
         // A stage value other than -1 means the player is returning from a level; reopen that
         // stage's map directly, then reset level and stage to -1 so the next menu load starts at
         // the main panel.

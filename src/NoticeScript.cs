@@ -7,8 +7,8 @@ public class NoticeScript : MonoBehaviour
     [SerializeField]
     private Text noticeText;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs when the panel is instantiated, before MainSceneManager clears the flags.
+    void Awake()
     {
         // The deck message takes priority; when neither flag is set the text keeps its scene
         // value.

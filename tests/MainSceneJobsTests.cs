@@ -84,10 +84,12 @@ public class MainSceneJobsTests
         Assert.Contains("  DeckLock pos=", Start.Command("show DeckManager"));
         Assert.Contains("less than 20 in pool", Start.Command("click DeckManager"));
 
-        Start.Command("click Tutorial");
+        Start.Command("click UnderworldButton");
         Start.Command("wait 1.2");
         Assert.Contains("MainPanel pos=(1620,960,0) anchored=(1080,0)", Start.Command("show MainPanel"));
-        Assert.Contains("MapPanel pos=(540,960,0) anchored=(0,0)", Start.Command("show MapPanel"));
+        string map = Start.Command("show MapPanel");
+        Assert.Contains("MapPanel pos=(540,960,0) anchored=(0,0)", map);
+        Assert.Contains("Stage 49(Clone)", map);
         Start.Command("key Escape");
         Start.Command("wait 1.2");
         Assert.Contains("MainPanel pos=(540,960,0) anchored=(0,0)", Start.Command("show MainPanel"));
@@ -98,6 +100,15 @@ public class MainSceneJobsTests
         Assert.Contains("SettingsPanel(Clone)", Start.Command("show InfoPanelHolder"));
         Start.Command("click PanelCloseButton");
         Assert.DoesNotContain("SettingsPanel(Clone)", Start.Command("show InfoPanelHolder"));
+
+        // a save whose deck held a card over its copy limit: the notice tells of the reset deck
+        int[] save = CloudVariables.get_importantvalues_array("test");
+        save[CloudVariables.CARDS_IN_POOL] = 4;
+        new[] { 26, 26, 26, 26 }.CopyTo(save, 9 + 50 * 20 + 20);
+        CloudVariables.set_importantvalues_array(save, "test");
+        Start.Command("scene MainScene");
+        Assert.Contains("Your deck contained these cards", Start.Command("show NoticeText"));
+        Assert.False(CloudVariables.ILLEGAL_DECK);
 
         Start.Command("key C");
         Start.Command("scene MainScene");

@@ -144,10 +144,9 @@ public static class MainSceneBuilder
         Common.Child(p, "FXToggle", typeof(RectTransform), typeof(Toggle)).transform.localPosition = new Vector3(0, -100, 0);
     }
 
-    // MainSceneManager clears the flags NoticeScript reads before its Start: the text set here shows.
     static void NoticePanel(GameObject p)
     {
         InfoPanel(p);
-        Common.Set(p.AddComponent<NoticeScript>(), "noticeText", Common.Text(p, "NoticeText", "Cards over the copy limit have been removed from your pool!"));
+        Common.Set(p.AddComponent<NoticeScript>(), "noticeText", Common.Text(p, "NoticeText", "NOTICE"));
     }
 }
