@@ -140,6 +140,7 @@ public class LevelTestingSceneScript : MonoBehaviour {
 
 		//asetetaan nykyinen kenttä
 		playerinfo.setCurrentLevel(levelnumber, "LevelTestingSceneScript");
+		playerinfo.setCurrentStage(0, "LevelTestingSceneScript");
 
 
 		Debug.Log("LevelTestingSceneScript:current level=" + GameObject.Find("GameManager").GetComponent<PlayerInfo>().getCurrentLevel());

@@ -66,8 +66,8 @@ public class OtherScenesJobsTests
             Assert.Equal(id == 0 || (id > 10 && id < 21), red);
         }
         Assert.Contains("CARD STATISTICS: total number of cards=", Start.Command("key F2"));
-        Assert.Contains("AVATAAN KENTTÄ=21", Start.Command("tap 21"));
-        Assert.Contains("level 21 'Stage 1 - 1' size=5", Start.Command("wait 3"));
+        Assert.Contains("AVATAAN KENTTÄ=42", Start.Command("tap 42"));
+        Assert.Contains("level 42 'Stage 2 - 2'", Start.Command("wait 3"));
         Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
         EngineHost.Reset();
     }
