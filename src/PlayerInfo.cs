@@ -101,8 +101,11 @@ public class PlayerInfo : MonoBehaviour
 
     public void addToPool(int cardIndex)
     {
-        // Insert new card card due to progression in pve
-        poolList.Add(cardIndex);   
+        // Insert new card card due to progression in pve, into the saved pool (with its copy limits)
+        bool[] added = new bool[] { };
+        CloudVariables.add_to_pool(new int[] { cardIndex }, ref added);
+        setPool();
+        GetComponent<GooglePlayServicesManager>().SaveData();
     }
 
     public int getPoolCount()

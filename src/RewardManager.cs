@@ -128,7 +128,7 @@ public class RewardManager : MonoBehaviour
         float scale=2.37f;
         for(int i = 0; i < Amount; i++) {
             GameObject slot = Instantiate(cardPrefab);
-            slot.GetComponent<CardInterface>().visualize(Random.Range(0, CardDatabase.getDatabaseCount()),false);
+            slot.GetComponent<CardInterface>().visualize(Random.Range(1, CardDatabase.getDatabaseCount() + 1),false);
 
             switch(i) {
                 case 0:

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -34,23 +35,37 @@ public class OtherScenesJobsTests
     [Fact]
     public void Job15_ChestOpensToThreeCardsAndTheChosenOneGoesToThePool()
     {
-        Start.Boot(true, false, null, "RewardScene");
-        Start.Command("frames 30");
-        Start.Command("click Chest");
-        Start.Command("frames 30");
-        string shown = Start.Command("show Canvas");
-        Assert.Contains("text=\"Choose one!\"", shown);
-        Assert.Equal(3, shown.Split("card(Clone)").Length - 1);
-        Assert.DoesNotContain("Slot2 (inactive)", shown);
-        PlayerInfo player = GameObject.Find("GameManager").GetComponent<PlayerInfo>();
-        int before = player.getPoolCount();
-        string chosen = Start.Command("click Slot2");
-        Assert.Equal(before + 1, player.getPoolCount());
-        Assert.StartsWith(player.getPool(before) + "\n", chosen.Replace("\r", ""));
-        Start.Command("wait 3");
-        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
-        Assert.Equal(before + 1, player.getPoolCount());
-        EngineHost.Reset();
+        string prefs = Path.Combine(Path.GetTempPath(), "reward-" + System.Guid.NewGuid() + ".json");
+        try
+        {
+            Start.Boot(true, false, prefs, "RewardScene");
+            Start.Command("frames 30");
+            Start.Command("click Chest");
+            Start.Command("frames 30");
+            string shown = Start.Command("show Canvas");
+            Assert.Contains("text=\"Choose one!\"", shown);
+            Assert.Equal(3, shown.Split("card(Clone)").Length - 1);
+            Assert.DoesNotContain("Slot2 (inactive)", shown);
+            int before = CloudVariables.get_pool_card_amount();
+            int chosen = GameObject.Find("Slot2").transform.GetChild(0).GetComponent<CardInterface>().get_card_type();
+            Start.Command("click Slot2");
+            Assert.Equal(before + 1, CloudVariables.get_pool_card_amount());
+            Assert.Equal(chosen, CloudVariables.get_pool(before));
+            Start.Command("wait 3");
+            Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+            GameObject.Find("GameManager").GetComponent<PlayerInfo>().setPool();
+            Assert.Equal(chosen, GameObject.Find("GameManager").GetComponent<PlayerInfo>().getPool(before));
+            Start.Command("quit");
+
+            Start.Boot(true, false, prefs);
+            Assert.Equal(before + 1, CloudVariables.get_pool_card_amount());
+            Assert.Equal(chosen, CloudVariables.get_pool(before));
+        }
+        finally
+        {
+            EngineHost.Reset();
+            File.Delete(prefs);
+        }
     }
 
     [Fact]
