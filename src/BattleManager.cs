@@ -165,6 +165,7 @@ public class BattleManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
+        CustomTime.set_coefficient(1, "BattleManager Start");
         playServices = GameObject.Find("GameManager").GetComponent<GooglePlayServicesManager>();
 
         GameObject gameManager = GameObject.Find("GameManager");

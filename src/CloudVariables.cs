@@ -166,11 +166,6 @@ public class CloudVariables : MonoBehaviour
 				Debug.Log("CloudVariables: card " + cards[i] + " is over its copy limit, +" + gold + " gold instead");
 				all_added = false;
 			}
-			else if (!check_pool_size_availability(1))
-			{
-				Debug.Log("CloudVariables: ERROR! pool is full, card " + cards[i] + " not added");
-				all_added = false;
-			}
 			else
 			{
 				pool[values[CARDS_IN_POOL]] = cards[i];

@@ -61,7 +61,7 @@ public class LevelGridManager : MonoBehaviour
 		database.load_level(id, ref level_size, ref level, ref number_of_arrivals, ref arrivals, ref victory, ref level_name, ref error);
 		if (error != string.Empty)
 		{
-			Debug.LogError("LevelGridManager: level " + id + ": " + error);
+			Debug.Log("LevelGridManager: ERROR! level " + id + ": " + error);
 		}
 		Debug.Log("LevelGridManager: level " + id + " '" + level_name + "' size=" + level_size + " victory=" + victory);
 

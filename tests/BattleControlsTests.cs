@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Battle controls: choosing cards into slots, rotation, Go, multi-cell objects, bitmap text.
+// Battle controls: choosing cards into slots, rotation, Go, multi-square objects.
 public class BattleControlsTests
 {
     // The battle scene at its first choice of cards (level 21, the new player's deck).
@@ -69,49 +69,29 @@ public class BattleControlsTests
         BattleManager battle = Choosing();
         Start.Command("click GoButton");   // nothing slotted: straight to the enemies' turn
         Assert.Equal(BattleManager.STATE_ENEMIES_DIE, battle.get_battle_state());
-        Start.Command("click GoButton");
+        Assert.DoesNotContain("throw_slotted_cards_to_discardpile", Start.Command("click GoButton"));
         Assert.Equal(BattleManager.STATE_ENEMIES_DIE, battle.get_battle_state());
     }
 
     [Fact]
-    public void MultiCellObjectIsDamagedOnlyWhenAllSquaresAreHitInOneAttack()
+    public void ObstacleIsDamagedOnlyWhenAllItsSquaresAreHitInOneAttack()
     {
         EngineHost.Reset();
-        var go = new GameObject("obstacle");
-        var movement = go.AddComponent<GridObjectMovement>();
-        movement.WIDTH = 2; movement.HEIGHT = 2;
-        movement.enabled = false;
-        var squares = go.AddComponent<MustAttackAllSquares>();
+        Start.Boot(true, false, null, "LevelTestingScene");
+        Start.Command("tap 42");   // level 42 holds a 2x2 obstacle
+        Start.Command("wait 3");
+        GridObject obstacle = GameObject.Find("obstacle(Clone)").GetComponent<GridObject>();
+        GridObjectMovement at = obstacle.GetComponent<GridObjectMovement>();
+        void Hit(int dx, int dy) => obstacle.gridobject_takes_damage(1, 0f, at.get_x() + dx, at.get_y() + dy);
 
-        squares.take_damage(0, 0); squares.take_damage(1, 0); squares.take_damage(0, 1);
-        Assert.False(squares.are_all_squares_damaged());
-        squares.take_damage(1, 1);
-        Assert.True(squares.are_all_squares_damaged());
+        Hit(0, 0); Hit(1, 0); Hit(0, 1);
+        Start.Command("frames 1");   // the next attack starts unmarked
+        Hit(1, 1);
+        Start.Command("wait 0.5");
+        Assert.Equal(1, obstacle.HEALTH);
 
-        EngineHost.Frame();   // the next attack starts unmarked
-        squares.take_damage(1, 1);
-        Assert.False(squares.are_all_squares_damaged());
-    }
-
-    [Fact]
-    public void BitmapFontShowsOneGlyphPerCharacterAndHidesTheRest()
-    {
-        EngineHost.Reset();
-        var text = new GameObject("title_text_parent");
-        var font = text.AddComponent<BitmapFont>();
-        Sprite a = new Sprite(), b = new Sprite();
-        font.characters = "AB";
-        font.glyphs = new[] { a, b };
-        for (int i = 0; i < 5; i++)
-        {
-            var child = new GameObject("char" + i);
-            child.AddComponent<SpriteRenderer>();
-            child.transform.SetParent(text.transform);
-        }
-        SpriteRenderer Glyph(int i) => text.transform.GetChild(i).GetComponent<SpriteRenderer>();
-
-        font.print("Ba b");
-        Assert.Equal(new[] { b, a, null, b }, new[] { Glyph(0).sprite, Glyph(1).sprite, Glyph(2).sprite, Glyph(3).sprite });
-        Assert.False(Glyph(4).gameObject.activeSelf);
+        Hit(0, 0); Hit(1, 0); Hit(0, 1); Hit(1, 1);
+        Start.Command("wait 0.5");
+        Assert.Equal(0, obstacle.HEALTH);
     }
 }

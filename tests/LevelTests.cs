@@ -45,7 +45,7 @@ public class LevelTests
         rows[3] = "--Q--";
         try
         {
-            Assert.Contains("LevelGridManager: level 1: unknown character 'Q' at row 4, column 3", Start.Command("scene BattleScene"));
+            Assert.Contains("LevelGridManager: ERROR! level 1: unknown character 'Q' at row 4, column 3", Start.Command("scene BattleScene"));
         }
         finally
         {

@@ -136,6 +136,7 @@ public class MainSceneJobsTests
             Start.Command("key 2");
             Start.Command("wait 4");
             Assert.True(GameObject.Find("GameManager").GetComponent<PlaySound>().audioPlayer2.mute);
+            Assert.False(GameObject.Find("SayDialog").GetComponent<AudioSource>().mute);
             Start.Command("click OptionsButton");
             Assert.Contains(" off", Start.Command("show BGToggle"));
             Assert.Contains(" on", Start.Command("show FXToggle"));
@@ -145,6 +146,9 @@ public class MainSceneJobsTests
             Start.Command("click PanelCloseButton");
             Start.Command("click OptionsButton");
             Assert.Contains(" off", Start.Command("show FXToggle"));
+            // the story's text sound follows the effects setting in the next battle
+            Start.Command("scene BattleScene");
+            Assert.True(GameObject.Find("SayDialog").GetComponent<AudioSource>().mute);
         }
         finally
         {
@@ -204,6 +208,11 @@ public class MainSceneJobsTests
         Start.Command("wait 6");
         Start.Command("click VictoryPanelButton");
         Assert.Contains("generating endless level. level number=1", Until("frames 10", "generating endless level"));
+        // the victory stopped the clock; the next level's turn runs
+        Start.Command("wait 4");
+        Start.Command("tap 3d_cardfan_0");
+        Assert.Contains("throw_slotted_cards_to_discardpile", Start.Command("click GoButton") + Start.Command("wait 8"));
+        Assert.DoesNotContain("STATE_MOVING_TO_DISCARDPILE", Start.Command("show battlestatetext_temp"));
         Start.Command("send BattleManager playerLose");
         Start.Command("click LosePanelButton");
         Start.Command("wait 4");

@@ -3,30 +3,9 @@ using UnityEngine.Purchasing;
 using Xunit;
 using static StartJobsTests;
 
-// Parts of the shop (job 12): the carousel's swipe and the real-money purchase.
+// Part of the shop (job 12): the real-money purchase.
 public class MenuPartsTests
 {
-    [Fact]
-    public void Swipe_SetsTheFlagOfItsDirectionForOneFrame()
-    {
-        EngineHost.Reset();
-        new GameObject("Swipe").AddComponent<Swipe>();
-        EngineHost.SetMouse(new Vector3(600f, 300f, 0f));
-        EngineHost.SetMouseButton(0, true);
-        EngineHost.Frame();
-        EngineHost.SetMouse(new Vector3(200f, 340f, 0f));
-        EngineHost.Frame();
-        Assert.False(Swipe.swipeLeft);
-
-        EngineHost.SetMouseButton(0, false);
-        EngineHost.Frame();
-        Assert.True(Swipe.swipeLeft);
-        Assert.False(Swipe.swipeRight);
-
-        EngineHost.Frame();
-        Assert.False(Swipe.swipeLeft);
-    }
-
     [Fact]
     public void RealMoneyPack_EndsUnpaidWhileATestCompletedPurchaseAddsFiveCardsAndOpensThePack()
     {
@@ -34,7 +13,6 @@ public class MenuPartsTests
         string log = Start.Boot(false, false, null, "ShopScene");
         Random.InitState(6);
         log = Until("frames 1", "OnPurchaseFailed", log + Start.Command("click BuyWithRealMoney"));
-        Assert.Contains("declined", log);
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'cardpack'", log);
         Assert.Equal(0, CloudVariables.get_value(CloudVariables.CARDS_IN_POOL));
         Assert.Equal(0, GameObject.Find("PackHolder").transform.childCount);

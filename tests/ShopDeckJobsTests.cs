@@ -72,7 +72,7 @@ public class ShopDeckJobsTests
     }
 
     [Fact]
-    public void Job12_ShopFifthPackIsBetterAndCardsOverTheLimitTurnToGold()
+    public void Job12_ShopCarouselGoesRoundFifthPackIsBetterAndCardsOverTheLimitTurnToGold()
     {
         EngineHost.Reset();
         Start.Boot(false, false, null, "ClassSelectionScene");
@@ -84,6 +84,18 @@ public class ShopDeckJobsTests
         CloudVariables.set_value(CloudVariables.CONCECUTIVE_CARDPACK_PURCHASES, 4);
         Start.Command("scene ShopScene");
         Assert.True(GameObject.Find("OpenChest") != null);
+        // the carousel round: a swipe left, then three Forward slides bring the pack offer back, unlocked
+        Start.Command("drag Carousel2 -400 0");
+        Start.Command("wait 1");
+        Assert.Contains("anchored=(-700,0)", Start.Command("show Carousel2"));
+        for (int i = 0; i < 3; i++)
+        {
+            Start.Command("click Forward");
+            Start.Command("wait 1");
+        }
+        Assert.Contains("anchored=(0,0)", Start.Command("show Carousel2"));
+        Assert.Contains("color=(1,1,1,0)", Start.Command("show LockedContent"));
+        Assert.True(GameObject.Find("ClaimFree") != null || GameObject.Find("NotFree") != null);
         Start.Command("key G");
         Assert.Equal("100", Text("Gold"));
 

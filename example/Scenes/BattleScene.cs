@@ -190,6 +190,7 @@ public static class BattleSceneBuilder
         Fungus.Flowchart flowchart = fungus.GetComponent<Fungus.Flowchart>();
         fungus.GetComponent<FungusControlScript>().flowchart = flowchart;
         flowchart.AddBlock("Tutorial1.2").CallMethod(blocker, "instantiateBois").CallMethod(blocker, "activateGoButton");
+        Common.SayDialog();
 
         // the manager
         GameObject manager = Obj("BattleManager", Vector3.zero, typeof(BattleManager));
@@ -318,9 +319,7 @@ public static class BattleSceneBuilder
             case "EVILSANTA": health = 5; style = 2; power = 10; counter = 3; rows = 5; size = 2; boss = true; script = typeof(EnemyShootingBoss); break;
             case "FOXBOSS": health = 6; power = 15; rows = 2; size = 2; boss = true; script = typeof(EnemyAttackingBoss); break;
             case "HOSTAGE": style = 0; counter = 0; rows = 0; hostage = true; script = typeof(Hostage); break;
-            default:
-                if (kind.Contains("BOSS")) { health = 5; style = 0; counter = 0; rows = 0; size = 2; boss = true; script = typeof(EnemyPassiveBoss); }
-                break;
+            case "OBSTACLE": style = 0; counter = 0; rows = 0; size = 2; break;
         }
         string n = p.name;
         Image(p, "shadow", 0).sprite = Common.Sprite("shadow");

@@ -65,6 +65,7 @@ public static class MainSceneBuilder
         for (int s = 1; s <= 2; s++)
             foreach (int l in new[] { 1, 5, 10, 15, 20 }) blocks.Add("Chptr" + s + "Level" + l);
         foreach (string b in blocks) fungus.GetComponent<FungusControlScript>().flowchart.AddBlock(b).CallMethod(fungus, "startScene");
+        Common.SayDialog();
 
         MainSceneManager m = new GameObject("_Scripts").AddComponent<MainSceneManager>();
         m.canvas = canvas;

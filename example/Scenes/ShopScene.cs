@@ -16,12 +16,14 @@ public static class ShopSceneBuilder
         GameObject canvas = Common.Canvas();
 
         new GameObject("ConnectionChecker").AddComponent<ConnectivityChecker>();
-        Common.Text(Common.Child(canvas, "ConnectionPanel", typeof(RectTransform), typeof(Image)), "NoConnectionText", "NO INTERNET CONNECTION");
-        Common.Button(canvas, "RetryConnection");
+        GameObject connection = Common.Child(canvas, "ConnectionPanel", typeof(RectTransform), typeof(Image));
+        Common.Text(connection, "NoConnectionText", "NO INTERNET CONNECTION");
+        Common.Button(connection, "RetryConnection");
 
-        // The carousel: item 2 (the pack offer) in the middle, one slide apart.
+        // The carousel: four items, so the locked content comes every other slide (ShopManager
+        // flips its overlay on each); item 2 (the pack offer) in the middle, one slide apart.
         List<GameObject> carousel = new List<GameObject>();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             GameObject item = Common.Child(canvas, "Carousel" + i, typeof(RectTransform), typeof(Image));
             item.GetComponent<RectTransform>().anchoredPosition = new Vector2(-700f * (2 - i), 0f);

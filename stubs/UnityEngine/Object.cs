@@ -111,7 +111,7 @@ namespace UnityEngine
             for (Type type = src.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
                 foreach (var f in type.GetFields(Fields))
                     if (type.Assembly == engine ? !f.IsDefined(typeof(NonSerializedAttribute)) : Serialized(f))
-                        f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map));
         }
 
         // What Unity's serializer keeps: public or [SerializeField] fields of serializable types.
@@ -126,32 +126,23 @@ namespace UnityEngine
             return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             switch (v)
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
-                case string _: return v;
                 case Array a:
                     var na = (Array)a.Clone();
-                    for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map, depth), i);
+                    for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map), i);
                     return na;
                 case IList l when v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>):
                     var nl = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (var e in l) nl.Add(CopyValue(e, map, depth));
+                    foreach (var e in l) nl.Add(CopyValue(e, map));
                     return nl;
                 case Events.UnityEventBase ev: return ev.Copy();
             }
-            Type t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || t.Assembly == engine || !t.IsDefined(typeof(SerializableAttribute), false) || depth > 7) return v;
-            // A [Serializable] class or struct is copied field by field, as Unity does.
-            object copy = t.IsValueType ? v : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
-            for (Type bt = t; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
-                foreach (var f in bt.GetFields(Fields))
-                    if (Serialized(f)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
-            return copy;
+            return v;
         }
     }
 }
