@@ -38,7 +38,7 @@ public class MainSceneJobsTests
         return old;
     }
 
-    static string TempPrefs()
+    internal static string TempPrefs()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);

@@ -35,7 +35,7 @@ public class OtherScenesJobsTests
     [Fact]
     public void Job15_ChestOpensToThreeCardsAndTheChosenOneGoesToThePool()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "reward-" + System.Guid.NewGuid() + ".json");
+        string prefs = MainSceneJobsTests.TempPrefs();
         try
         {
             Start.Boot(true, false, prefs, "RewardScene");

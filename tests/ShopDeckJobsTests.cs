@@ -15,7 +15,7 @@ public class ShopDeckJobsTests
     [Fact]
     public void Job11_DeckManagerShowsDeckAndPoolHoldShowsKeywordsConfirmWarnsOrSavesTheDeck()
     {
-        string file = Path.Combine(Path.GetTempPath(), "deck-" + System.Guid.NewGuid() + ".json");
+        string file = MainSceneJobsTests.TempPrefs();
         try
         {
             EngineHost.Reset();
