@@ -447,9 +447,9 @@ public class CardInstantiater : MonoBehaviour
                 // create winslot positions
                 for (int i = 0; i < number_of_winslots; i++)
                 {
-                    // Instantiate(new GameObject()) creates two objects. Only the clone is used as
-                    // the target slot.
-                    GameObject tmpwinslot = Instantiate(new GameObject(), this.transform);
+                    // One empty object under this one is the target slot.
+                    GameObject tmpwinslot = new GameObject();
+                    tmpwinslot.transform.SetParent(this.transform);
                     Transform win = tmpwinslot.transform;
                     float relative = 0.5f;
                     if (number_of_winslots > 1)

@@ -40,10 +40,10 @@ public class CardInterface : MonoBehaviour
     void get_pointers()
     {
         card_visualizer = gameObject.GetComponent<CardVisualizer>();
+        pointers = true;
         // Layer 0 is the top of a stack; a card starts at the top until set_card_on_top_of_stack
         // pushes it down.
         set_layer(0);
-        pointers = true;
     }
     public void move(string target_position_name, int animation_type, float length, float pre_delay)
     {
@@ -117,14 +117,17 @@ public class CardInterface : MonoBehaviour
     public void set_block_amount(int value) { block_amount = value; }
     public void set_layer(int index)
     {
+        if(!pointers) { get_pointers(); }
         card_visualizer.set_layer(index);
     }
     public void set_layer_in_front_of_ui(int index)
     {
+        if(!pointers) { get_pointers(); }
         card_visualizer.set_layer_in_front_of_ui(index);
     }
     public int get_layer()
     {
+        if(!pointers) { get_pointers(); }
         return card_visualizer.get_layer();
     }
     public int get_draw_amout() { return draw_amount; }
@@ -138,6 +141,7 @@ public class CardInterface : MonoBehaviour
     public void set_synergy_discount(int value) 
     {
         synergy_discount = value;
+        if(!pointers) { get_pointers(); }
         // Sends the raw cost and discount separately so the visualizer can show both.
         card_visualizer.set_mana_cost(manacost, synergy_discount); 
     }

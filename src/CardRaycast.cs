@@ -20,9 +20,9 @@ public class CardRaycast : MonoBehaviour
 		if (Input.GetMouseButtonDown(0)) {
 			RaycastHit hit;
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			// Testing only this object's collider means each card tests itself, so one click acts
-			// only on the card under the cursor.
-			if (coll.Raycast(ray, out hit, 100.0f)) {
+			// Each card acts only when its own collider is the nearest hit, so one click acts only
+			// on the front card under the cursor.
+			if (Physics.Raycast(ray, out hit, 100.0f) && hit.collider == coll) {
 				if (hit.collider.gameObject != null) {
 					deckManager.switchDeck(hit.collider.gameObject);
 				}

@@ -192,9 +192,9 @@ public class CardVisualizer : MonoBehaviour {
 			t = 1;
 		}
 
-		// This blends from 1 (no tint) at t = 0 to the target at t = 1. The result is used as the
-		// RGB multiplier, so the colour value it reaches is darkening_target itself.
-		float c = (1 - t * 1) + t * darkening_target; //color
+		// This blends from 1 (no tint) at t = 0 to 1 - darkening_target at t = 1. The result is used
+		// as the RGB multiplier, so opacity 0 stays normal and opacity 1 ends black.
+		float c = (1 - t * 1) + t * (1 - darkening_target); //color
 
 		Color color = new Color (c, c, c, 1);
 
@@ -213,6 +213,7 @@ public class CardVisualizer : MonoBehaviour {
 		// This resets the sorting list, so set_title has to be the first setter called. Setters
 		// called after it add their sprites again.
 		sprites_to_sort = 0;
+		grid_added_to_sort_list = false;
 
 		Transform title_transform = graphics_parent.Find ("title_text_parent");
 		BitmapFont bitmapfont = title_transform.gameObject.GetComponent<BitmapFont> ();
@@ -259,8 +260,8 @@ public class CardVisualizer : MonoBehaviour {
 						sr.sprite = sprite_gridicon[g[i,j]-1];
 					}
 
-					// The first call adds the grid cells to the list. Later calls only refresh the
-					// stored sprite, so the list never holds a cell twice.
+					// The first call after set_title adds the grid cells to the list. Later calls only
+					// refresh the stored sprite, so the list never holds a cell twice.
 					if (!grid_added_to_sort_list) {
 						add_sprite_to_sorting_list(sr, true);
 					} else {
@@ -656,6 +657,9 @@ public class CardVisualizer : MonoBehaviour {
 			offsetrotation = new Vector3 (0, 0, 0);
 			if (movetype == BACK_INSTANT){
 				graphics_parent.localRotation = Quaternion.Euler (0, 180, 0);
+			}
+			if (movetype == FRONT_INSTANT){
+				graphics_parent.localRotation = Quaternion.Euler (0, 0, 0);
 			}
 
 			// The flip direction follows the horizontal direction of travel. This move turns a

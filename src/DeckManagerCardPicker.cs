@@ -17,8 +17,7 @@ public class DeckManagerCardPicker : MonoBehaviour
     private float timer;
     private STATES state;
     /// <summary>
-    /// A release between 0.12 s and 0.8 s is neither a tap nor a hold. The state stays RAYCASTING
-    /// until the next hold or the cursor leaves the card.
+    /// A release between 0.12 s and 0.8 s is neither a tap nor a hold; the next press starts anew.
     /// </summary>
     private const float CLICKLIMIT = 0.12f;
     private const float INFOLIMIT = 0.8f;
@@ -105,11 +104,10 @@ public class DeckManagerCardPicker : MonoBehaviour
                 {
                     DeckManagerCardPicker.clicked_card = target_card;
                     DeckManagerCardPicker.clicked_card_available = true;
-
-                    state = STATES.NOT_RAYCASTING;
-                    target_card = null;
-                    timer = 0;
                 }
+                state = STATES.NOT_RAYCASTING;
+                target_card = null;
+                timer = 0;
             }
         }
 

@@ -29,6 +29,7 @@ public class ShopDeckJobsTests
             Assert.Equal(20, GameObject.Find("MasterDeckPos").transform.childCount);
             Assert.Equal(2, GameObject.Find("PoolPos").transform.childCount);
 
+            Start.Command("hold MasterDeckPos/card(Clone) 0.5");   // neither a tap nor a hold
             Start.Command("press PoolPos/card(Clone)");
             Start.Command("wait 1");
             Assert.True(GameObject.Find("InfoScreen") != null);
@@ -111,6 +112,9 @@ public class ShopDeckJobsTests
         string[] piles = Object.FindObjectsOfType<TextMesh>().Select(t => t.text).ToArray();
         Assert.Equal(5, piles.Length);
         Assert.All(piles, t => Assert.StartsWith("EXTRA\n+", t));
+        // the duplicates are darkened by 0.4
+        Assert.All(GameObject.FindGameObjectsWithTag("card_new"), c => Assert.Equal(0.6f,
+            c.transform.Find("graphics_parent").Find("cardbackground").GetComponent<SpriteRenderer>().color.r, 3));
 
         Start.Command("tap Darkening");
         Assert.Equal(gold.ToString(), Text("Gold"));

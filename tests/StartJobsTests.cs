@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -70,6 +71,20 @@ public class StartJobsTests
         Assert.Contains("--> pakka2[N=1]", stacks);
         Assert.Contains("--> pakka3[N=0]", stacks);
         Assert.Contains("KORTTIEN MÄÄRÄ=2", Start.Command("key K"));
+        // made at its back, then an instant move to the front: it turns face up
+        CardInterface[] before = Object.FindObjectsOfType<CardInterface>();
+        Start.Command("key LeftArrow A");
+        CardInterface made = Object.FindObjectsOfType<CardInterface>().Single(c => !before.Contains(c));
+        Assert.NotNull(made.transform.Find("graphics_parent").Find("cardbackground").GetComponent<SpriteRenderer>().sprite);
+        // drawn again as another card, then turned to its back: its grid turns with it
+        made.visualize(made.get_card_type() + 1, false);
+        made.move("stack1", CardVisualizer.BACK_INSTANT, 0, 0);
+        Assert.All(made.transform.Find("graphics_parent").Find("grid_parent").GetComponentsInChildren<SpriteRenderer>(), r => Assert.Null(r.sprite));
+        // a card's layer and discount set before its first frame
+        CardInterface fresh = Object.Instantiate(GameObject.Find("test_poista").GetComponent<test_poista>().card).GetComponent<CardInterface>();
+        fresh.set_synergy_discount(1);
+        fresh.set_layer(2);
+        Assert.Equal(2, fresh.get_layer());
         EngineHost.Reset();
     }
 
