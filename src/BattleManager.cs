@@ -889,7 +889,7 @@ public class BattleManager : MonoBehaviour
             }
         }
 
-        if (step_happened_on_this_combo || step_happened_on_this_combo)
+        if (step_happened_on_this_combo || attack_happened_on_this_combo)
         {
             visualize_next_step(characterPosX, characterPosY, 0);
         }

@@ -43,7 +43,7 @@ public class EyeAndSwordAnimation : MonoBehaviour
 		int eye_frame = (int)(eyes.Length * timer / ANIMATION_LENGTH);
 		// Before 0.4 s this is negative and no sword shows; eye frames end at 1 s, swords at 1.4
 		// s.
-		int sword_frame = (int)(swords.Length * (timer - SWORD_DELAY) / ANIMATION_LENGTH);
+		int sword_frame = (int)Mathf.Floor(swords.Length * (timer - SWORD_DELAY) / ANIMATION_LENGTH);
 		if(0 <= eye_frame && eye_frame < eyes.Length)
 		{
 			eye_image.sprite = eyes[eye_frame];

@@ -223,7 +223,7 @@ public class GooglePlayServicesManager : MonoBehaviour {
     void StringToGameData(string data) {
         Debug.Log("GooglePlayServicesManager: Inserting local data into CloudVariables");
 
-        // A parse failure keeps the current values. When connected, it overwrites the cloud slot
+        // A parse failure keeps the current values. When the cloud slot is open, it overwrites it
         // with them.
         if (data != string.Empty) {
             try {
@@ -235,7 +235,7 @@ public class GooglePlayServicesManager : MonoBehaviour {
             catch (Exception) {
                 Debug.Log("GooglePlayServicesManagerNew: Data from cloud was not in correct format, sending current save to cloud");
 
-                if (connectedToGoogle) {
+                if (connectedToGoogle && metaData != null) {
                     SaveDataToCloud(metaData);
                 }
             }

@@ -39,7 +39,7 @@ public class GridMovementIndicator : MonoBehaviour {
 	
 	public void initialize(int xx, int yy)
 	{
-		// The offsets keep x-1 and y-1 non-negative; xx up to 12 and yy up to 13 keep x+1 and y+1
+		// The offsets keep x-1 and y-1 non-negative; xx and yy up to 12 keep x+1 and y+1
 		// inside the 15×16 grid.
 		x = xx +1; // 移動した時に一つ右にシフトするため
 		y = yy +2;

@@ -352,14 +352,23 @@ public class GridObjectMovement : MonoBehaviour
 	
 	public void set_position(int new_x, int new_y)
 	{
-		// Only the target cell is checked, not the whole WIDTH by HEIGHT footprint.
-		if(level.get_grid(new_x, new_y) == false) // CHECK IF IT FITS TO THE GRID
+		// The whole WIDTH by HEIGHT footprint is checked, with this object's own cells emptied
+		// first.
+		empty_grid();
+		bool fits = true;
+		for(int i=0; i<WIDTH; i++)
 		{
-			empty_grid();
+			for(int j=0; j<HEIGHT; j++)
+			{
+				if(level.get_grid(new_x + i, new_y + j)) { fits = false; }
+			}
+		}
+		if(fits) // CHECK IF IT FITS TO THE GRID
+		{
 			x = new_x;
 			y = new_y;
-			fill_grid();
 		}
+		fill_grid();
 	}
 	
 	

@@ -59,7 +59,7 @@ public class LevelTestingSceneScript : MonoBehaviour {
 			GameObject s = (GameObject) Instantiate(nappi);
 			
 			//oikea offsetti
-			s.transform.position = leftup.position + new Vector3(direction.x*follow, direction.y*updown, leftup.position.z);
+			s.transform.position = leftup.position + new Vector3(direction.x*follow, direction.y*updown, 0);
 			
 			//level-id
 			GameObject collider = s.transform.Find("collider").gameObject;

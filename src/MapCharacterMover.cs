@@ -113,13 +113,16 @@ public class MapCharacterMover : MonoBehaviour
     void set_character_position()
     {
         // Example: 2.25 moves three quarters from point 1 toward point 2 (indices 1 and 2 are
-        // points 2 and 3 minus one). An exact whole value equal to levels skips the update, so the
-        // character keeps its last interpolated spot.
+        // points 2 and 3 minus one). An exact whole value equal to levels is the last point.
         int k = (int)current_position;
         float tween = current_position - (float)k;
         if (k > 0 && k < levels)
         {
             transform.position = map_points[k - 1].position * (1.0f - tween) + map_points[k].position * tween;
+        }
+        else if (k == levels)
+        {
+            transform.position = map_points[k - 1].position;
         }
     }
 }

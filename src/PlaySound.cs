@@ -89,9 +89,9 @@ public class PlaySound : MonoBehaviour {
         }
         if (audioPlayer2 != null)
         {
-            // While an intro is marked, the loop clip is queued on audioPlayer2 and currentLoop
-            // moves to an even value so it is queued once.
-            if (audioPlayer2.isPlaying)
+            // While an intro plays on audioPlayer5, the loop clip is queued on audioPlayer2 and
+            // currentLoop moves to an even value so it is queued once.
+            if (audioPlayer5.isPlaying)
             {
                 if (currentLoop == 1)
                 {
@@ -239,11 +239,11 @@ public class PlaySound : MonoBehaviour {
             }
             else if (!audioPlayer3.isPlaying)
             {
-                audioPlayer.PlayOneShot(clips[index]);
+                audioPlayer3.PlayOneShot(clips[index]);
             }
             else if (!audioPlayer4.isPlaying)
             {
-                audioPlayer.PlayOneShot(clips[index]);
+                audioPlayer4.PlayOneShot(clips[index]);
             }
             else
             {

@@ -239,6 +239,13 @@ public class PlayerScript : MonoBehaviour {
                 block = 0;
             }
             block_health_bar.set_lerp((float)block / (float)MAX_BLOCK);
+
+            // the blocked part of the hit is no longer incoming either
+            incoming_damage -= added_block - damage_amount;
+            if (incoming_damage < 0) {
+                incoming_damage = 0;
+            }
+            visualize_health();
         }
 
         if (damage_amount > 0) {

@@ -43,10 +43,9 @@ public class RayCastTutorialBlocker : MonoBehaviour
                 blockerbois[i].transform.SetParent(cardFanSlot[i].transform);
             }
 
+            instantiated = 1;
+            disableBlockerBoi(0);
         }
-        // Set even when no blockers were made, yet disableBlockerBoi(0) then needs blockerbois[0].
-        instantiated = 1;
-        disableBlockerBoi(0);
     }
 
     // Update is called once per frame

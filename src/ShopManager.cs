@@ -85,6 +85,7 @@ public class ShopManager : MonoBehaviour
 
     [SerializeField] private GameObject lockedContent;
     [SerializeField] private bool showingLockedContent;
+    private GameObject packOffer;
 
     private ConnectivityChecker connectionChecker;
 
@@ -190,6 +191,7 @@ public class ShopManager : MonoBehaviour
         // until the carousel reveals it.
         lockedContent.GetComponent<Image>().raycastTarget = false;
         lockedContent.GetComponent<Image>().DOFade(0.0f, 0.0f);
+        packOffer = carouselContents[2];
 
         drawConcecutivePurchaseBars(CloudVariables.get_value(CloudVariables.CONCECUTIVE_CARDPACK_PURCHASES));
 
@@ -771,9 +773,8 @@ public class ShopManager : MonoBehaviour
 
     private void toggleLockedContentIcon()
     {
-        // Each slide flips this flag. It assumes exactly one locked item, reached every other step
-        // through the carousel.
-        showingLockedContent = !showingLockedContent;
+        // Every item but the pack offer, which starts in the middle (index 2), is locked.
+        showingLockedContent = carouselContents[2] != packOffer;
 
         if (showingLockedContent)
         {

@@ -173,8 +173,9 @@ public class StartGame : MonoBehaviour {
     }
 
     void retryLogin() {
-        // Disabled so it cannot be tapped again while signIn runs.
+        // Disabled so it cannot be tapped again while signIn runs; a later failure adds it again.
         start.interactable = false;
+        start.onClick.RemoveAllListeners();
         playServices.signIn();
     }
 

@@ -13,6 +13,8 @@ public class VictoryAnimTest : MonoBehaviour {
     private GameObject player;
     public float speed = 0.5f;
     public float dropSpeed = 0.3f;
+    // The running sequence, killed before a replay or a reset.
+    private DG.Tweening.Sequence mySequence;
     private void Start()
     {
         maskRect = mask.GetComponent<RectTransform>();
@@ -27,9 +29,10 @@ public class VictoryAnimTest : MonoBehaviour {
     {
         if (Input.GetKeyDown("space"))
         {
+            mySequence?.Kill();
             maskRect.anchoredPosition = new Vector2(0, 195);
             playerRect.anchoredPosition = new Vector2(0, 0);
-            DG.Tweening.Sequence mySequence = DG.Tweening.DOTween.Sequence();
+            mySequence = DG.Tweening.DOTween.Sequence();
             // The player drops 100 units past its rest point and then rises to it in a third of
             // the time. For example, with height 200 and dropSpeed 0.3, it moves to -300 over 0.3
             // s and then to -200 over 0.1 s.
@@ -41,6 +44,7 @@ public class VictoryAnimTest : MonoBehaviour {
         }
         else if (Input.GetKeyDown(KeyCode.A))
         {
+            mySequence?.Kill();
             playerRect.anchoredPosition = new Vector2(0, 0);
             maskRect.anchoredPosition = new Vector2(0, 195);
         }

@@ -74,6 +74,31 @@ public class BattleControlsTests
     }
 
     [Fact]
+    public void BlockedHitsLowerTheIncomingDamagePreviewByTheWholeHit()
+    {
+        Choosing();
+        PlayerScript player = Object.FindObjectOfType<PlayerScript>();
+        Transform preview = GameObject.Find("IncomingDamagePivot").transform;
+        player.set_incoming_damage(50);
+        player.set_block(20);
+        player.hurt_player(10);   // all blocked: 100 + 10 - 40 left
+        Start.Command("wait 1");
+        Assert.Equal(15.4f + 74.33f * 0.7f, preview.localRotation.eulerAngles.z, 1);
+        player.hurt_player(30);   // 10 blocked: 80 + 0 - 10 left
+        Start.Command("wait 1");
+        Assert.Equal(15.4f + 74.33f * 0.7f, preview.localRotation.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void TutorialBlockersAreMadeOnlyInTheFirstTutorial()
+    {
+        Choosing();
+        string log = Start.Command("send TutorialBlocker instantiateBois");
+        Assert.DoesNotContain("Exception", log);
+        Assert.DoesNotContain("error", log);
+    }
+
+    [Fact]
     public void ObstacleIsDamagedOnlyWhenAllItsSquaresAreHitInOneAttack()
     {
         EngineHost.Reset();

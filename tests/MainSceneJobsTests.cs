@@ -135,7 +135,9 @@ public class MainSceneJobsTests
             Start.Command("key A");
             Start.Command("key 2");
             Start.Command("wait 4");
-            Assert.True(GameObject.Find("GameManager").GetComponent<PlaySound>().audioPlayer2.mute);
+            PlaySound sound = GameObject.Find("GameManager").GetComponent<PlaySound>();
+            Assert.True(sound.audioPlayer2.mute);
+            Assert.Same(sound.bgmusic[2], sound.audioPlayer2.clip);   // the battle intro's loop is queued
             Assert.False(GameObject.Find("SayDialog").GetComponent<AudioSource>().mute);
             Start.Command("click OptionsButton");
             Assert.Contains(" off", Start.Command("show BGToggle"));

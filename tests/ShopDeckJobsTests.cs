@@ -93,6 +93,7 @@ public class ShopDeckJobsTests
         {
             Start.Command("click Forward");
             Start.Command("wait 1");
+            if (i == 0) Assert.Contains("color=(1,1,1,1)", Start.Command("show LockedContent"));   // two slides away: locked
         }
         Assert.Contains("anchored=(0,0)", Start.Command("show Carousel2"));
         Assert.Contains("color=(1,1,1,0)", Start.Command("show LockedContent"));

@@ -20,8 +20,8 @@ public static class ShopSceneBuilder
         Common.Text(connection, "NoConnectionText", "NO INTERNET CONNECTION");
         Common.Button(connection, "RetryConnection");
 
-        // The carousel: four items, so the locked content comes every other slide (ShopManager
-        // flips its overlay on each); item 2 (the pack offer) in the middle, one slide apart.
+        // The carousel: four items, item 2 (the pack offer) in the middle, one slide apart; the
+        // others are locked (ShopManager's overlay).
         List<GameObject> carousel = new List<GameObject>();
         for (int i = 0; i < 4; i++)
         {

@@ -99,6 +99,12 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        // Stops the tween (a sequence with all it holds) where it is.
+        public static void Kill(this Tween t) { DOTween.Runner().tweens.Remove(t); }
+    }
+
     public static class DOTween
     {
         static DOTweenRunner runner;
